@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ContinuousSpin : MonoBehaviour {
+	
+	public float speed;
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Rotates by speed degrees every frame, so the spin rate follows the frame rate.
+		transform.Rotate(new Vector3(0, 0, speed));
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Several hint texts plus a completed flag that starts false.
+/// </summary>
+public class MultiTutRes {
+
+	public bool completed;
+	string[] infoTexts;
+
+	public MultiTutRes(string[] s)
+	{
+		infoTexts = s;
+		completed = false;
+	}
+
+	public void SetComplete()
+	{
+		completed = true;
+	}
+}
