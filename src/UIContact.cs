@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CricketCapture;
 using System.Collections.Generic;
 
 public class UIContact : MonoBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CricketCapture;
 
 public class UIFieldingLongCatch : MonoBehaviour {
 

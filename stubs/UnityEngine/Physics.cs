@@ -1,0 +1,418 @@
+// Stand-in for the Unity engine: rigid bodies, colliders, contacts and ray casts. Bodies move by their
+// velocity and gravity in fixed steps; overlapping colliders send OnCollisionEnter or OnTriggerEnter
+// once per contact. There is no collision response.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum ForceMode
+	{
+		Force,
+		Impulse,
+		VelocityChange
+	}
+
+	public class PhysicMaterial : Object
+	{
+		internal Vector3 friction2;
+
+		public Vector3 frictionDirection2 {
+			get { return friction2; }
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+		internal Vector3 v, w;
+		internal float bodyMass = 1;
+		internal bool kinematic;
+		internal bool gravity = true;
+		Vector3 pendingVelocity, pendingForce;
+
+		public float mass {
+			get { return bodyMass; }
+		}
+
+		public bool isKinematic {
+			set { kinematic = value; }
+		}
+
+		public bool useGravity {
+			set { gravity = value; }
+		}
+
+		public Vector3 velocity {
+			set { v = value; }
+		}
+
+		public Vector3 angularVelocity {
+			set { w = value; }
+		}
+
+		public void AddForce (Vector3 force, ForceMode mode)
+		{
+			if (mode == ForceMode.Force)
+				pendingForce = pendingForce + force;
+			else if (mode == ForceMode.Impulse)
+				pendingVelocity = pendingVelocity + force / bodyMass;
+			else
+				pendingVelocity = pendingVelocity + force;
+		}
+
+		public void AddForce (Vector3 force)
+		{
+			AddForce (force, ForceMode.Force);
+		}
+
+		internal void Integrate (float dt)
+		{
+			if (kinematic) {
+				pendingVelocity = pendingForce = Vector3.zero;
+				return;
+			}
+			v = v + pendingVelocity + pendingForce * (dt / bodyMass);
+			if (gravity)
+				v = v + Physics.gravity * dt;
+			pendingVelocity = pendingForce = Vector3.zero;
+			transform.position = transform.position + v * dt;
+			float angle = w.magnitude * dt * Mathf.Rad2Deg;
+			if (angle > 0)
+				transform.rotation = Quaternion.Axis (w, angle) * transform.rotation;
+		}
+	}
+
+	public class Collider : Component
+	{
+		internal Vector3 center;
+		internal bool isTrigger;
+
+		internal Rigidbody body {
+			get {
+				for (Transform t = transform; t != null; t = t.parent) {
+					Rigidbody rb = t.gameObject.GetComponent<Rigidbody> ();
+					if (rb != null)
+						return rb;
+				}
+				return null;
+			}
+		}
+
+		internal Vector3 worldCenter {
+			get { return transform.TransformPoint (center); }
+		}
+
+		internal virtual float boundingRadius {
+			get { return 0; }
+		}
+
+		// The closest point of the shape to p, in world space.
+		internal virtual Vector3 Closest (Vector3 p)
+		{
+			return worldCenter;
+		}
+
+		internal virtual bool Ray (Ray ray, out float distance)
+		{
+			distance = 0;
+			return false;
+		}
+
+		// A box, in the collider's own axes, given by its half extents.
+		protected bool RayBox (Ray ray, Vector3 half, out float distance)
+		{
+			Quaternion inv = Quaternion.Inverse (transform.rotation);
+			Vector3 o = inv * (ray.origin - worldCenter);
+			Vector3 d = inv * ray.direction;
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, hs = { half.x, half.y, half.z };
+			distance = 0;
+			for (int i = 0; i < 3; i++) {
+				if (Math.Abs (ds [i]) < 1e-8) {
+					if (Math.Abs (os [i]) > hs [i])
+						return false;
+					continue;
+				}
+				float t1 = (-hs [i] - os [i]) / ds [i], t2 = (hs [i] - os [i]) / ds [i];
+				near = Math.Max (near, Math.Min (t1, t2));
+				far = Math.Min (far, Math.Max (t1, t2));
+			}
+			if (near > far || far < 0)
+				return false;
+			distance = near >= 0 ? near : far;
+			return true;
+		}
+
+		protected Vector3 ClosestInBox (Vector3 p, Vector3 half)
+		{
+			Quaternion r = transform.rotation;
+			Vector3 local = Quaternion.Inverse (r) * (p - worldCenter);
+			local = new Vector3 (Mathf.Clamp (local.x, -half.x, half.x), Mathf.Clamp (local.y, -half.y, half.y), Mathf.Clamp (local.z, -half.z, half.z));
+			return worldCenter + r * local;
+		}
+
+		protected static Vector3 Abs (Vector3 v)
+		{
+			return new Vector3 (Math.Abs (v.x), Math.Abs (v.y), Math.Abs (v.z));
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		internal float sphereRadius = 0.5f;
+
+		public float radius {
+			get { return sphereRadius; }
+		}
+
+		internal override float boundingRadius {
+			get {
+				Vector3 s = Abs (transform.lossyScale);
+				return sphereRadius * Math.Max (s.x, Math.Max (s.y, s.z));
+			}
+		}
+
+		internal override Vector3 Closest (Vector3 p)
+		{
+			Vector3 c = worldCenter;
+			Vector3 d = p - c;
+			return d.magnitude <= boundingRadius ? p : c + d.normalized * boundingRadius;
+		}
+
+		internal override bool Ray (Ray ray, out float distance)
+		{
+			Vector3 oc = ray.origin - worldCenter;
+			float b = Vector3.Dot (oc, ray.direction);
+			float c = oc.sqrMagnitude - boundingRadius * boundingRadius;
+			float disc = b * b - c;
+			distance = 0;
+			if (disc < 0)
+				return false;
+			float s = (float)Math.Sqrt (disc);
+			distance = -b - s >= 0 ? -b - s : -b + s;
+			return distance >= 0;
+		}
+	}
+
+	internal class BoxCollider : Collider
+	{
+		internal Vector3 size = new Vector3 (1, 1, 1);
+
+		Vector3 half {
+			get {
+				Vector3 s = Abs (transform.lossyScale);
+				return new Vector3 (size.x * s.x, size.y * s.y, size.z * s.z) * 0.5f;
+			}
+		}
+
+		internal override float boundingRadius {
+			get { return half.magnitude; }
+		}
+
+		internal override Vector3 Closest (Vector3 p)
+		{
+			return ClosestInBox (p, half);
+		}
+
+		internal override bool Ray (Ray ray, out float distance)
+		{
+			return RayBox (ray, half, out distance);
+		}
+	}
+
+	// Upright (along the object's y axis), as the players' capsules are.
+	internal class CapsuleCollider : Collider
+	{
+		internal float capsuleRadius = 0.5f;
+		internal float height = 2;
+
+		float scaledRadius {
+			get {
+				Vector3 s = Abs (transform.lossyScale);
+				return capsuleRadius * Math.Max (s.x, s.z);
+			}
+		}
+
+		float halfSegment {
+			get { return Math.Max (0, height * Math.Abs (transform.lossyScale.y) * 0.5f - scaledRadius); }
+		}
+
+		internal override float boundingRadius {
+			get { return halfSegment + scaledRadius; }
+		}
+
+		internal override Vector3 Closest (Vector3 p)
+		{
+			Vector3 axis = transform.rotation * new Vector3 (0, 1, 0);
+			Vector3 c = worldCenter;
+			float t = Mathf.Clamp (Vector3.Dot (p - c, axis), -halfSegment, halfSegment);
+			Vector3 onAxis = c + axis * t;
+			Vector3 d = p - onAxis;
+			return d.magnitude <= scaledRadius ? p : onAxis + d.normalized * scaledRadius;
+		}
+
+		internal override bool Ray (Ray ray, out float distance)
+		{
+			return RayBox (ray, new Vector3 (scaledRadius, halfSegment + scaledRadius, scaledRadius), out distance);
+		}
+	}
+
+	public class Collider2D : Behaviour
+	{
+	}
+
+	public class CircleCollider2D : Collider2D
+	{
+		internal float circleRadius = 0.5f;
+
+		public float radius {
+			get { return circleRadius; }
+		}
+	}
+
+	public class Collision
+	{
+		internal Collider other;
+
+		public Collider collider {
+			get { return other; }
+		}
+	}
+
+	public static class Physics
+	{
+		static Vector3 g = new Vector3 (0, -9.81f, 0);
+		static readonly HashSet<string> contacts = new HashSet<string> ();
+		static readonly Dictionary<Collider, Vector3> previous = new Dictionary<Collider, Vector3> ();
+
+		public static Vector3 gravity {
+			get { return g; }
+			set { g = value; }
+		}
+
+		static List<Collider> ActiveColliders ()
+		{
+			List<Collider> list = new List<Collider> ();
+			foreach (GameObject go in Engine.objects) {
+				if (!go.activeInHierarchy)
+					continue;
+				foreach (Component c in go.components) {
+					if (c is Collider)
+						list.Add ((Collider)c);
+				}
+			}
+			return list;
+		}
+
+		internal static void Step (float dt)
+		{
+			List<Collider> colliders = ActiveColliders ();
+			foreach (Collider c in colliders)
+				previous [c] = c.worldCenter;
+			foreach (GameObject go in Engine.objects.ToArray ()) {
+				if (!go.activeInHierarchy)
+					continue;
+				Rigidbody rb = go.GetComponent<Rigidbody> ();
+				if (rb != null)
+					rb.Integrate (dt);
+			}
+			for (int i = 0; i < colliders.Count; i++) {
+				for (int j = i + 1; j < colliders.Count; j++)
+					Contact (colliders [i], colliders [j]);
+			}
+		}
+
+		static bool Moving (Collider c)
+		{
+			Rigidbody rb = c.body;
+			return rb != null && !rb.kinematic;
+		}
+
+		static void Contact (Collider a, Collider b)
+		{
+			Rigidbody ra = a.body, rb = b.body;
+			if (ra == rb)
+				return;
+			bool trigger = a.isTrigger || b.isTrigger;
+			if (trigger ? ra == null && rb == null : !Moving (a) && !Moving (b))
+				return;
+			string key = a.GetHashCode () + ":" + b.GetHashCode ();
+			if (!Touching (a, b)) {
+				contacts.Remove (key);
+				return;
+			}
+			if (!contacts.Add (key))
+				return;
+			if (trigger) {
+				Send (a, "OnTriggerEnter", b);
+				Send (b, "OnTriggerEnter", a);
+			} else {
+				Send (a, "OnCollisionEnter", new Collision { other = b });
+				Send (b, "OnCollisionEnter", new Collision { other = a });
+			}
+		}
+
+		static void Send (Collider target, string message, object argument)
+		{
+			foreach (Component c in target.gameObject.components.ToArray ()) {
+				if (c is MonoBehaviour && ((MonoBehaviour)c).isEnabled)
+					((MonoBehaviour)c).Send (message, argument);
+			}
+		}
+
+		// A moving sphere is swept from its last position, so a fast ball cannot pass through a stump.
+		static bool Touching (Collider a, Collider b)
+		{
+			if (b is SphereCollider && !(a is SphereCollider)) {
+				Collider t = a;
+				a = b;
+				b = t;
+			}
+			if (!(a is SphereCollider))
+				return Vector3.Distance (a.worldCenter, b.worldCenter) < a.boundingRadius + b.boundingRadius;
+			Vector3 from, to = a.worldCenter;
+			if (!previous.TryGetValue (a, out from))
+				from = to;
+			float r = a.boundingRadius;
+			int samples = Math.Min (100, 1 + (int)(Vector3.Distance (from, to) / Math.Max (r * 0.5f, 0.005f)));
+			for (int i = 0; i <= samples; i++) {
+				Vector3 p = Vector3.Lerp (from, to, (float)i / samples);
+				if (Vector3.Distance (p, b.Closest (p)) < r)
+					return true;
+			}
+			return false;
+		}
+
+		static List<RaycastHit> Cast (Ray ray, float maxDistance, int layerMask)
+		{
+			List<RaycastHit> hits = new List<RaycastHit> ();
+			foreach (Collider c in ActiveColliders ()) {
+				if ((layerMask & (1 << c.gameObject.layer)) == 0)
+					continue;
+				float d;
+				if (c.Ray (ray, out d) && d <= maxDistance)
+					hits.Add (new RaycastHit { hitCollider = c, distance = d, hitPoint = ray.origin + ray.direction * d });
+			}
+			hits.Sort ((x, y) => x.distance.CompareTo (y.distance));
+			return hits;
+		}
+
+		public static RaycastHit[] RaycastAll (Ray ray, float maxDistance)
+		{
+			return Cast (ray, maxDistance, -1).ToArray ();
+		}
+
+		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			List<RaycastHit> hits = Cast (ray, maxDistance, layerMask);
+			hitInfo = hits.Count > 0 ? hits [0] : new RaycastHit ();
+			return hits.Count > 0;
+		}
+
+		internal static void Reset ()
+		{
+			contacts.Clear ();
+			previous.Clear ();
+		}
+	}
+}
