@@ -47,9 +47,11 @@ namespace Host
 			sceneName = scene;
 			Print ("Scene loaded: " + scene);
 			Action<Scene> build;
-			if (Scenes.all.TryGetValue (scene, out build))
-				build (new Scene ());
-			else
+			if (Scenes.all.TryGetValue (scene, out build)) {
+				Scene s = new Scene ();
+				build (s);
+				s.Link ();
+			} else
 				Print ("(" + scene + " is not part of this project)");
 			Engine.SceneBuilt ();
 		}

@@ -41,6 +41,20 @@ namespace Host
 	/// </summary>
 	public class Scene
 	{
+		readonly List<Action> later = new List<Action> ();
+
+		/// <summary>Runs once every part of the scene is built, to link objects that other parts make.</summary>
+		public void Later (Action link)
+		{
+			later.Add (link);
+		}
+
+		internal void Link ()
+		{
+			foreach (Action a in later)
+				a ();
+		}
+
 		GameObject Root (string name, bool rect)
 		{
 			foreach (GameObject go in Engine.objects) {

@@ -1,0 +1,15 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public enum CC_EVENTS_BATTING {
+	BATTING,
+	BATTING_BALL_SCORE,
+	CONTACT_ACCURACY,
+	CONTACT_BALL_TYPE,
+	CONTACT_MISS,
+	CONTACT_TIME,
+	PLACEMENT_RATIO,
+	PLACEMENT_TIMING,
+	PLACEMENT_TYPE
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public enum CC_EVENTS_FIXTURE {
+	CC_EVENTS_FIXTURE_FIXTURE,
+	CC_EVENTS_FIXTURE_STANDINGS,
+	STANDINGS_BUTTON_FB,
+	STANDINGS_BUTTON_FB_INVITE,
+	STANDINGS_BUTTON_FB_POST
+}

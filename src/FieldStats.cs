@@ -1,0 +1,10 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class FieldStats {
+	public int catchChances;
+	public int catches;
+	public int runOutChances;
+	public int runOuts;
+}

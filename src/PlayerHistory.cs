@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class PlayerHistory {
+	public bool autosimPurchased;
+	public bool practicePlayed;
+	public bool removeAds;
+	public int countBatting;
+	public int mom;
+	public BatStats playerBatStats;
+	public BowlStats playerBowlStats;
+	public FieldStats playerFieldStats;
+	public void calculateBatStats() {
+		throw new System.NotImplementedException ();
+	}
+	public void calculateBowlStats() {
+		throw new System.NotImplementedException ();
+	}
+}
