@@ -3,7 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class MatchSim : MonoBehaviour {
-	public static MatchSim Instance { get { throw new System.NotImplementedException (); } }
+
+	private static MatchSim instance;
+
 	public bool isTutorialOn;
 	public bool isBattingGod;
 	public bool noBall;
@@ -11,6 +13,19 @@ public class MatchSim : MonoBehaviour {
 	public int strikeEndID;
 	public UserPlayInfo userPlayInfo;
 	public GameObject CanvasActiveCardMinigame;
+
+	public MatchSim()
+	{
+		instance = this;
+	}
+
+	public static MatchSim Instance
+	{
+		get{
+			return instance;
+		}
+	}
+
 	public void SetCard() {
 		throw new System.NotImplementedException ();
 	}
