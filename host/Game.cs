@@ -35,10 +35,12 @@ namespace Host
 			get { return Engine.quitRequested; }
 		}
 
-		// Builds the named scene at once, as the first scene of a run.
+		// Builds the named scene at once, as the first scene of a run, after the objects that persist.
 		public void Start (string scene)
 		{
 			Engine.UnloadScene ();
+			if (!Engine.objects.Exists (go => go.persistent))
+				Persistent.Build (new Scene ());
 			Build (scene);
 		}
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+[System.Serializable]
 public class BatStats {
 	public int matches;
 	public int innings;
@@ -13,6 +14,6 @@ public class BatStats {
 	public int fifties;
 	public int hundreds;
 	public int best;
-	public string bestFigure;
-	public string bestFigureTeam;
+	public string bestFigure = "0";
+	public string bestFigureTeam = "";
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+[System.Serializable]
 public class BowlStats {
 	public int matches;
 	public int innings;
@@ -12,5 +13,5 @@ public class BowlStats {
 	public int fourWickets;
 	public int bestWicket;
 	public int bestRun;
-	public string bestFigureTeam;
+	public string bestFigureTeam = "";
 }

@@ -2,15 +2,49 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// The year's league: every team of the player's country meets every other team twice, once at
+/// home. The calendar holds its fixtures. weekNumber is the league week being played, from 1 to
+/// endWeek.
+/// </summary>
+[System.Serializable]
 public class League {
-	public string name;
-	public int weekNumber;
+	public string name = "National League";
+	public int weekNumber = 1;
 	public int endWeek;
-	public ArrayList standings;
-	public void setStandings() {
-		throw new System.NotImplementedException ();
+	// Boxed int team ids, top of the table first.
+	public ArrayList standings = new ArrayList();
+
+	public League() {
+		Country country = DataManager.instance.countryManager.getCountry(DataManager.instance.playerCareer.countryId);
+		for (int teamId = 0; country.getTeam(teamId) != null; teamId++) {
+			standings.Add(teamId);
+		}
+		endWeek = 2 * (standings.Count - 1);
 	}
+
+	/// <summary>
+	/// Orders the table by points, then by net run rate. Teams level on both keep their places.
+	/// </summary>
+	public void setStandings() {
+		Country country = DataManager.instance.countryManager.getCountry(DataManager.instance.playerCareer.countryId);
+		for (int i = 1; i < standings.Count; i++) {
+			int teamId = (int)standings[i];
+			Team team = country.getTeam(teamId);
+			int j = i;
+			while (j > 0 && ranksAbove(team, country.getTeam((int)standings[j - 1]))) {
+				standings[j] = standings[j - 1];
+				j--;
+			}
+			standings[j] = teamId;
+		}
+	}
+
+	bool ranksAbove(Team team, Team other) {
+		return team.points > other.points || (team.points == other.points && team.netRunRate > other.netRunRate);
+	}
+
 	public void updateWeek() {
-		throw new System.NotImplementedException ();
+		weekNumber++;
 	}
 }

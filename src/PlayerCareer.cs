@@ -2,55 +2,124 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// The player of the current career: who he plays for, his skills and forms (0 to 100), energy,
+/// money, the fans' and the team's opinion of him, and his career records.
+/// </summary>
+[System.Serializable]
 public class PlayerCareer {
-	public string name;
-	public int countryId;
-	public int nationalTeamId;
-	public int playingRole;
-	public bool playingNextMatch;
-	public float battingForm;
-	public float bowlingForm;
-	public float catchSkill;
-	public float throwSkill;
+	public string name = "Arjun Mehra";
+	public int countryId = 0;
+	public int nationalTeamId = 0;
+	// 0 batsman, 1 bowler, 2 all-rounder.
+	public int playingRole = 2;
+	public bool playingNextMatch = true;
+	public float battingForm = 50f;
+	public float bowlingForm = 50f;
+	public float catchSkill = 45f;
+	public float throwSkill = 45f;
 	public float skills;
-	public float energy;
-	public float energyReducePerGame;
-	public int nationalLeagueEarningPerMatch;
+	public float energy = 100f;
+	public float energyReducePerGame = 50f;
+	public int nationalLeagueEarningPerMatch = 50;
 	public int mom;
-	public BatStats playerBatStats;
-	public BowlStats playerBowlStats;
-	public FieldStats playerFieldStats;
+	public BatStats playerBatStats = new BatStats();
+	public BowlStats playerBowlStats = new BowlStats();
+	public FieldStats playerFieldStats = new FieldStats();
+
+	float contactSkill = 50f;
+	float placementSkill = 50f;
+	float accuracySkill = 50f;
+	float swingSkill = 50f;
+
+	int money = 500;
+	float fanRelation = 50f;
+	float teamRelation = 50f;
+
+	float batAverage, batStrikeRate;
+	float bowlAverage, bowlEconomy, bowlStrikeRate;
+
+	public PlayerCareer() {
+		setSkills();
+	}
+
 	public float getAccuracySkill() {
-		throw new System.NotImplementedException ();
+		return accuracySkill;
 	}
+
 	public float getContactSkill() {
-		throw new System.NotImplementedException ();
+		return contactSkill;
 	}
+
 	public float getPlacementSkill() {
-		throw new System.NotImplementedException ();
+		return placementSkill;
 	}
+
 	public float getSwingSkill() {
-		throw new System.NotImplementedException ();
+		return swingSkill;
 	}
+
 	public float getThrowSkill() {
-		throw new System.NotImplementedException ();
+		return throwSkill;
 	}
+
+	/// <summary>
+	/// The fans' opinion sets the pay: 1 below 25, then one more for every 25, up to 5 at 100.
+	/// </summary>
 	public int getMoneyMultiplier() {
-		throw new System.NotImplementedException ();
+		return 1 + (int)(fanRelation / 25f);
 	}
+
 	public void increaseMoney(int amount) {
-		throw new System.NotImplementedException ();
+		money += amount;
 	}
+
+	/// <summary>
+	/// skills is the mean of the six skills.
+	/// </summary>
 	public void setSkills() {
-		throw new System.NotImplementedException ();
+		skills = (contactSkill + placementSkill + accuracySkill + swingSkill + throwSkill + catchSkill) / 6f;
 	}
+
+	/// <summary>
+	/// The fans like runs at a good strike rate, wickets, and wins at home. The team likes cheap
+	/// bowling, chances taken in the field, and wins. Both stay within 0 to 100.
+	/// </summary>
 	public void setRelationsValue(float batRuns, float batSr, float bowlEconomy, int bowlWicket, int fieldingChances, int takenChances, bool wasHome, bool winner) {
-		throw new System.NotImplementedException ();
+		float fans = batRuns / 10f + bowlWicket * 2f;
+		if (batSr > 120f) {
+			fans += 1f;
+		}
+		if (winner && wasHome) {
+			fans += 2f;
+		}
+		float team = bowlWicket;
+		if (bowlEconomy > 0f && bowlEconomy < 7f) {
+			team += 1f;
+		} else if (bowlEconomy > 10f) {
+			team -= 1f;
+		}
+		team += takenChances - (fieldingChances - takenChances);
+		team += winner ? 2f : -1f;
+		fanRelation = Mathf.Max(0f, Mathf.Min(100f, fanRelation + fans));
+		teamRelation = Mathf.Max(0f, Mathf.Min(100f, teamRelation + team));
 	}
+
+	/// <summary>
+	/// Average is runs per dismissal (all runs while never out) and strike rate runs per 100 balls.
+	/// </summary>
 	public void calculateBatStats() {
-		throw new System.NotImplementedException ();
+		int outs = playerBatStats.innings - playerBatStats.notOuts;
+		batAverage = outs > 0 ? (float)playerBatStats.runs / outs : playerBatStats.runs;
+		batStrikeRate = playerBatStats.balls > 0 ? playerBatStats.runs * 100f / playerBatStats.balls : 0f;
 	}
+
+	/// <summary>
+	/// Average is runs per wicket, economy runs per six balls and strike rate balls per wicket.
+	/// </summary>
 	public void calculateBowlStats() {
-		throw new System.NotImplementedException ();
+		bowlAverage = playerBowlStats.wickets > 0 ? (float)playerBowlStats.runs / playerBowlStats.wickets : 0f;
+		bowlEconomy = playerBowlStats.balls > 0 ? playerBowlStats.runs * 6f / playerBowlStats.balls : 0f;
+		bowlStrikeRate = playerBowlStats.wickets > 0 ? (float)playerBowlStats.balls / playerBowlStats.wickets : 0f;
 	}
 }

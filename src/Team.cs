@@ -2,6 +2,11 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// One side of the player's country. The plain fields are its league record and the t-prefixed
+/// ones its tournament record. Ratings are on a 0 to 100 scale.
+/// </summary>
+[System.Serializable]
 public class Team {
 	public string name;
 	public string shortName;
