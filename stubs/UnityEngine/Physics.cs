@@ -282,7 +282,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		static Vector3 g = new Vector3 (0, -9.81f, 0);
-		static readonly HashSet<string> contacts = new HashSet<string> ();
+		static readonly HashSet<long> contacts = new HashSet<long> ();
 		static readonly Dictionary<Collider, Vector3> previous = new Dictionary<Collider, Vector3> ();
 
 		public static Vector3 gravity {
@@ -316,9 +316,14 @@ namespace UnityEngine
 				if (rb != null)
 					rb.Integrate (dt);
 			}
-			for (int i = 0; i < colliders.Count; i++) {
-				for (int j = i + 1; j < colliders.Count; j++)
-					Contact (colliders [i], colliders [j]);
+			// Only pairs with a body can touch, so each body's colliders are checked against the rest.
+			List<Collider> withBody = colliders.FindAll (c => c.body != null);
+			for (int i = 0; i < withBody.Count; i++) {
+				foreach (Collider other in colliders) {
+					if (other == withBody [i] || withBody.IndexOf (other) >= 0 && withBody.IndexOf (other) < i)
+						continue;
+					Contact (withBody [i], other);
+				}
 			}
 		}
 
@@ -336,7 +341,7 @@ namespace UnityEngine
 			bool trigger = a.isTrigger || b.isTrigger;
 			if (trigger ? ra == null && rb == null : !Moving (a) && !Moving (b))
 				return;
-			string key = a.GetHashCode () + ":" + b.GetHashCode ();
+			long key = a.GetHashCode () < b.GetHashCode () ? ((long)a.GetHashCode () << 32) | (uint)b.GetHashCode () : ((long)b.GetHashCode () << 32) | (uint)a.GetHashCode ();
 			if (!Touching (a, b)) {
 				contacts.Remove (key);
 				return;
