@@ -15,11 +15,10 @@ public class PlayListManager : MonoBehaviour {
 	public bool musicActive;
 	public AudioSource matchSimBGMusic;
 
-	// Set in the Inspector: the menu music, one source per SoundFXType in the enum's order, and the
-	// button clicks.
-	AudioSource commonBGMusic;
-	AudioSource[] fxSources;
-	AudioSource[] buttonFXSources;
+	// The menu music, one source per SoundFXType in the enum's order, and the button clicks.
+	public AudioSource commonBGMusic;
+	public AudioSource[] fxSources;
+	public AudioSource[] buttonFXSources;
 
 	AudioSource currentMusic;
 

@@ -17,13 +17,13 @@ namespace Host
 			GameObject music = s.Obj ("PlayListManager");
 			PlayListManager list = s.Add<PlayListManager> (music);
 			list.matchSimBGMusic = s.Audio (s.Obj ("PlayListManager/MatchSimBG"), 90, true);
-			Scene.Set (list, "commonBGMusic", s.Audio (s.Obj ("PlayListManager/CommonBG"), 90, true));
+			list.commonBGMusic = s.Audio (s.Obj ("PlayListManager/CommonBG"), 90, true);
 			string[] fx = System.Enum.GetNames (typeof(PlayListManager.SoundFXType));
 			AudioSource[] fxSources = new AudioSource[fx.Length];
 			for (int i = 0; i < fx.Length; i++)
 				fxSources [i] = s.Audio (s.Obj ("PlayListManager/" + fx [i]), 1);
-			Scene.Set (list, "fxSources", fxSources);
-			Scene.Set (list, "buttonFXSources", new AudioSource[] { s.Audio (s.Obj ("PlayListManager/ButtonClick"), 0.2f) });
+			list.fxSources = fxSources;
+			list.buttonFXSources = new AudioSource[] { s.Audio (s.Obj ("PlayListManager/ButtonClick"), 0.2f) };
 			music.persistent = true;
 		}
 	}
