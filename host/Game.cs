@@ -163,7 +163,8 @@ namespace Host
 			Frames (1);
 		}
 
-		// Active texts, images and buttons under a path (or the whole scene), one per line.
+		// Active texts, images, buttons and the animators' triggered states under a path (or the whole
+		// scene), one per line.
 		public List<string> Show (string path = null)
 		{
 			List<string> lines = new List<string> ();
@@ -195,6 +196,9 @@ namespace Host
 				lines.Add (path + ": button" + (button.isInteractable && button.isEnabled ? "" : " (disabled)"));
 			else if (button is Slider)
 				lines.Add (path + ": slider " + ((Slider)button).sliderValue.ToString ("0.00", CultureInfo.InvariantCulture));
+			Animator animator = go.GetComponent<Animator> ();
+			if (animator != null && animator.current != null && animator.current.trigger != null)
+				lines.Add (path + ": animator " + animator.current.state);
 			foreach (Transform child in go.transform.children.ToArray ())
 				Describe (child.gameObject, path + "/" + child.gameObject.name, lines);
 		}

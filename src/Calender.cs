@@ -74,7 +74,9 @@ public class Calender {
 
 	/// <summary>
 	/// The practice week is neither a league nor a tournament week. After it the league runs until
-	/// its last week, then the tournament.
+	/// its last week, then the tournament. Once the week's type is known its other matches are
+	/// simulated; those a saved week already played are kept as they are, so a continued game
+	/// plays them only once.
 	/// </summary>
 	public void setPlayerMatchType() {
 		leagueMatch = false;
@@ -84,6 +86,11 @@ public class Calender {
 				leagueMatch = true;
 			} else {
 				tournamentMatch = true;
+			}
+			foreach (Match match in DataManager.instance.matchManger.otherMatches) {
+				if (!match.matchPlayed) {
+					match.autoSimMatch();
+				}
 			}
 		}
 	}

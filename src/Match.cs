@@ -115,6 +115,10 @@ public class Match
 
 		float randChance =Utility.range (0, 50, 50, 100, ratingDiff);
 
+		// The winner's per-ball run rate less the loser's, taken while home still holds the higher
+		// score. For example, 160/120 − 140/120 ≈ 0.167.
+		float val = (this.homeRunsScored / this.homeOversPlayed) - (this.awayRunsScored / this.awayOversPlayed);
+
 		// A roll of 0–99 above randChance flips the winner. All innings values are swapped so the
 		// winner still holds the higher score.
 		if(UnityEngine.Random.Range(0,100)>randChance)
@@ -128,9 +132,7 @@ public class Match
 		}
 			
 		this.setMatchResult ();
-		// Per-ball run-rate difference. For example, 160/120 − 140/120 ≈ 0.167. Only league or
-		// tournament rates change; with neither flag set, none change.
-		float val = (this.homeRunsScored / this.homeOversPlayed) - (this.awayRunsScored / this.awayOversPlayed);
+		// Only league or tournament rates change; with neither flag set, none change.
 
 		if (DataManager.instance.calender.leagueMatch) {
 			if (this.isHomeWinner) {

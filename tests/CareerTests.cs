@@ -133,8 +133,8 @@ namespace Tests
 				}
 				Country country = d.countryManager.getCountry (0);
 				int winner1 = (int)t2.g1Standings [2], winner2 = (int)t2.g2Standings [1];
-				country.getTeam (winner1).tPoints = 4;
-				country.getTeam (winner2).tPoints = 4;
+				country.getTeam (winner1).tPoints = 10;
+				country.getTeam (winner2).tPoints = 10;
 				EndWeek (d);
 				Assert.Equal (t2.endWeek, t2.weekNumber);
 				Match final = (Match)((ArrayList)t2.tournamentFixture [t2.tournamentFixture.Count - 1]) [0];
