@@ -63,6 +63,10 @@ public class Cards {
 		return activeCardCounts[(int)card];
 	}
 
+	public void addActiveCard(ActiveCards card) {
+		activeCardCounts[(int)card]++;
+	}
+
 	public int getMatchCardCount(MatchCards card) {
 		return matchCardCounts[(int)card];
 	}

@@ -23,6 +23,8 @@ public class PlayerCareer {
 	public float energyReducePerGame = 50f;
 	public int nationalLeagueEarningPerMatch = 50;
 	public int mom;
+	// Won with man-of-the-match awards, to be spent on skills.
+	public int skillPoints;
 	public BatStats playerBatStats = new BatStats();
 	public BowlStats playerBowlStats = new BowlStats();
 	public FieldStats playerFieldStats = new FieldStats();
