@@ -184,11 +184,14 @@ namespace Tests
 				m.setMatchResult ();
 				Show (h, "Standings", 1);
 				Assert.Equal ("National League", Text (h, "Canvas/leagueName"));
+				// The week's other matches were simulated too, so the player's row is found by its rank.
 				string mine = d.countryManager.getCountry (0).getTeam (d.playerCareer.nationalTeamId).shortName;
-				Assert.Equal (mine, Text (h, "Canvas/table/row1/texts/team"));
-				Assert.Equal ("2", Text (h, "Canvas/table/row1/texts/points"));
-				Assert.Equal (new Color (0.94f, 0.95f, 0.42f, 1), h.game.Find<Text> ("Canvas/table/row1/texts/team").color);
-				Assert.Equal (Color.white, h.game.Find<Text> ("Canvas/table/row2/texts/team").color);
+				int rank = d.calender.playerCurrentLeague.standings.IndexOf (d.playerCareer.nationalTeamId) + 1;
+				string row = "Canvas/table/row" + rank + "/texts/";
+				Assert.Equal (mine, Text (h, row + "team"));
+				Assert.Equal ("2", Text (h, row + "points"));
+				Assert.Equal (new Color (0.94f, 0.95f, 0.42f, 1), h.game.Find<Text> (row + "team").color);
+				Assert.Equal (Color.white, h.game.Find<Text> ("Canvas/table/row" + (rank == 1 ? 2 : 1) + "/texts/team").color);
 				Assert.False (h.game.Find ("Canvas/backBtn").activeSelf || h.game.Find ("Canvas/fixtureList").activeSelf);
 
 				int week = d.calender.weekNumber;
@@ -242,7 +245,7 @@ namespace Tests
 				d.playerCareer.mom = 1;
 				League league = d.calender.playerCurrentLeague;
 				league.weekNumber = league.endWeek;
-				d.countryManager.getCountry (0).getTeam (4).points = 2;
+				d.countryManager.getCountry (0).getTeam (4).points = 20;
 				// Every fifth match the rate-us panel stands in for continue until it is closed.
 				d.playerCareer.playerBatStats.matches = 5;
 				Show (h, "Standings", 1);
