@@ -2,20 +2,44 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// Tasks and helpers shared by the minigames. Each task triggers its own event as its last step,
+/// so it can be waited on with routine.runTask(task, event).
+/// </summary>
 public class CCUtility : MonoBehaviour {
-	public static CCUtility Instance { get { throw new System.NotImplementedException (); } }
+
+	private static CCUtility instance;
+
+	public RoutineEvent eventCommon = new RoutineEvent();
+	public RoutineEvent eventBallReset = new RoutineEvent();
+	public RoutineEvent eventBallTrailReset = new RoutineEvent();
+	public RoutineEvent eventAIHitBallForRun = new RoutineEvent();
+
+	public CCUtility() {
+		instance = this;
+	}
+
+	public static CCUtility Instance {
+		get {
+			return instance;
+		}
+	}
+
 	public static Vector3 RotatePointAroundPivot(Vector3 point, Vector3 pivot, Quaternion angle) {
-		throw new System.NotImplementedException ();
+		return angle * (point - pivot) + pivot;
 	}
-	public RoutineEvent eventCommon;
-	public RoutineEvent eventBallReset;
-	public RoutineEvent eventBallTrailReset;
-	public RoutineEvent eventAIHitBallForRun;
+
+	/// <summary>
+	/// Waits one frame. Polling loops also run it without an event.
+	/// </summary>
 	public IEnumerator skipFrame() {
-		throw new System.NotImplementedException ();
+		yield return new WaitForEndOfFrame();
+		eventCommon.trigger();
 	}
+
 	public IEnumerator delay(float seconds) {
-		throw new System.NotImplementedException ();
+		yield return new WaitForSeconds(seconds);
+		eventCommon.trigger();
 	}
 	public IEnumerator resetBall() {
 		throw new System.NotImplementedException ();
@@ -44,7 +68,67 @@ public class CCUtility : MonoBehaviour {
 	public float calcShotAngle(Vector3 batPos, Vector3 target) {
 		throw new System.NotImplementedException ();
 	}
+
+	/// <summary>
+	/// The angle the batting camera turns to, so that a shot to the screen centre goes where the
+	/// simulated result of the ball would. Angles are seen from the camera's start position: 0 is
+	/// straight down the ground, positive towards the off side, negative towards the leg side.
+	/// Fours, sixes and the gap finder's 7 go into the middle of the widest gap between fielders
+	/// (a boundary anywhere in the middle half of it). A wicket goes straight at a fielder, and
+	/// 0 to 3 runs go at a fielder, moved towards his neighbour by an eighth of the gap per run.
+	/// The wicketkeeper is left out.
+	/// </summary>
 	public float decideBattingPlacement(int autoSimScore, Vector3 cameraPosition) {
-		throw new System.NotImplementedException ();
+		List<float> angles = new List<float>();
+		foreach (Fielder f in FindObjectsOfType<Fielder>()) {
+			if (f.transform == CommonInfo.Instance.wicketKeeper) {
+				continue;
+			}
+			Vector3 d = f.transform.position - cameraPosition;
+			angles.Add(Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg);
+		}
+		if (angles.Count == 0) {
+			return 0;
+		}
+		angles.Sort();
+
+		// gaps[i] runs from angles[i] to the next fielder round the circle.
+		float[] gaps = new float[angles.Count];
+		for (int i = 0; i < angles.Count; i++) {
+			gaps[i] = i + 1 < angles.Count ? angles[i + 1] - angles[i] : angles[0] + 360 - angles[i];
+		}
+
+		float angle;
+		if (autoSimScore == 4 || autoSimScore == 6 || autoSimScore == 7) {
+			int widest = 0;
+			for (int i = 1; i < gaps.Length; i++) {
+				if (gaps[i] > gaps[widest]) {
+					widest = i;
+				}
+			}
+			float share = autoSimScore == 7 ? 0.5f : Random.Range(0.25f, 0.75f);
+			angle = angles[widest] + gaps[widest] * share;
+		}
+		else {
+			int target = Random.Range(0, angles.Count);
+			angle = angles[target];
+			if (autoSimScore > 0) {
+				float runs = Mathf.Min(3, autoSimScore);
+				if (Random.Range(0, 100) < 50) {
+					angle += gaps[target] * runs / 8f;
+				}
+				else {
+					angle -= gaps[(target + angles.Count - 1) % angles.Count] * runs / 8f;
+				}
+			}
+		}
+
+		if (angle > 180) {
+			angle -= 360;
+		}
+		else if (angle <= -180) {
+			angle += 360;
+		}
+		return angle;
 	}
 }

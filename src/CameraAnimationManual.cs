@@ -2,23 +2,100 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// Moves a camera container by hand. rotateTo turns it about the vertical axis to a heading over a
+/// time that shrinks with speed, and rotateDone ends the turn, when it arrives or when a caller
+/// sets it. zoomOut slides it along a direction over a time.
+/// </summary>
 public class CameraAnimationManual : MonoBehaviour {
 	public bool rotateDone;
+
+	// Seconds a turn takes at speed 1.
+	float rotationTime = 10.0f;
+
+	GameObject rotating;
+	float startHeading;
+	float turn;
+	float turnDuration;
+	float turnTime;
+
+	GameObject zooming;
+	Vector3 zoomStart;
+	Vector3 zoomOffset;
+	float zoomDuration;
+	float zoomTime;
+
+	void Update () {
+		if (rotating != null && !rotateDone) {
+			turnTime += Time.deltaTime;
+			float progress = getRotationProgress();
+			rotating.transform.rotation = Quaternion.Euler(0, startHeading + turn * progress, 0);
+			if (progress >= 1) {
+				rotateDone = true;
+			}
+		}
+		if (zooming != null) {
+			zoomTime += Time.deltaTime;
+			float progress = Mathf.Min(1, zoomTime / zoomDuration);
+			zooming.transform.position = zoomStart + zoomOffset * progress;
+			if (progress >= 1) {
+				zooming = null;
+			}
+		}
+	}
+
+	/// <summary>
+	/// 0 when the turn starts, 1 when it is complete. It keeps its value once the turn is ended early.
+	/// </summary>
 	public float getRotationProgress() {
-		throw new System.NotImplementedException ();
+		if (turnDuration <= 0) {
+			return 0;
+		}
+		return Mathf.Min(1, turnTime / turnDuration);
 	}
+
+	/// <summary>
+	/// Turns cameraContainer by the shorter way to the heading angle, in degrees from the world's
+	/// forward axis, taking rotationTime / speed seconds. x is always 0.
+	/// </summary>
 	public void rotateTo(GameObject cameraContainer, float angle, float speed, int x) {
-		throw new System.NotImplementedException ();
+		Vector3 forward = cameraContainer.transform.forward;
+		startHeading = Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
+		turn = angle - startHeading;
+		while (turn > 180) {
+			turn -= 360;
+		}
+		while (turn < -180) {
+			turn += 360;
+		}
+		rotating = cameraContainer;
+		turnDuration = rotationTime / speed;
+		turnTime = 0;
+		rotateDone = false;
 	}
+
 	public void zoomOut(GameObject target, Vector3 direction, float time) {
-		throw new System.NotImplementedException ();
+		zoomOut(target, direction, time, 1);
 	}
+
+	/// <summary>
+	/// Moves target by direction * extra over time seconds.
+	/// </summary>
 	public void zoomOut(GameObject target, Vector3 direction, float time, float extra) {
-		throw new System.NotImplementedException ();
+		zooming = target;
+		zoomStart = target.transform.position;
+		zoomOffset = direction * extra;
+		zoomDuration = time;
+		zoomTime = 0;
 	}
+
+	/// <summary>
+	/// Stops the zoom where it is.
+	/// </summary>
 	public void cancelZoom() {
-		throw new System.NotImplementedException ();
+		zooming = null;
 	}
+
 	public void followFielderFromBehind(GameObject camera, Fielder fielder, float distanceFromFielder, float angleDeviation, Vector3 offset) {
 		throw new System.NotImplementedException ();
 	}

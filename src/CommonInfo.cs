@@ -2,8 +2,13 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// The match field's shared places and players, for the minigames to read.
+/// </summary>
 public class CommonInfo : MonoBehaviour {
-	public static CommonInfo Instance { get { throw new System.NotImplementedException (); } }
+
+	private static CommonInfo instance;
+
 	public Transform batPos;
 	public Transform bowlPos;
 	public Transform boundaryPos;
@@ -18,5 +23,16 @@ public class CommonInfo : MonoBehaviour {
 	public Transform bowler;
 	public Transform wicketKeeper;
 	public GameObject debugMarker;
+
 	public enum ShotType { STRAIGHT, OFF, LEG }
+
+	public CommonInfo() {
+		instance = this;
+	}
+
+	public static CommonInfo Instance {
+		get {
+			return instance;
+		}
+	}
 }

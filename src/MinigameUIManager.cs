@@ -2,9 +2,25 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// The minigame's own panel. It is hidden once the contact phase begins and shown again by
+/// whoever starts the next minigame.
+/// </summary>
 public class MinigameUIManager : MonoBehaviour {
-	public static MinigameUIManager Instance { get { throw new System.NotImplementedException (); } }
+
+	private static MinigameUIManager instance;
+
+	public MinigameUIManager() {
+		instance = this;
+	}
+
+	public static MinigameUIManager Instance {
+		get {
+			return instance;
+		}
+	}
+
 	public void hideMinigameUI() {
-		throw new System.NotImplementedException ();
+		gameObject.SetActive(false);
 	}
 }

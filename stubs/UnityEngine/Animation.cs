@@ -104,9 +104,11 @@ namespace UnityEngine
 				Start (name);
 		}
 
+		// A clip whose trigger is written "name=value" starts when the int is set to that value.
 		public void SetInteger (string name, int value)
 		{
 			parameters [name] = value;
+			Start (name + "=" + value);
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex)

@@ -324,6 +324,16 @@ namespace UnityEngine
 			return (float)Math.Acos (f);
 		}
 
+		public static float Atan2 (float y, float x)
+		{
+			return (float)Math.Atan2 (y, x);
+		}
+
+		public static float Sqrt (float f)
+		{
+			return (float)Math.Sqrt (f);
+		}
+
 		public static float Round (float f)
 		{
 			return (float)Math.Round (f, MidpointRounding.ToEven);

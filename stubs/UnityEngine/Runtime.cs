@@ -19,6 +19,10 @@ namespace UnityEngine
 			get { return scale; }
 			set { scale = value; }
 		}
+
+		public static float fixedDeltaTime {
+			get { return Engine.FixedStep; }
+		}
 	}
 
 	public enum KeyCode

@@ -91,7 +91,7 @@ namespace UnityEngine
 			return children [index];
 		}
 
-		internal int childCount {
+		public int childCount {
 			get { return children.Count; }
 		}
 
