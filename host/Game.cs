@@ -128,7 +128,8 @@ namespace Host
 			Frames (1);
 		}
 
-		// A button's onClick: the public method on a script of the object at that path.
+		// A button's onClick: the public method on a script of the object at that path, or else of its
+		// nearest parent that has it (a button wired to the script of the panel that holds it).
 		public void Click (string path, string method, params string[] args)
 		{
 			GameObject go = Find (path);
@@ -141,7 +142,10 @@ namespace Host
 				Print ("click: " + path + " is not interactable");
 				return;
 			}
-			foreach (Component c in go.components) {
+			List<Component> scripts = new List<Component> ();
+			for (Transform t = go.transform; t != null; t = t.parent)
+				scripts.AddRange (t.gameObject.components);
+			foreach (Component c in scripts) {
 				MethodInfo m = c.GetType ().GetMethod (method, BindingFlags.Public | BindingFlags.Instance);
 				if (m == null || m.GetParameters ().Length != args.Length)
 					continue;

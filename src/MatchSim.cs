@@ -26,14 +26,34 @@ public class MatchSim : MonoBehaviour {
 		}
 	}
 
+	private Cards.MatchCards matchCard;
+	// Speed of the simulated balls, from AutoSimControl's mode.
+	private float simSpeed = 1f;
+	private static float[] simSpeeds = { 1f, 2f, 3f };
+
+	//this function takes the match card the card screen holds now
 	public void SetCard() {
-		throw new System.NotImplementedException ();
+		matchCard = page1Script.Instance.GetSelectedMatchCard ();
 	}
+
+	//this function applies the auto-sim mode to the speed of the simulated balls, or goes back to normal speed
 	public void setSimSpeed(bool value) {
-		throw new System.NotImplementedException ();
+		if (value) {
+			simSpeed = simSpeeds [AutoSimControl.Instance.mode];
+		} else {
+			simSpeed = 1f;
+		}
+		Debug.Log ("sim speed=" + simSpeed);
 	}
+
+	//this function uses up the chosen cards, puts them in effect for the match and closes the card screen
 	public void onContinueCardSelection() {
-		throw new System.NotImplementedException ();
+		Cards.ActiveCards activeCard = Cards.ActiveCards.NONE;
+		if (activeCardUse) {
+			activeCard = page1Script.Instance.GetSelectedActiveCard ();
+		}
+		new CardEffect (matchCard, activeCard);
+		page1Script.Instance.gameObject.SetActive (false);
 	}
 	[System.Serializable]
 	public class UserPlayInfo {
