@@ -26,6 +26,14 @@ public class MatchSim : MonoBehaviour {
 		}
 	}
 
+	void Awake()
+	{
+		// The practice match, played until its result screen sets PracticePlayed, is the tutorial.
+		// Its batting starts in god mode, which TutorialV1.battingCompleteRoutine ends.
+		isTutorialOn = !DataManager.instance.calender.PracticePlayed;
+		isBattingGod = isTutorialOn;
+	}
+
 	public void SetCard() {
 		throw new System.NotImplementedException ();
 	}
