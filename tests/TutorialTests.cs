@@ -10,7 +10,6 @@ namespace Tests
 		static Harness Practice ()
 		{
 			Harness h = new Harness ();
-			DataManager.instance = new DataManager { calender = new Calender (), playerHistory = new PlayerHistory () };
 			h.game.Start ("Match");
 			h.game.Frames (1);
 			return h;
