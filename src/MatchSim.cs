@@ -31,6 +31,14 @@ public class MatchSim : MonoBehaviour {
 	private float simSpeed = 1f;
 	private static float[] simSpeeds = { 1f, 2f, 3f };
 
+	void Awake()
+	{
+		// The practice match, played until its result screen sets PracticePlayed, is the tutorial.
+		// Its batting starts in god mode, which TutorialV1.battingCompleteRoutine ends.
+		isTutorialOn = !DataManager.instance.calender.PracticePlayed;
+		isBattingGod = isTutorialOn;
+	}
+
 	//this function takes the match card the card screen holds now
 	public void SetCard() {
 		matchCard = page1Script.Instance.GetSelectedMatchCard ();
