@@ -41,14 +41,43 @@ public class CCUtility : MonoBehaviour {
 		yield return new WaitForSeconds(seconds);
 		eventCommon.trigger();
 	}
+	/// <summary>
+	/// Stops the ball and triggers eventBallReset once it is still.
+	/// </summary>
 	public IEnumerator resetBall() {
-		throw new System.NotImplementedException ();
+		yield return StartCoroutine(Ball.Instance.reset());
+		eventBallReset.trigger();
 	}
 	public IEnumerator BallTrailReset(Vector3 position, float trailTime) {
 		throw new System.NotImplementedException ();
 	}
+	/// <summary>
+	/// The batsman's hit of a replayed ball, from the bat in a random direction and at the time scale
+	/// given: a six lands beyond the boundary, a four reaches it, anything else lands inside the
+	/// inner circle. The impulse lands the ball there under Physics.gravity after the flight time.
+	/// </summary>
 	public IEnumerator AIHitBallForRun(int run, float timeScale) {
-		throw new System.NotImplementedException ();
+		Time.timeScale = timeScale;
+		Vector3 centre = CommonInfo.Instance.fieldCenter.position;
+		Vector3 bat = Ball.Instance.transform.position;
+		float reach;
+		float flight;
+		if (run == 6) {
+			reach = Vector3.Distance(centre, CommonInfo.Instance.boundaryPos.position) * 1.15f;
+			flight = 3f;
+		} else if (run == 4) {
+			reach = Vector3.Distance(centre, CommonInfo.Instance.boundaryPos.position);
+			flight = 1.5f;
+		} else {
+			reach = Vector3.Distance(centre, CommonInfo.Instance.innerCircle.position) * Random.Range(0.3f, 1f);
+			flight = 1.5f;
+		}
+		Vector3 target = centre + Quaternion.Euler(0f, Random.Range(0f, 360f), 0f) * new Vector3(0f, 0f, reach);
+		target.y = centre.y;
+		Rigidbody body = Ball.Instance.rigidbody;
+		body.AddForce(body.mass * ((target - bat) - 0.5f * Physics.gravity * flight * flight) / flight, ForceMode.Impulse);
+		yield return new WaitForFixedUpdate();
+		eventAIHitBallForRun.trigger();
 	}
 	public Vector3 getRandomPoint(int startAngle, int endAngle, float rangeDeg, float rangeMag) {
 		throw new System.NotImplementedException ();

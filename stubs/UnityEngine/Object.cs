@@ -25,6 +25,33 @@ namespace UnityEngine
 			return !ReferenceEquals (o, null) && !o.destroyed;
 		}
 
+		// As in Unity, an object whose scene has ended compares equal to null.
+		public static bool operator == (Object a, Object b)
+		{
+			if (ReferenceEquals (a, b))
+				return true;
+			if (ReferenceEquals (b, null))
+				return a.destroyed;
+			if (ReferenceEquals (a, null))
+				return b.destroyed;
+			return false;
+		}
+
+		public static bool operator != (Object a, Object b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals (object other)
+		{
+			return ReferenceEquals (this, other);
+		}
+
+		public override int GetHashCode ()
+		{
+			return base.GetHashCode ();
+		}
+
 		public static T[] FindObjectsOfType<T> () where T : Object
 		{
 			return (T[])FindObjectsOfType (typeof(T));
