@@ -64,7 +64,7 @@ public class MatchSim : MonoBehaviour {
 		new CardEffect (matchCard, activeCard);
 		page1Script.Instance.gameObject.SetActive (false);
 
-		routine = new Routine (this);
+		Routine routine = new Routine (this);
 		routine.Flow = flowMatch (routine);
 		routine.startRoutine ();
 	}
@@ -96,7 +96,6 @@ public class MatchSim : MonoBehaviour {
 	static int runOutShare = 15;
 	static int fielders = 10;
 
-	Routine routine;
 	Match match;
 	Country country;
 	int playerTeam;
@@ -119,9 +118,10 @@ public class MatchSim : MonoBehaviour {
 		country = DataManager.instance.countryManager.getCountry (career.countryId);
 		playerTeam = career.nationalTeamId;
 		playerPlays = career.playingNextMatch;
+		playerRole = career.playingRole;
 		allTurns = matchCard == Cards.MatchCards.ALL_TURN_PLAY;
 		// The practice match starts with the batting tutorial, so there the player opens.
-		playerBatPosition = allTurns || isTutorialOn ? 0 : battingPositions [career.playingRole];
+		playerBatPosition = allTurns || isTutorialOn ? 0 : battingPositions [playerRole];
 
 		userPlayInfo = new UserPlayInfo ();
 		userPlayInfo.battingForm = formOfTheDay (career.battingForm);
@@ -130,9 +130,7 @@ public class MatchSim : MonoBehaviour {
 		bestOtherPoints [match.homeTeamId] = 0;
 		bestOtherPoints [match.awayTeamId] = 0;
 
-		playerRole = career.playingRole;
-		int role = playerRole;
-		MGObjectives.Instance.addObjective (MGObjectives.CCObjectTypes.Batting, new CCObjective ("Score " + objectiveRuns [role] + " runs", objectiveRuns [role], 0, 0, textObjectives [0]));
+		MGObjectives.Instance.addObjective (MGObjectives.CCObjectTypes.Batting, new CCObjective ("Score " + objectiveRuns [playerRole] + " runs", objectiveRuns [playerRole], 0, 0, textObjectives [0]));
 		MGObjectives.Instance.addObjective (MGObjectives.CCObjectTypes.Batting, new CCObjective ("Hit a six", 0, 0, 1, textObjectives [1]));
 
 		textNarrative.text = teamName (match.homeTeamId) + " v " + teamName (match.awayTeamId);
@@ -189,6 +187,7 @@ public class MatchSim : MonoBehaviour {
 		textNarrative.text = innings == 0 ? teamName (battingTeam) + " batting" : teamName (battingTeam) + " need " + target + " to win";
 		AudioManagerTest.getInstance ().playTransition (innings);
 		AudioManagerTest.getInstance ().inningsStart ();
+		yield return new WaitForSeconds (announceTime);
 
 		while (balls < match.totalBallsToSim && wickets < 10 && (target == 0 || runs < target)) {
 			int over = balls / 6;
@@ -315,6 +314,10 @@ public class MatchSim : MonoBehaviour {
 				balls++;
 			}
 			setScore (battingTeam, runs, wickets, balls);
+			textNarrative.text = teamName (battingTeam) + " " + runs + "/" + wickets + " (" + balls / 6 + "." + balls % 6 + ")";
+			if (target > 0) {
+				textNarrative.text += " need " + (target - runs) + " off " + (match.totalBallsToSim - balls);
+			}
 			Debug.Log ("Ball " + over + "." + (balls - over * 6) + " " + teamName (battingTeam) + ": " + result + " (#" + strikeEndID + " facing, " + how + ") " + runs + "/" + wickets);
 
 			if (extras == 0 && balls % 6 == 0) {
