@@ -1,5 +1,7 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +9,152 @@ namespace Tests
 {
 	public class BattingTests
 	{
+		// The Match scene with a league match under way outside the tutorial, no card in use, and the minigame canvas
+		// shown, as MatchSim leaves them before a batting ball.
+		static RoutinePlacement StartBatting (Harness h)
+		{
+			// Ball keeps the first ball it meets; in Unity the previous test's destroyed ball would compare equal to null.
+			typeof(Ball).GetField ("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, null);
+			h.game.Start ("Match");
+			h.game.Frames (1);
+			MatchSim sim = h.game.Find<MatchSim> ("Matchsim");
+			sim.isTutorialOn = false;
+			sim.isBattingGod = false;
+			DataManager.instance.calender.setPlayersWeeklyMatches ();
+			sim.userPlayInfo = new MatchSim.UserPlayInfo { battingForm = 50 };
+			DataManager.instance.matchManger.playerMatch.userPlayInfo = sim.userPlayInfo;
+			new CardEffect (Cards.MatchCards.NONE, Cards.ActiveCards.NONE);
+			h.game.Find ("CanvasMinigame").SetActive (true);
+			return h.game.Find<RoutinePlacement> ("Batting");
+		}
+
+		static IEnumerator Then (Routine r, IEnumerator flow, List<string> steps, string step)
+		{
+			yield return r.runFlow (flow);
+			steps.Add (step);
+		}
+
+		static void WaitUntil (Harness h, Func<bool> condition, float seconds)
+		{
+			for (int i = 0; i < seconds * 10 && !condition (); i++)
+				h.game.Frames (6);
+			Assert.True (condition ());
+		}
+
+		[Fact]
+		public void ABallTappedHighAndSweptThroughItsCentreGoesForABoundaryWithItsIllustration ()
+		{
+			using (Harness h = new Harness ()) {
+				UnityEngine.Random.generator = new System.Random (3);
+				RoutinePlacement rp = StartBatting (h);
+				Routine r = new Routine (h.game.Find<MatchSim> ("Matchsim"));
+				List<string> steps = new List<string> ();
+				r.Flow = Then (r, rp.Flow (r.SubRoutine, 6, h.game.Find ("CanvasMinigame")), steps, "ball over");
+				r.startRoutine ();
+
+				// The camera turns towards the widest gap; the shot is placed high on the screen as it gets there.
+				CameraAnimationManual turn = h.game.Find<CameraAnimationManual> ("CameraBatting");
+				GameObject placement = h.game.Find ("CanvasMinigame/Batting/Placement");
+				WaitUntil (h, () => placement.activeInHierarchy && turn.getRotationProgress () > 0.9f, 20);
+				h.game.Tap (640, 600);
+
+				GameObject ball3D = h.game.Find ("CameraBatting/MainCamera/PlacementCanvas/Ball3D");
+				WaitUntil (h, () => ball3D.activeInHierarchy, 3);
+				h.game.Wait (0.3f);
+				Vector3 circle = h.game.Find ("CanvasMinigame/Batting/Contact").transform.position;
+				h.game.Drag (circle.x - 150, circle.y, circle.x + 150, circle.y, 0.25f);
+
+				List<string> shown = new List<string> ();
+				WaitUntil (h, () => {
+					shown.AddRange (h.game.Show ("Illustration/RenderCamera/TextHolder"));
+					return steps.Count > 0;
+				}, 30);
+				Assert.True (rp.runLastBall == 6 || rp.runLastBall == 4, "runLastBall " + rp.runLastBall);
+				Assert.Equal (rp.runLastBall, rp.totalRun);
+				Assert.Equal (0, rp.totalWicket);
+				Assert.Contains ("Illustration/RenderCamera/TextHolder/" + (rp.runLastBall == 6 ? "SixText: \"SIX!\"" : "FourText: \"FOUR!\""), shown);
+				Assert.False (h.game.Find ("CanvasMinigame").activeSelf);
+				Assert.Equal (1, Time.timeScale);
+			}
+		}
+
+		[Fact]
+		public void DeclareRunTakesAMissThenTheStumpsThenAFielderThenSixOrFour ()
+		{
+			using (Harness h = new Harness ()) {
+				RoutinePlacement rp = StartBatting (h);
+				DataManager.instance.playerCareer.playerBatStats.matches = 0;
+				rp.missed = true;
+				CollisionStump.collidedStumps = true;
+				Fielder.FielderCollided = true;
+				Fielder.caughtBall = true;
+				Ball.Instance.isOnAir = true;
+				Batsman.rbwScore = 2;
+
+				// Under five matches a played-and-missed ball is never out.
+				rp.declareRun ();
+				Assert.Equal (0, rp.runLastBall);
+				Assert.Equal ("Played & Missed", rp.textRun.text);
+				rp.missed = false;
+				rp.declareRun ();
+				Assert.Equal (-1, rp.runLastBall);
+				Assert.Equal ("Bold Out!", rp.textRun.text);
+				CollisionStump.collidedStumps = false;
+				rp.declareRun ();
+				Assert.Equal ("Catch Out!", rp.textRun.text);
+				Fielder.caughtBall = false;
+				rp.declareRun ();
+				Assert.Equal (2, rp.runLastBall);
+				Assert.Equal ("Two Runs", rp.textRun.text);
+				Fielder.FielderCollided = false;
+				rp.declareRun ();
+				Assert.Equal (6, rp.runLastBall);
+				Ball.Instance.isOnAir = false;
+				rp.declareRun ();
+				Assert.Equal (4, rp.runLastBall);
+				Assert.Equal ("FOUR", rp.textRun.text);
+				Assert.Equal (2, rp.totalWicket);
+				Assert.Equal (12, rp.totalRun);
+
+				// From 45 matches on, 35 misses in a hundred are out.
+				DataManager.instance.playerCareer.playerBatStats.matches = 45;
+				rp.missed = true;
+				int outs = 0;
+				for (int i = 0; i < 400; i++) {
+					rp.declareRun ();
+					if (rp.runLastBall == -1)
+						outs++;
+				}
+				Assert.InRange (outs, 100, 180);
+			}
+		}
+
+		[Fact]
+		public void ContactAccuracyIsFullInsideThePerfectShareAndFallsToNothingAtTheRim ()
+		{
+			using (Harness h = new Harness ()) {
+				StartBatting (h);
+				ContactListener contact = h.game.Find<ContactListener> ("CanvasMinigame/Batting/Contact");
+				MethodInfo perf = typeof(ContactListener).GetMethod ("calculatePerformance", BindingFlags.NonPublic | BindingFlags.Instance);
+				Func<float, float> accuracy = d => (float)perf.Invoke (contact, new object[] { d });
+				float radius = contact.GetComponent<CircleCollider2D> ().radius;
+
+				// Contact skill 50 with both forms at 100 makes the perfect share 0.06 of the radius.
+				DataManager.instance.playerCareer.battingForm = 100;
+				DataManager.instance.matchManger.playerMatch.userPlayInfo.battingForm = 100;
+				Assert.Equal (50, DataManager.instance.playerCareer.getContactSkill ());
+				Assert.Equal (100, accuracy (0));
+				Assert.Equal (100, accuracy (radius * 0.06f));
+				Assert.Equal (50, accuracy (radius * 0.53f), 3);
+				Assert.Equal (0, accuracy (radius));
+				Assert.Equal (0, accuracy (radius * 1.5f));
+
+				new CardEffect (Cards.MatchCards.NONE, Cards.ActiveCards.CONTACT_BOOST_BATTING);
+				Assert.Equal (100, accuracy (radius));
+				new CardEffect (Cards.MatchCards.NONE, Cards.ActiveCards.NONE);
+			}
+		}
+
 		static IEnumerator TriggerAtOnce (RoutineEvent e)
 		{
 			e.trigger ();

@@ -167,7 +167,7 @@ namespace Host
 			return go;
 		}
 
-		// A fielder's capsule reaches 2.2 m up. It also reaches 4 m down: the stand-in's ground does not stop the ball,
+		// A fielder's capsule reaches 2.2 m up. It also reaches 10 m down: the stand-in's ground does not stop the ball,
 		// so a ball that has come down runs on below the surface, and the fielder must still be able to take it.
 		static void FielderBody (Scene s, GameObject go)
 		{
@@ -176,8 +176,8 @@ namespace Host
 			agent.agentSpeed = 6.5f;
 			agent.agentAcceleration = 10;
 			agent.stopping = 0.1f;
-			Collider c = s.Capsule (go, 0.5f, 6.2f);
-			c.center = new Vector3 (0, -0.9f, 0);
+			Collider c = s.Capsule (go, 0.5f, 12.2f);
+			c.center = new Vector3 (0, -3.9f, 0);
 		}
 
 		static GameObject Fielder (Scene s, string name, float x, float z)
