@@ -42,9 +42,10 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ABallTappedHighAndSweptThroughItsCentreGoesForABoundaryWithItsIllustration ()
+		public void ABallTappedHighAndSweptThroughItsCentreGoesForABoundaryWithItsIllustrationAndSounds ()
 		{
 			using (Harness h = new Harness ()) {
+				System.IO.File.WriteAllText (System.IO.Path.Combine (h.folder, "PlayerPrefs.txt"), "soundState=On\n");
 				UnityEngine.Random.generator = new System.Random (3);
 				RoutinePlacement rp = StartBatting (h);
 				Routine r = new Routine (h.game.Find<MatchSim> ("Matchsim"));
@@ -65,14 +66,21 @@ namespace Tests
 				h.game.Drag (circle.x - 150, circle.y, circle.x + 150, circle.y, 0.25f);
 
 				List<string> shown = new List<string> ();
+				AudioSource boundary = h.game.Find<AudioSource> ("AudioManager/Boundary");
+				AudioSource[] cues = { h.game.Find<AudioSource> ("AudioManager/IllustrationStart0"), h.game.Find<AudioSource> ("AudioManager/IllustrationStart1") };
+				bool rope = false, cue = false;
 				WaitUntil (h, () => {
 					shown.AddRange (h.game.Show ("Illustration/RenderCamera/TextHolder"));
+					rope |= boundary.isPlaying;
+					cue |= cues [0].isPlaying || cues [1].isPlaying;
 					return steps.Count > 0;
 				}, 30);
 				Assert.True (rp.runLastBall == 6 || rp.runLastBall == 4, "runLastBall " + rp.runLastBall);
 				Assert.Equal (rp.runLastBall, rp.totalRun);
 				Assert.Equal (0, rp.totalWicket);
 				Assert.Contains ("Illustration/RenderCamera/TextHolder/" + (rp.runLastBall == 6 ? "SixText: \"SIX!\"" : "FourText: \"FOUR!\""), shown);
+				Assert.True (rope);
+				Assert.True (cue);
 				Assert.False (h.game.Find ("CanvasMinigame").activeSelf);
 				Assert.Equal (1, Time.timeScale);
 			}
