@@ -67,6 +67,17 @@ public class Cards {
 		activeCardCounts[(int)card]++;
 	}
 
+	// Taking a card into a match uses one up; with none held there is nothing to use.
+	public void useActiveCard(ActiveCards card) {
+		if (activeCardCounts[(int)card] > 0)
+			activeCardCounts[(int)card]--;
+	}
+
+	public void useMatchCard(MatchCards card) {
+		if (matchCardCounts[(int)card] > 0)
+			matchCardCounts[(int)card]--;
+	}
+
 	public int getMatchCardCount(MatchCards card) {
 		return matchCardCounts[(int)card];
 	}

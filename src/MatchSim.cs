@@ -52,6 +52,8 @@ public class MatchSim : MonoBehaviour {
 		if (activeCardUse) {
 			activeCard = page1Script.Instance.GetSelectedActiveCard ();
 		}
+		DataManager.instance.inventory.cards.useMatchCard (matchCard);
+		DataManager.instance.inventory.cards.useActiveCard (activeCard);
 		new CardEffect (matchCard, activeCard);
 		page1Script.Instance.gameObject.SetActive (false);
 	}
