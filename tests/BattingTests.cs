@@ -13,8 +13,6 @@ namespace Tests
 		// shown, as MatchSim leaves them before a batting ball.
 		static RoutinePlacement StartBatting (Harness h)
 		{
-			// Ball keeps the first ball it meets; in Unity the previous test's destroyed ball would compare equal to null.
-			typeof(Ball).GetField ("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, null);
 			h.game.Start ("Match");
 			h.game.Frames (1);
 			MatchSim sim = h.game.Find<MatchSim> ("Matchsim");

@@ -193,6 +193,11 @@ namespace UnityEngine
 
 		internal static void Reset ()
 		{
+			foreach (GameObject go in objects) {
+				go.destroyed = true;
+				foreach (Component c in go.components)
+					c.destroyed = true;
+			}
 			objects.Clear ();
 			coroutines.Clear ();
 			pendingStart.Clear ();

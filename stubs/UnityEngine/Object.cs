@@ -25,6 +25,20 @@ namespace UnityEngine
 			return !ReferenceEquals (o, null) && !o.destroyed;
 		}
 
+		// As in Unity, an object whose scene has ended compares equal to null.
+		public static bool operator == (Object a, Object b)
+		{
+			bool aGone = !a, bGone = !b;
+			if (aGone || bGone)
+				return aGone && bGone;
+			return ReferenceEquals (a, b);
+		}
+
+		public static bool operator != (Object a, Object b)
+		{
+			return !(a == b);
+		}
+
 		public static T[] FindObjectsOfType<T> () where T : Object
 		{
 			return (T[])FindObjectsOfType (typeof(T));
