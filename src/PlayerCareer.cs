@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// money, the fans' and the team's opinion of him, and his career records.
 /// </summary>
 [System.Serializable]
-public class PlayerCareer {
+public class PlayerCareer : PlayerStats {
 	public string name = "Arjun Mehra";
 	public int countryId = 0;
 	public int nationalTeamId = 0;
@@ -22,12 +22,8 @@ public class PlayerCareer {
 	public float energy = 100f;
 	public float energyReducePerGame = 50f;
 	public int nationalLeagueEarningPerMatch = 50;
-	public int mom;
 	// Won with man-of-the-match awards, to be spent on skills.
 	public int skillPoints;
-	public BatStats playerBatStats = new BatStats();
-	public BowlStats playerBowlStats = new BowlStats();
-	public FieldStats playerFieldStats = new FieldStats();
 
 	float contactSkill = 50f;
 	float placementSkill = 50f;
@@ -37,9 +33,6 @@ public class PlayerCareer {
 	int money = 500;
 	float fanRelation = 50f;
 	float teamRelation = 50f;
-
-	float batAverage, batStrikeRate;
-	float bowlAverage, bowlEconomy, bowlStrikeRate;
 
 	public PlayerCareer() {
 		setSkills();
@@ -105,23 +98,5 @@ public class PlayerCareer {
 		team += winner ? 2f : -1f;
 		fanRelation = Mathf.Max(0f, Mathf.Min(100f, fanRelation + fans));
 		teamRelation = Mathf.Max(0f, Mathf.Min(100f, teamRelation + team));
-	}
-
-	/// <summary>
-	/// Average is runs per dismissal (all runs while never out) and strike rate runs per 100 balls.
-	/// </summary>
-	public void calculateBatStats() {
-		int outs = playerBatStats.innings - playerBatStats.notOuts;
-		batAverage = outs > 0 ? (float)playerBatStats.runs / outs : playerBatStats.runs;
-		batStrikeRate = playerBatStats.balls > 0 ? playerBatStats.runs * 100f / playerBatStats.balls : 0f;
-	}
-
-	/// <summary>
-	/// Average is runs per wicket, economy runs per six balls and strike rate balls per wicket.
-	/// </summary>
-	public void calculateBowlStats() {
-		bowlAverage = playerBowlStats.wickets > 0 ? (float)playerBowlStats.runs / playerBowlStats.wickets : 0f;
-		bowlEconomy = playerBowlStats.balls > 0 ? playerBowlStats.runs * 6f / playerBowlStats.balls : 0f;
-		bowlStrikeRate = playerBowlStats.wickets > 0 ? (float)playerBowlStats.balls / playerBowlStats.wickets : 0f;
 	}
 }
