@@ -44,8 +44,19 @@ public class CCUtility : MonoBehaviour {
 	public IEnumerator resetBall() {
 		throw new System.NotImplementedException ();
 	}
+	/// <summary>
+	/// Puts the ball, live and at rest, at position without drawing a trail across the jump. The trail
+	/// comes back a frame later with trailTime as its length, and then eventBallTrailReset fires.
+	/// </summary>
 	public IEnumerator BallTrailReset(Vector3 position, float trailTime) {
-		throw new System.NotImplementedException ();
+		Ball ball = Ball.Instance;
+		ball.gameObject.SetActive(true);
+		ball.trailRender.time = 0;
+		yield return StartCoroutine(ball.reset());
+		ball.transform.position = position;
+		yield return 0;
+		ball.trailRender.time = trailTime;
+		eventBallTrailReset.trigger();
 	}
 	public IEnumerator AIHitBallForRun(int run, float timeScale) {
 		throw new System.NotImplementedException ();

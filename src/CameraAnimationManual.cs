@@ -5,7 +5,8 @@ using System.Collections.Generic;
 /// <summary>
 /// Moves a camera container by hand. rotateTo turns it about the vertical axis to a heading over a
 /// time that shrinks with speed, and rotateDone ends the turn, when it arrives or when a caller
-/// sets it. zoomOut slides it along a direction over a time.
+/// sets it. zoomOut slides it along a direction over a time. followFielderFromBehind and
+/// focusBallWhileCatching aim it for the fielding minigames.
 /// </summary>
 public class CameraAnimationManual : MonoBehaviour {
 	public bool rotateDone;
@@ -25,6 +26,10 @@ public class CameraAnimationManual : MonoBehaviour {
 	float zoomDuration;
 	float zoomTime;
 
+	GameObject focusing;
+	GameObject focusFielder;
+	Vector3 focusFromFielder;
+
 	void Update () {
 		if (rotating != null && !rotateDone) {
 			turnTime += Time.deltaTime;
@@ -40,6 +45,17 @@ public class CameraAnimationManual : MonoBehaviour {
 			zooming.transform.position = zoomStart + zoomOffset * progress;
 			if (progress >= 1) {
 				zooming = null;
+			}
+		}
+		if (focusing != null) {
+			Ball ball = Ball.Instance;
+			if (!ball.isBallHitStarted || !ball.gameObject.activeInHierarchy) {
+				focusing = null;
+			} else {
+				if (focusFielder != null) {
+					focusing.transform.position = focusFielder.transform.position + focusFromFielder;
+				}
+				focusing.transform.LookAt(ball.transform.position);
 			}
 		}
 	}
@@ -96,10 +112,33 @@ public class CameraAnimationManual : MonoBehaviour {
 		zooming = null;
 	}
 
+	/// <summary>
+	/// Puts camera distanceFromFielder behind the fielder, on the line from the striker's stumps
+	/// swung round him by angleDeviation degrees, raised by offset from its own height, and turns it
+	/// to look over him at the stumps. The height is the camera's own, so callers reset its pose first.
+	/// </summary>
 	public void followFielderFromBehind(GameObject camera, Fielder fielder, float distanceFromFielder, float angleDeviation, Vector3 offset) {
-		throw new System.NotImplementedException ();
+		Vector3 stumps = CommonInfo.Instance.midStump.position;
+		Vector3 back = fielder.transform.position - stumps;
+		back.y = 0;
+		back = Quaternion.Euler(0, angleDeviation, 0) * back.normalized;
+		Vector3 p = fielder.transform.position + back * distanceFromFielder;
+		p.y = camera.transform.position.y;
+		camera.transform.position = p + offset;
+		stumps.y = camera.transform.position.y;
+		camera.transform.LookAt(stumps);
 	}
+
+	/// <summary>
+	/// Shifts camera by offset along its own axes, then keeps it turned to the ball until the ball is
+	/// dead. A fielder is followed as he runs in; the bowler is halted where he stands.
+	/// </summary>
 	public void focusBallWhileCatching(GameObject camera, GameObject fielder, RoutineFieldingLongCatch.CatchingGameMode mode, Vector3 offset) {
-		throw new System.NotImplementedException ();
+		camera.transform.position = camera.transform.position + camera.transform.rotation * offset;
+		focusing = camera;
+		focusFielder = mode == RoutineFieldingLongCatch.CatchingGameMode.FIELDER ? fielder : null;
+		if (focusFielder != null) {
+			focusFromFielder = camera.transform.position - fielder.transform.position;
+		}
 	}
 }

@@ -12,9 +12,22 @@ public class Fielder : MonoBehaviour {
 	public static bool FielderCollided;
 	public static bool isThrowing;
 	public static Fielder focusedFielder;
-	public RoutineEvent eventThrow;
+	public RoutineEvent eventThrow = new RoutineEvent();
+
+	/// <summary>
+	/// Turns to the striker's stumps and starts the throw. eventThrow fires at the release, which the
+	/// throw clip calls through its event.
+	/// </summary>
 	public IEnumerator animThrow() {
-		throw new System.NotImplementedException ();
+		Vector3 stumps = CommonInfo.Instance.midStump.position;
+		stumps.y = transform.position.y;
+		transform.LookAt(stumps);
+		GetComponent<Animator>().SetTrigger("switchThrow");
+		yield break;
+	}
+
+	void eventAnimThrow() {
+		eventThrow.trigger();
 	}
 
 	Vector3 startPosition;

@@ -284,7 +284,7 @@ public class RoutineFieldingThrow : MonoBehaviour
 		// the gravity set above. With d = (10,0,0), t = 1 and g = (0,-3,0), the bracket is
 		// (10,1.5,0) before the m/t factor.
 		force = (m / t) * (d - 0.5f * Physics.gravity * t * t);
-		Ball.Instance.rigidbody.AddForce(force, ForceMode.VelocityChange);
+		Ball.Instance.rigidbody.AddForce(force, ForceMode.Impulse);
 
 		Fielder.isThrowing = true;
 		Fielder.focusedFielder = testFielder;
@@ -369,7 +369,7 @@ public class RoutineFieldingThrow : MonoBehaviour
 		force = (m / t) * (d - 0.5f * Physics.gravity * t * t);
 
 
-		Ball.Instance.rigidbody.AddForce(force, ForceMode.VelocityChange);
+		Ball.Instance.rigidbody.AddForce(force, ForceMode.Impulse);
 		StartCoroutine (AudioManagerTest.getInstance ().focusRelease ());
 		yield return routine.runTask(waitForBallEnd(), eventCommon);
 

@@ -230,6 +230,14 @@ namespace UnityEngine
 		public static Color yellow {
 			get { return new Color (1, 0.92156863f, 0.015686275f, 1); }
 		}
+
+		public static Color red {
+			get { return new Color (1, 0, 0, 1); }
+		}
+
+		public static Color green {
+			get { return new Color (0, 1, 0, 1); }
+		}
 	}
 
 	public struct Rect

@@ -240,6 +240,11 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage (AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class TooltipAttribute : Attribute
 	{
 		public TooltipAttribute (string tooltip)
