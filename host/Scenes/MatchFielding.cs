@@ -101,13 +101,16 @@ namespace Host
 			});
 		}
 
-		// A bar meter, kept as a fill; a timer fills once and ignores taps.
+		// A bar meter, shown as a fill; a timer fills once and ignores taps.
 		static Meter MeterBar (Scene s, string path, bool isTimer)
 		{
 			GameObject go = s.UI (path, false);
 			s.Add<Image> (go).fillAmount = 0;
 			Meter m = s.Add<Meter> (go);
 			Scene.Set (m, "isTimer", isTimer);
+			// The timer gives both taps three seconds.
+			if (isTimer)
+				Scene.Set (m, "speed", 100 / 3f);
 			return m;
 		}
 	}
