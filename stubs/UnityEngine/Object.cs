@@ -28,28 +28,15 @@ namespace UnityEngine
 		// As in Unity, an object whose scene has ended compares equal to null.
 		public static bool operator == (Object a, Object b)
 		{
-			if (ReferenceEquals (a, b))
-				return true;
-			if (ReferenceEquals (b, null))
-				return a.destroyed;
-			if (ReferenceEquals (a, null))
-				return b.destroyed;
-			return false;
+			bool aGone = !a, bGone = !b;
+			if (aGone || bGone)
+				return aGone && bGone;
+			return ReferenceEquals (a, b);
 		}
 
 		public static bool operator != (Object a, Object b)
 		{
 			return !(a == b);
-		}
-
-		public override bool Equals (object other)
-		{
-			return ReferenceEquals (this, other);
-		}
-
-		public override int GetHashCode ()
-		{
-			return base.GetHashCode ();
 		}
 
 		public static T[] FindObjectsOfType<T> () where T : Object
