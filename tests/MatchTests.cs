@@ -17,6 +17,7 @@ namespace Tests
 		static Harness League (int role, bool playing = true, int seed = 1)
 		{
 			Harness h = new Harness ();
+			System.IO.File.WriteAllText (System.IO.Path.Combine (h.folder, "PlayerPrefs.txt"), "soundState=On\n");
 			UnityEngine.Random.generator = new System.Random (seed);
 			h.game.Start ("Home");
 			DataManager d = DataManager.instance;
@@ -81,6 +82,22 @@ namespace Tests
 			return lines;
 		}
 
+		// The latest ball of the log, found from its end.
+		static Line LastBall (Harness h)
+		{
+			for (int i = h.game.log.Count - 1; i >= 0; i--) {
+				Line m = BallLine.Match (h.game.log [i]);
+				if (m.Success)
+					return m;
+			}
+			return null;
+		}
+
+		static bool SimulatedOtherwise (Line l)
+		{
+			return l != null && l.Groups [7].Value.StartsWith ("batting minigame") && !l.Groups [7].Value.EndsWith (" 0");
+		}
+
 		static int N (Line l, int group)
 		{
 			return int.Parse (l.Groups [group].Value);
@@ -93,7 +110,6 @@ namespace Tests
 				Continue (h);
 				PlayUntil (h, () => h.game.sceneName == "MatchResult");
 				h.game.Wait (4);
-				System.IO.File.WriteAllLines ("/tmp/flowscratch/whole.log", h.game.log);
 				DataManager d = DataManager.instance;
 				global::Match m = d.matchManger.playerMatch;
 				MatchSim.UserPlayInfo p = m.userPlayInfo;
@@ -140,6 +156,159 @@ namespace Tests
 				Assert.Equal (p.playerBatRun + (p.playerBatNotOut ? "*" : "") + "(" + p.playerBatBall + ")", h.game.Find<Text> ("Canvas/playerReport/batHolder/BatVal").text);
 				Assert.Equal (p.playerBatRun, d.playerCareer.playerBatStats.runs);
 				Assert.Equal (1, country.getTeam (d.playerCareer.nationalTeamId).matches);
+			}
+		}
+		static IEnumerator Replay (Routine r, int run, bool wide, List<int> done)
+		{
+			yield return r.runFlow (RoutineWagon.Instance.flowWagon (r.SubRoutine, run, false, wide));
+			done.Add (run);
+		}
+
+		// Replays one ball, hearing the run and out sounds, and returns the striker's end once it is over.
+		static bool Replay (Harness h, int run, bool wide, List<string> heard)
+		{
+			List<int> done = new List<int> ();
+			Routine r = new Routine (RoutineWagon.Instance);
+			r.Flow = Replay (r, run, wide, done);
+			r.startRoutine ();
+			for (int i = 0; i < 600 && done.Count == 0; i++) {
+				h.game.Frames (1);
+				foreach (string sound in new[] { "RunBlop", "OutSound" }) {
+					if (h.game.Find<AudioSource> ("AudioManager/" + sound).isPlaying && !heard.Contains (sound))
+						heard.Add (sound);
+				}
+			}
+			Assert.Single (done);
+			Assert.False (h.game.Find ("Field/Ball").activeSelf);
+			return h.game.Find<Batsman> ("Field/Batsman").isStrikeEnd;
+		}
+
+		[Fact]
+		public void WagonReplayRunsTheBatsmenShowsTheRunRatesAndEndsOnlyLegalBalls ()
+		{
+			using (Harness h = new Harness ()) {
+				System.IO.File.WriteAllText (System.IO.Path.Combine (h.folder, "PlayerPrefs.txt"), "soundState=On\n");
+				h.game.Start ("Match");
+				h.game.Frames (2);
+				global::Match m = DataManager.instance.matchManger.playerMatch;
+				m.homeBatFirst = true;
+				m.homeRunsScored = 30;
+				m.homeOversPlayed = 24;
+				Transform striker = h.game.Find ("Field/Batsman").transform;
+				Vector3 start = striker.position;
+
+				// A single: the batsmen cross with the run's sound, then go back to their ends for the next ball.
+				List<string> heard = new List<string> ();
+				Assert.True (Replay (h, 1, false, heard));
+				Assert.Equal (new[] { "RunBlop" }, heard);
+				Assert.Equal (start, striker.position);
+				Assert.Equal ("CRR 7.50", h.game.Find<Text> ("CanvasMatch/RunRates/Current").text);
+				Assert.False (h.game.Find<Text> ("CanvasMatch/RunRates/Required").enabled);
+
+				// A wide's run does not end the ball, so the batsmen stay where they ran to.
+				Assert.False (Replay (h, 1, true, heard));
+				Assert.True (striker.position.z > 9);
+
+				// A wicket in the chase: the out sound, and the rate the chasing side needs, 11 off 108 balls.
+				m.awayRunsScored = 20;
+				m.awayOversPlayed = 12;
+				h.game.Wait (1);
+				heard.Clear ();
+				Assert.True (Replay (h, -1, false, heard));
+				Assert.Equal (new[] { "OutSound" }, heard);
+				Assert.Equal ("CRR 10.00", h.game.Find<Text> ("CanvasMatch/RunRates/Current").text);
+				Assert.Equal ("RRR 0.61", h.game.Find<Text> ("CanvasMatch/RunRates/Required").text);
+			}
+		}
+		[Fact]
+		public void BattingObjectivesAreCheckedAgainstThePlayersInningsOnceHeIsOut ()
+		{
+			using (Harness h = League (0)) {
+				// After 40 matches a played-and-missed ball can get him out.
+				DataManager.instance.playerCareer.playerBatStats.matches = 40;
+				Continue (h);
+				h.game.Wait (5);
+				Text runs = h.game.Find<Text> ("CanvasMatch/Objectives/Objective0");
+				Text six = h.game.Find<Text> ("CanvasMatch/Objectives/Objective1");
+				Assert.Equal (new[] { "Score 30 runs", "Hit a six" }, new[] { runs.text, six.text });
+
+				PlayUntil (h, () => h.Logged ("Objective "));
+				MatchSim.UserPlayInfo p = DataManager.instance.matchManger.playerMatch.userPlayInfo;
+				Line last = LastBall (h);
+				// He is out on the last ball, or else his side's innings is over.
+				if (p.playerBatNotOut)
+					Assert.True (h.Logged ("Innings " + (h.Logged ("Innings 2") ? 2 : 1) + ": " + last.Groups [3].Value));
+				else
+					Assert.Equal ("W", last.Groups [4].Value);
+				Assert.Equal ("Score 30 runs: " + (p.playerBatRun >= 30 ? "done" : "missed"), runs.text);
+				Assert.Equal ("Hit a six: " + (p.playerBat6 >= 1 ? "done" : "missed"), six.text);
+			}
+		}
+
+		[Fact]
+		public void TheBattingMinigameOutcomeReplacesTheSimulatedBall ()
+		{
+			using (Harness h = League (0)) {
+				Continue (h);
+				// Without a touch every ball he faces is played and missed, whatever the simulation had.
+				PlayUntil (h, () => SimulatedOtherwise (LastBall (h)), false);
+				Line last = LastBall (h);
+				List<Line> balls = Balls (h);
+				Line before = balls [balls.Count - 2];
+				Assert.Equal ("0", last.Groups [4].Value);
+				Assert.Equal (before.Groups [3].Value == last.Groups [3].Value ? N (before, 8) : 0, N (last, 8));
+				MatchSim.UserPlayInfo p = DataManager.instance.matchManger.playerMatch.userPlayInfo;
+				Assert.Equal (0, p.playerBatRun);
+				Assert.Equal (balls.FindAll (l => l.Groups [7].Value.StartsWith ("batting minigame")).Count, p.playerBatBall);
+			}
+		}
+
+		[Fact]
+		public void SimulatedInningsEndAtTenWicketsTheLastBallOrTheTargetAndStrikeFollowsTheRuns ()
+		{
+			using (Harness h = League (0, false)) {
+				global::Match m = DataManager.instance.matchManger.playerMatch;
+				Country country = DataManager.instance.countryManager.getCountry (0);
+				country.getTeam (m.homeTeamId).rating = 100;
+				country.getTeam (m.awayTeamId).rating = 0;
+				Continue (h);
+				PlayUntil (h, () => h.game.sceneName == "MatchResult", false);
+
+				// The striker, his partner and the next man in, followed through the log: a wicket brings the
+				// next man in at the striker's end, and odd runs and the over's end swap the ends.
+				List<int[]> innings = new List<int[]> ();
+				string side = null;
+				int striker = 0, partner = 1, next = 2, runs = 0, wickets = 0, legal = 0;
+				foreach (Line l in Balls (h)) {
+					if (l.Groups [3].Value != side) {
+						if (side != null)
+							innings.Add (new[] { runs, wickets, legal });
+						side = l.Groups [3].Value;
+						striker = 0; partner = 1; next = 2; runs = 0; wickets = 0; legal = 0;
+					}
+					Assert.Equal (striker, N (l, 6));
+					if (l.Groups [4].Value == "W") {
+						wickets++;
+						striker = next++;
+					} else {
+						runs += N (l, 4);
+						if (N (l, 4) % 2 == 1) {
+							int t = striker; striker = partner; partner = t;
+						}
+					}
+					legal++;
+					if (legal % 6 == 0) {
+						int t = striker; striker = partner; partner = t;
+					}
+				}
+				innings.Add (new[] { runs, wickets, legal });
+
+				Assert.Equal (2, innings.Count);
+				Assert.True (innings [0] [1] == 10 || innings [0] [2] == 120);
+				Assert.True (innings [1] [1] == 10 || innings [1] [2] == 120 || innings [1] [0] > innings [0] [0]);
+				Assert.True (innings [1] [0] <= innings [0] [0] + 6);
+				// The weak side was all out before its last ball.
+				Assert.Contains (innings, i => i [1] == 10 && i [2] < 120);
 			}
 		}
 	}
