@@ -40,24 +40,41 @@ namespace Tests
 			h.game.Click ("CanvasCards/MatchPreUIPanel", "ContinueButtonAction");
 		}
 
-		// The player's touches on whichever minigame waits for them: the placement tap once the camera
-		// has turned half way, then the swipe through the contact ball.
+		static bool Shown (Harness h, string path)
+		{
+			return h.game.Find (path).activeInHierarchy;
+		}
+
+		// The player's answer to whatever waits for him: the tutorial's buttons; the batting placement tap
+		// once the camera has turned half way, then the swipe through the contact ball; the throw when the
+		// marker round the stumps is small; the catch when the meter's marker is green.
 		static void Play (Harness h)
 		{
-			GameObject placement = h.game.Find ("CanvasMinigame/Batting/Placement");
 			GameObject contact = h.game.Find ("CanvasMinigame/Batting/Contact");
-			if (contact.activeInHierarchy) {
-				if (h.game.Find ("CameraBatting/MainCamera/PlacementCanvas/Ball3D").activeInHierarchy) {
+			Image catchMarker = h.game.Find<Image> ("CanvasMinigame/Catch/CircularMeter/Marker");
+			if (Shown (h, "CanvasTutorial/Next"))
+				h.game.Click ("CanvasTutorial", "NextButtonPressed");
+			else if (Shown (h, "CanvasTutorial/ConfirmPopup"))
+				h.game.Click ("CanvasTutorial/ConfirmPopup", "noPressed");
+			else if (Shown (h, "CanvasTutorial/Welcome"))
+				h.game.Click ("CanvasTutorial", "continueFromWelcomePressed");
+			else if (Shown (h, "CanvasTutorial/CatchComplete"))
+				h.game.Click ("Catch", "catchTutorialCompletePressed");
+			else if (contact.activeInHierarchy) {
+				if (Shown (h, "CameraBatting/MainCamera/PlacementCanvas/Ball3D")) {
 					h.game.Frames (30);
 					Vector3 c = contact.transform.position;
 					h.game.Drag (c.x - 150, c.y, c.x + 150, c.y, 0.25f);
 				}
 				h.game.Frames (1);
-			} else if (placement.activeInHierarchy && h.game.Find<CameraAnimationManual> ("CameraBatting").getRotationProgress () > 0.5f) {
+			} else if (Shown (h, "CanvasMinigame/Batting/Placement") && h.game.Find<CameraAnimationManual> ("CameraBatting").getRotationProgress () > 0.5f)
 				h.game.Tap (640, 360);
-			} else {
+			else if (Shown (h, "RunOut/MarkerParent/ThrowMarker") && h.game.Find ("RunOut/MarkerParent/ThrowMarker").transform.localScale.x < 0.15f)
+				h.game.Tap (640, 360);
+			else if (catchMarker.gameObject.activeInHierarchy && catchMarker.color.r == 0 && catchMarker.color.g == 1)
+				h.game.Tap (640, 360);
+			else
 				h.game.Frames (6);
-			}
 		}
 
 		static void PlayUntil (Harness h, System.Func<bool> done, bool input = true)
