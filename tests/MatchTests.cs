@@ -328,5 +328,58 @@ namespace Tests
 				Assert.Contains (innings, i => i [1] == 10 && i [2] < 120);
 			}
 		}
+		static string Jersey (Harness h, string body)
+		{
+			return h.game.Find<Renderer> (body).material.textures ["_MainTex"].name;
+		}
+
+		[Fact]
+		public void TheMatchPlaysItsCuesAndDressesTheSceneForEachSide ()
+		{
+			using (Harness h = League (0)) {
+				string[] cues = { "IntroTeams", "CoinToss", "CoinToss2", "IntroAnnounce", "Transition0", "BallWhip", "RunBlop", "OutSound", "Transition1", "MinigameStart" };
+				List<string> heard = new List<string> ();
+				Transform coin = h.game.Find ("CanvasMatch/TopNarrative/Coin").transform;
+				List<Quaternion> turns = new List<Quaternion> ();
+				Continue (h);
+				// Until the player's own side bats, in the second innings.
+				PlayUntil (h, () => {
+					foreach (string cue in cues) {
+						if (h.game.Find<AudioSource> ("AudioManager/" + cue).isPlaying && !heard.Contains (cue))
+							heard.Add (cue);
+					}
+					if (coin.gameObject.activeInHierarchy)
+						turns.Add (coin.rotation);
+					return heard.Contains ("MinigameStart");
+				});
+				Assert.Equal (new[] { "IntroTeams", "CoinToss", "CoinToss2", "IntroAnnounce", "Transition0", "BallWhip" }, heard.GetRange (0, 6));
+				Assert.Equal (cues.Length, heard.Count);
+				Assert.Equal ("Transition1", heard [heard.Count - 2]);
+				// The coin spun while it was tossed.
+				Assert.True (turns.Count > 10);
+				Assert.NotEqual (turns [0], turns [turns.Count - 1]);
+				Assert.False (coin.gameObject.activeSelf);
+
+				// The batsmen wear the batting side's jersey and both bowlers the other side's.
+				global::Match m = DataManager.instance.matchManger.playerMatch;
+				Country country = DataManager.instance.countryManager.getCountry (0);
+				int mine = DataManager.instance.playerCareer.nationalTeamId;
+				string other = country.getTeam (m.homeTeamId == mine ? m.awayTeamId : m.homeTeamId).shortName;
+				Assert.Equal ("Jerseys/" + country.getTeam (mine).shortName, Jersey (h, "Field/Batsman/Body"));
+				Assert.Equal ("Jerseys/" + country.getTeam (mine).shortName, Jersey (h, "Field/Runner/Body"));
+				Assert.Equal ("Jerseys/" + other, Jersey (h, "Field/Bowler/Body"));
+				Assert.Equal ("Jerseys/" + other, Jersey (h, "Field/BowlerDelivery/Body"));
+
+				// The wall shows one of the adverts, the ball's shadow stays on the ground, and the jersey
+				// plates face the wagon camera.
+				Assert.StartsWith ("Ads/Ad", Jersey (h, "Stadium/AdWall"));
+				PlayUntil (h, () => Shown (h, "Field/Ball"));
+				h.game.Frames (1);
+				Assert.Equal (-0.016f, h.game.Find ("Field/Ball/Shadow").transform.position.y, 4);
+				Transform plate = h.game.Find ("Field/Runner/JerseyPlate").transform;
+				Vector3 toCamera = h.game.Find ("Wagon/Camera").transform.position - plate.position;
+				Assert.True (Vector3.Distance (plate.forward, toCamera / Vector3.Distance (toCamera, Vector3.zero)) < 0.01f);
+			}
+		}
 	}
 }
