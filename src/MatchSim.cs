@@ -408,7 +408,7 @@ public class MatchSim : MonoBehaviour {
 	/// <summary>
 	/// A ball of the two sides as the simulation sees it: the batting side's rating against the
 	/// bowling side's, with the player's form of the day lifting or lowering his own side. An edge
-	/// of 30 makes a wicket about half as likely (3% against 8%) and shifts dot balls into boundaries.
+	/// of 30 makes a wicket 3% likely against 8% at -30, and shifts dot balls into boundaries.
 	/// </summary>
 	int simulateBall(int battingTeam, int bowlingTeam) {
 		float edge = country.getTeam (battingTeam).rating - country.getTeam (bowlingTeam).rating;
