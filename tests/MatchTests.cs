@@ -48,7 +48,7 @@ namespace Tests
 		// The player's answer to whatever waits for him: the tutorial's buttons; the batting placement tap
 		// once the camera has turned half way, then the swipe through the contact ball; the throw when the
 		// marker round the stumps is small; the catch when the meter's marker is green.
-		static void Play (Harness h)
+		static void Play (Harness h, float placementY = 360)
 		{
 			GameObject contact = h.game.Find ("CanvasMinigame/Batting/Contact");
 			Image catchMarker = h.game.Find<Image> ("CanvasMinigame/Catch/CircularMeter/Marker");
@@ -68,8 +68,11 @@ namespace Tests
 				}
 				h.game.Frames (1);
 			} else if (Shown (h, "CanvasMinigame/Batting/Placement") && h.game.Find<CameraAnimationManual> ("CameraBatting").getRotationProgress () > 0.5f)
-				h.game.Tap (640, 360);
-			else if (Shown (h, "RunOut/MarkerParent/ThrowMarker") && h.game.Find ("RunOut/MarkerParent/ThrowMarker").transform.localScale.x < 0.15f)
+				h.game.Tap (640, placementY);
+			else if (Shown (h, "BowlArea")) {
+				Vector3 p = h.game.Find<Camera> ("CameraBowling").WorldToScreenPoint (BowlMarker.Instance.markers [2] [3].transform.position);
+				h.game.Hold (p.x, p.y, 1);
+			} else if (Shown (h, "RunOut/MarkerParent/ThrowMarker") && h.game.Find ("RunOut/MarkerParent/ThrowMarker").transform.localScale.x < 0.15f)
 				h.game.Tap (640, 360);
 			else if (catchMarker.gameObject.activeInHierarchy && catchMarker.color.r == 0 && catchMarker.color.g == 1)
 				h.game.Tap (640, 360);
@@ -77,11 +80,11 @@ namespace Tests
 				h.game.Frames (6);
 		}
 
-		static void PlayUntil (Harness h, System.Func<bool> done, bool input = true)
+		static void PlayUntil (Harness h, System.Func<bool> done, bool input = true, float placementY = 360)
 		{
 			for (int i = 0; i < 100000 && !done (); i++) {
 				if (input)
-					Play (h);
+					Play (h, placementY);
 				else
 					h.game.Frames (6);
 			}
@@ -123,7 +126,8 @@ namespace Tests
 		[Fact]
 		public void PlayedMatchReachesTheResultWithConsistentTotals ()
 		{
-			using (Harness h = League (0)) {
+			// An all-rounder's match, in which he comes in to bat late and bowls his side out.
+			using (Harness h = League (2, true, 3)) {
 				Continue (h);
 				PlayUntil (h, () => h.game.sceneName == "MatchResult");
 				h.game.Wait (4);
@@ -134,7 +138,7 @@ namespace Tests
 
 				// Every ball adds its result to its side's score, and the last one is the side's total.
 				Dictionary<string, int[]> sides = new Dictionary<string, int[]> ();
-				int batBalls = 0, batRuns = 0, fours = 0, sixes = 0;
+				int batBalls = 0, batRuns = 0, fours = 0, sixes = 0, bowlBalls = 0, bowlRuns = 0, bowlWickets = 0;
 				foreach (Line l in Balls (h)) {
 					string side = l.Groups [3].Value;
 					if (!sides.ContainsKey (side))
@@ -152,6 +156,10 @@ namespace Tests
 						batRuns += runs;
 						fours += runs == 4 ? 1 : 0;
 						sixes += runs == 6 ? 1 : 0;
+					} else if (l.Groups [7].Value.StartsWith ("bowling minigame")) {
+						bowlBalls += l.Groups [5].Value == "" ? 1 : 0;
+						bowlRuns += runs;
+						bowlWickets += wicket ? 1 : 0;
 					}
 				}
 				int[] home = sides [country.getTeam (m.homeTeamId).shortName];
@@ -162,16 +170,18 @@ namespace Tests
 				Assert.Equal (m.homeBatFirst != chaseWon, m.isHomeWinner);
 				Assert.True (m.matchPlayed);
 
-				Assert.True (batBalls > 0);
+				Assert.True (batBalls > 0 && bowlBalls > 0);
 				Assert.Equal (new[] { batBalls, batRuns, fours, sixes }, new[] { p.playerBatBall, p.playerBatRun, p.playerBat4, p.playerBat6 });
-				Assert.True (p.playerDidBat);
-				Assert.False (p.playerDidBowl);
+				Assert.Equal (new[] { bowlBalls, bowlRuns, bowlWickets }, new[] { p.playerBowlBall, p.playerBowlRun, p.playerBowlWicket });
+				Assert.True (p.playerDidBat && p.playerDidBowl);
 				Assert.Equal (p.isManOfTheMatch, m.playerManofTheMatch);
 
 				// The result screen shows what was played, and the career has recorded it.
 				Assert.Equal (home [1] == 10 ? "" + home [0] : home [0] + "/" + home [1], h.game.Find<Text> ("Canvas/result/homeTeamResult").text);
 				Assert.Equal (p.playerBatRun + (p.playerBatNotOut ? "*" : "") + "(" + p.playerBatBall + ")", h.game.Find<Text> ("Canvas/playerReport/batHolder/BatVal").text);
+				Assert.Equal (p.playerBowlWicket + "/" + p.playerBowlRun + "(" + p.playerBowlBall / 6 + "." + p.playerBowlBall % 6 + ")", h.game.Find<Text> ("Canvas/playerReport/bowlHolder/BowlVal").text);
 				Assert.Equal (p.playerBatRun, d.playerCareer.playerBatStats.runs);
+				Assert.Equal (p.playerBowlWicket, d.playerCareer.playerBowlStats.wickets);
 				Assert.Equal (1, country.getTeam (d.playerCareer.nationalTeamId).matches);
 			}
 		}
@@ -240,7 +250,7 @@ namespace Tests
 		[Fact]
 		public void BattingObjectivesAreCheckedAgainstThePlayersInningsOnceHeIsOut ()
 		{
-			using (Harness h = League (0)) {
+			using (Harness h = League (0, true, 3)) {
 				// After 40 matches a played-and-missed ball can get him out.
 				DataManager.instance.playerCareer.playerBatStats.matches = 40;
 				Continue (h);
@@ -249,31 +259,32 @@ namespace Tests
 				Text six = h.game.Find<Text> ("CanvasMatch/Objectives/Objective1");
 				Assert.Equal (new[] { "Score 30 runs", "Hit a six" }, new[] { runs.text, six.text });
 
-				PlayUntil (h, () => h.Logged ("Objective "));
+				// His first ball is lofted for six; then he stops playing shots, and a miss soon gets him out.
 				MatchSim.UserPlayInfo p = DataManager.instance.matchManger.playerMatch.userPlayInfo;
-				Line last = LastBall (h);
-				// He is out on the last ball, or else his side's innings is over.
-				if (p.playerBatNotOut)
-					Assert.True (h.Logged ("Innings " + (h.Logged ("Innings 2") ? 2 : 1) + ": " + last.Groups [3].Value));
-				else
-					Assert.Equal ("W", last.Groups [4].Value);
-				Assert.Equal ("Score 30 runs: " + (p.playerBatRun >= 30 ? "done" : "missed"), runs.text);
-				Assert.Equal ("Hit a six: " + (p.playerBat6 >= 1 ? "done" : "missed"), six.text);
+				PlayUntil (h, () => p.playerBatBall == 1, true, 600);
+				Assert.Equal (6, p.playerBatRun);
+				Assert.Equal (new[] { "Score 30 runs", "Hit a six" }, new[] { runs.text, six.text });
+				PlayUntil (h, () => h.Logged ("Objective "), false);
+				// Checked on the ball he is out, against his six runs.
+				Assert.False (p.playerBatNotOut);
+				Assert.Equal ("W", LastBall (h).Groups [4].Value);
+				Assert.Equal (6, p.playerBatRun);
+				Assert.Equal (new[] { "Score 30 runs: missed", "Hit a six: done" }, new[] { runs.text, six.text });
 			}
 		}
 
 		[Fact]
 		public void TheBattingMinigameOutcomeReplacesTheSimulatedBall ()
 		{
-			using (Harness h = League (0)) {
+			using (Harness h = League (0, true, 3)) {
 				Continue (h);
 				// Without a touch every ball he faces is played and missed, whatever the simulation had.
 				PlayUntil (h, () => SimulatedOtherwise (LastBall (h)), false);
 				Line last = LastBall (h);
 				List<Line> balls = Balls (h);
-				Line before = balls [balls.Count - 2];
+				Line before = balls.Count > 1 ? balls [balls.Count - 2] : null;
 				Assert.Equal ("0", last.Groups [4].Value);
-				Assert.Equal (before.Groups [3].Value == last.Groups [3].Value ? N (before, 8) : 0, N (last, 8));
+				Assert.Equal (before != null && before.Groups [3].Value == last.Groups [3].Value ? N (before, 8) : 0, N (last, 8));
 				MatchSim.UserPlayInfo p = DataManager.instance.matchManger.playerMatch.userPlayInfo;
 				Assert.Equal (0, p.playerBatRun);
 				Assert.Equal (balls.FindAll (l => l.Groups [7].Value.StartsWith ("batting minigame")).Count, p.playerBatBall);
