@@ -267,7 +267,7 @@ public class BowlMarker : MonoBehaviour {
 						
 					}
 					
-				}while((target != null) && (target.renderer.material == materialY && checkMutation < 5));
+				}while((target != null) && (target.renderer.material != materialY && checkMutation < 5));
 				
 			}while(target == null);
 			

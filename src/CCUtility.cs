@@ -50,23 +50,144 @@ public class CCUtility : MonoBehaviour {
 	public IEnumerator AIHitBallForRun(int run, float timeScale) {
 		throw new System.NotImplementedException ();
 	}
+	/// <summary>
+	/// A point on the ground for the AI batsman's shot. Angles are seen from the bat: 0 is straight
+	/// down the ground, 90 square on the off side, 180 behind the stumps and 270 square on the leg
+	/// side. The shot goes into the middle of the zone from startAngle to endAngle, off it by up to
+	/// rangeDeg of half the zone, and lands between half and all of rangeMag of the boundary's
+	/// distance from the bat.
+	/// </summary>
 	public Vector3 getRandomPoint(int startAngle, int endAngle, float rangeDeg, float rangeMag) {
-		throw new System.NotImplementedException ();
+		if (endAngle < startAngle) {
+			endAngle += 360;
+		}
+		float half = (endAngle - startAngle) * 0.5f;
+		float angle = startAngle + half + Random.Range(-1f, 1f) * rangeDeg * half;
+		return pointOnGround(CommonInfo.Instance.batPos.position, angle, boundaryDistance() * Random.Range(rangeMag * 0.5f, rangeMag));
 	}
+
+	/// <summary>
+	/// Writes into target where a fielder in the zone stands, one of them at random. With nobody in
+	/// the zone it is the fielder nearest to the zone's middle.
+	/// </summary>
 	public void selectFielder(ref Vector3 target, int angleZone1, int angleZone2) {
-		throw new System.NotImplementedException ();
+		if (angleZone2 < angleZone1) {
+			angleZone2 += 360;
+		}
+		float middle = (angleZone1 + angleZone2) * 0.5f;
+		List<Fielder> inZone = new List<Fielder>();
+		Fielder nearest = null;
+		float nearestOff = 0;
+		foreach (Fielder f in FindObjectsOfType<Fielder>()) {
+			float angle = angleInZone(calcShotAngle(CommonInfo.Instance.batPos.position, f.transform.position), angleZone1);
+			if (angle <= angleZone2) {
+				inZone.Add(f);
+			}
+			float off = Mathf.Min(Mathf.Abs(angle - middle), Mathf.Abs(angle - 360 - middle));
+			if (nearest == null || off < nearestOff) {
+				nearest = f;
+				nearestOff = off;
+			}
+		}
+		if (inZone.Count > 0) {
+			target = inZone[Random.Range(0, inZone.Count)].transform.position;
+		}
+		else if (nearest != null) {
+			target = nearest.transform.position;
+		}
 	}
+
+	/// <summary>
+	/// Moves v on the ground by amount of max in a random direction. Without flag it may move up
+	/// or down as well.
+	/// </summary>
 	public void addGlitchToVector(float amount, float max, bool flag, ref Vector3 v) {
-		throw new System.NotImplementedException ();
+		Vector3 glitch = new Vector3(Random.Range(-1f, 1f), flag ? 0 : Random.Range(-1f, 1f), Random.Range(-1f, 1f));
+		if (glitch.magnitude > 0) {
+			v += glitch.normalized * amount * max;
+		}
 	}
+
+	/// <summary>
+	/// Writes into target a shot through the widest gap between the fielders inside the zone, seen
+	/// from the ball; the zone's edges close the first and the last gap. The shot goes into the
+	/// gap's middle, off it by up to rangeDeg of half the gap, and lands between half and all of
+	/// rangeMag of the boundary's distance from the ball.
+	/// </summary>
 	public void playGapShotBetweenAngles(Vector3 ballPosition, ref Vector3 target, int angleZone1, int angleZone2, float rangeDeg, float rangeMag) {
-		throw new System.NotImplementedException ();
+		if (angleZone2 < angleZone1) {
+			angleZone2 += 360;
+		}
+		List<float> angles = new List<float>();
+		angles.Add(angleZone1);
+		angles.Add(angleZone2);
+		foreach (Fielder f in FindObjectsOfType<Fielder>()) {
+			float angle = angleInZone(calcShotAngle(ballPosition, f.transform.position), angleZone1);
+			if (angle < angleZone2) {
+				angles.Add(angle);
+			}
+		}
+		angles.Sort();
+		int widest = 0;
+		for (int i = 1; i < angles.Count - 1; i++) {
+			if (angles[i + 1] - angles[i] > angles[widest + 1] - angles[widest]) {
+				widest = i;
+			}
+		}
+		float half = (angles[widest + 1] - angles[widest]) * 0.5f;
+		float gapAngle = angles[widest] + half + Random.Range(-1f, 1f) * rangeDeg * half;
+		target = pointOnGround(ballPosition, gapAngle, boundaryDistance() * Random.Range(rangeMag * 0.5f, rangeMag));
 	}
+
+	/// <summary>
+	/// STRAIGHT within 30 degrees of straight down the ground, OFF from 30 to 180 and LEG from 180
+	/// to 330.
+	/// </summary>
 	public CommonInfo.ShotType calcShotType(Vector3 batPos, Vector3 target) {
-		throw new System.NotImplementedException ();
+		float angle = calcShotAngle(batPos, target);
+		if (angle <= 30 || angle >= 330) {
+			return CommonInfo.ShotType.STRAIGHT;
+		}
+		if (angle <= 180) {
+			return CommonInfo.ShotType.OFF;
+		}
+		return CommonInfo.ShotType.LEG;
 	}
+
+	/// <summary>
+	/// The direction from the bat to the target on the ground, in degrees from 0 up to 360: 0 is
+	/// straight down the ground and 90 square on the off side.
+	/// </summary>
 	public float calcShotAngle(Vector3 batPos, Vector3 target) {
-		throw new System.NotImplementedException ();
+		float angle = Mathf.Atan2(target.x - batPos.x, target.z - batPos.z) * Mathf.Rad2Deg;
+		if (angle < 0) {
+			angle += 360;
+		}
+		return angle;
+	}
+
+	float boundaryDistance() {
+		Vector3 boundary = CommonInfo.Instance.boundaryPos.position;
+		boundary.y = CommonInfo.Instance.fieldCenter.position.y;
+		return Vector3.Distance(boundary, CommonInfo.Instance.fieldCenter.position);
+	}
+
+	Vector3 pointOnGround(Vector3 from, float angle, float distance) {
+		float radians = angle * Mathf.PI / 180f;
+		Vector3 point = from + new Vector3(Mathf.Sin(radians), 0, Mathf.Cos(radians)) * distance;
+		point.y = CommonInfo.Instance.fieldCenter.position.y;
+		return point;
+	}
+
+	// The angle turned by whole turns into the zone that starts at zoneStart.
+	float angleInZone(float angle, float zoneStart) {
+		while (angle < zoneStart) {
+			angle += 360;
+		}
+		while (angle >= zoneStart + 360) {
+			angle -= 360;
+		}
+		return angle;
 	}
 
 	/// <summary>

@@ -2,6 +2,11 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// One marker of BowlMarker's grid, where the delivered ball meets the batsman. The grid's
+/// colliders are triggers, so the ball passes through; the marker it passes through is left in the
+/// static fields for the AI batsman's shot.
+/// </summary>
 public class HitMarkerCollision : MonoBehaviour {
 	public static MarkerType hitWithMarker;
 	public static BowlMarker.MarkerCluster hitWithCluster;
@@ -10,4 +15,14 @@ public class HitMarkerCollision : MonoBehaviour {
 	public MarkerType markerType;
 	public BowlMarker.MarkerCluster markerCluster;
 	public enum MarkerType { RED, GREEN, YELLOW }
+
+	void OnTriggerEnter(Collider other) {
+		if (other.GetComponent<Ball>() == null) {
+			return;
+		}
+		hitWithMarker = markerType;
+		hitWithCluster = markerCluster;
+		angleZone1Static = markerCluster.angleZone1;
+		angleZone2Static = markerCluster.angleZone2;
+	}
 }

@@ -379,6 +379,9 @@ namespace UnityEngine
 			if (!previous.TryGetValue (a, out from))
 				from = to;
 			float r = a.boundingRadius;
+			// A path that keeps clear of the other shape's bounding sphere cannot touch it.
+			if (DistanceToSegment (b.worldCenter, from, to) >= r + b.boundingRadius)
+				return false;
 			int samples = Math.Min (100, 1 + (int)(Vector3.Distance (from, to) / Math.Max (r * 0.5f, 0.005f)));
 			for (int i = 0; i <= samples; i++) {
 				Vector3 p = Vector3.Lerp (from, to, (float)i / samples);
@@ -386,6 +389,13 @@ namespace UnityEngine
 					return true;
 			}
 			return false;
+		}
+
+		static float DistanceToSegment (Vector3 p, Vector3 from, Vector3 to)
+		{
+			Vector3 d = to - from;
+			float t = d.sqrMagnitude > 0 ? Mathf.Clamp01 (Vector3.Dot (p - from, d) / d.sqrMagnitude) : 0;
+			return Vector3.Distance (p, from + d * t);
 		}
 
 		static List<RaycastHit> Cast (Ray ray, float maxDistance, int layerMask)

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class BowlingTests
+	{
+		const HitMarkerCollision.MarkerType RED = HitMarkerCollision.MarkerType.RED;
+		const HitMarkerCollision.MarkerType GREEN = HitMarkerCollision.MarkerType.GREEN;
+
+		// The Match scene, outside the tutorial, with the player's bowling skills at skill, his forms at 100 and the
+		// match he plays in.
+		static RoutineHitMarker Bowling (Harness h, float skill)
+		{
+			h.game.Start ("Match");
+			MatchSim.Instance.isTutorialOn = false;
+			PlayerCareer player = DataManager.instance.playerCareer;
+			Host.Scene.Set (player, "accuracySkill", skill);
+			Host.Scene.Set (player, "swingSkill", skill);
+			player.bowlingForm = 100;
+			Match match = new Match (0, 1, 2);
+			match.userPlayInfo = new MatchSim.UserPlayInfo { bowlingForm = 100 };
+			DataManager.instance.matchManger.setPlayerMatch (match);
+			h.game.Frames (1);
+			return h.game.Find<RoutineHitMarker> ("CameraBowling");
+		}
+
+		// One ball, started as MatchSim starts a minigame. Once the bowler is in his stride and the markers are laid out,
+		// the player holds on the marker pick chooses (the top of the screen, off every marker, for none) for a second,
+		// which brings the red ball to the centre of the green circle. Runs until the camera turns back to its start.
+		static void Ball (Harness h, RoutineHitMarker rhm, int autoSimScore, Func<GameObject[][], GameObject> pick)
+		{
+			GameObject canvas = h.game.Find ("CanvasMinigame");
+			canvas.SetActive (true);
+			Routine routine = new Routine (MatchSim.Instance);
+			routine.Flow = rhm.Flow (routine, autoSimScore, canvas);
+			routine.startRoutine ();
+			for (int f = 0; !h.game.Find ("BowlArea").activeSelf; f++) {
+				Assert.True (f < 600);
+				h.game.Frames (1);
+			}
+			GameObject marker = pick (BowlMarker.Instance.markers);
+			Vector3 p = marker == null ? new Vector3 (640, 700, 0) : h.game.Find<Camera> ("CameraBowling").WorldToScreenPoint (marker.transform.position);
+			h.game.Hold (p.x, p.y, 1);
+			for (int f = 0; !rhm.animCamera.GetCurrentAnimatorStateInfo (0).IsName ("Start"); f++) {
+				Assert.True (f < 60 * 60);
+				h.game.Frames (1);
+			}
+		}
+
+		// A marker of the colour, in the first of the clusters that has one whose lower neighbour is the same: over its
+		// four seconds of flight the ball comes down about 0.12 m below where it was aimed.
+		static GameObject Marker (GameObject[][] markers, HitMarkerCollision.MarkerType type, params string[] clusters)
+		{
+			foreach (string cluster in clusters) {
+				for (int r = 1; r < markers.Length; r++) {
+					for (int c = 0; c < markers [r].Length; c++) {
+						HitMarkerCollision m = markers [r] [c].GetComponent<HitMarkerCollision> ();
+						HitMarkerCollision below = markers [r - 1] [c].GetComponent<HitMarkerCollision> ();
+						if (m.markerCluster.name == cluster && m.markerType == type && below.markerCluster == m.markerCluster && below.markerType == type)
+							return markers [r] [c];
+					}
+				}
+			}
+			Assert.Fail ("no " + type + " pair");
+			return null;
+		}
+
+		[Fact]
+		public void WhereTheBallMeetsTheBatsmanDecidesTheBall ()
+		{
+			using (Harness h = new Harness ()) {
+				RoutineHitMarker rhm = Bowling (h, 100);
+
+				// A green marker on the stumps, held well by a skilled bowler: the batsman misses and is bowled.
+				Ball (h, rhm, -1, m => Marker (m, GREEN, "Stumps"));
+				Assert.Equal (GREEN, HitMarkerCollision.hitWithMarker);
+				Assert.Equal (-1, rhm.runLastBall);
+				Assert.True (CollisionStump.collidedStumps);
+				Assert.True (h.Logged ("State=Bold Out!"));
+
+				// A red marker on a full length to either side of the stumps: the batsman plays it along the ground through
+				// the gap for four.
+				Ball (h, rhm, 6, m => Marker (m, RED, "LegSide", "OffSide"));
+				Assert.True (h.Logged ("aiShot=ground for4"));
+				Assert.Equal (4, rhm.runLastBall);
+				Assert.Equal ("FOUR", rhm.textRun.text);
+
+				// A tap off every marker: a no ball, worth one run more than what the batsman made of it.
+				Ball (h, rhm, 0, m => null);
+				Assert.True (rhm.noBall);
+				Assert.True (MatchSim.Instance.noBall);
+				string state = h.game.log.FindLast (l => l.Contains ("BOWLING_BALL_SCORE")).Split ('=') [1];
+				Dictionary<string, int> runs = new Dictionary<string, int> {
+					{ "Bold Out!", -1 }, { "Catch Out!", -1 }, { "No Runs", 0 }, { "Single", 1 }, { "Two Runs", 2 }, { "FOUR", 4 }, { "SIX", 6 }
+				};
+				Assert.Equal ("NoBall - " + state, rhm.textRun.text);
+				Assert.Equal (runs [state] + 1, rhm.runLastBall);
+
+				// Beyond the off side's wide line: the batsman leaves it, a wide.
+				Ball (h, rhm, 2, m => m [2] [0]);
+				Assert.True (rhm.wideBall);
+				Assert.Equal (1, rhm.runLastBall);
+				Assert.Equal ("Wide", rhm.textRun.text);
+			}
+		}
+
+		static BowlMarker.ScoreToRGY Share (int score, int r, int g)
+		{
+			return new BowlMarker.ScoreToRGY { autoSimScores = new[] { score }, rMin = r, rMax = r, gMin = g, gMax = g };
+		}
+
+		static int[] Count (int autoSimScore)
+		{
+			BowlMarker.Instance.prepareMarkers (autoSimScore, 60);
+			int[] count = new int[3];
+			foreach (GameObject[] row in BowlMarker.Instance.markers) {
+				foreach (GameObject m in row)
+					count [(int)m.GetComponent<HitMarkerCollision> ().markerType]++;
+			}
+			return count;
+		}
+
+		[Fact]
+		public void EachPercentOfTheShareIsTwoMarkersAndThreeAndFivePlayAsTwoAndFour ()
+		{
+			using (Harness h = new Harness ()) {
+				// Skills of 60, forms of 100 and an accuracy of 60 give a ratio of 60, where neither share is scaled.
+				Bowling (h, 60);
+				BowlMarker.Instance.scoreToRGY = new[] { Share (2, 20, 30), Share (3, 45, 45), Share (4, 10, 10), Share (5, 45, 45) };
+				Assert.Equal (new[] { 40, 60, 108 }, Count (3));
+				Assert.Equal (Count (4), Count (5));
+			}
+		}
+
+		[Theory]
+		[InlineData (true, true, false, false, 1, "Wide")]
+		[InlineData (true, false, false, false, -1, "Bold Out!")]
+		[InlineData (false, false, true, false, -1, "Catch Out!")]
+		[InlineData (false, false, true, true, 2, "NoBall - Single")]
+		public void ABallIsScoredWideBowledCaughtOrNoBall (bool missed, bool wide, bool caught, bool noBall, int run, string text)
+		{
+			using (Harness h = new Harness ()) {
+				RoutineHitMarker rhm = Bowling (h, 50);
+				Host.Scene.Set (rhm, "missed", missed);
+				rhm.wideBall = wide;
+				rhm.noBall = noBall;
+				CollisionStump.collidedStumps = false;
+				Fielder.FielderCollided = caught;
+				Fielder.caughtBall = caught;
+				Batsman.rbwScore = 1;
+				rhm.declareRun ();
+				Assert.Equal (run, rhm.runLastBall);
+				Assert.Equal (text, rhm.textRun.text);
+			}
+		}
+	}
+}
