@@ -81,9 +81,8 @@ namespace Tests
 				Assert.True (CollisionStump.collidedStumps);
 				Assert.True (h.Logged ("State=Bold Out!"));
 
-				// A red marker on a full length to either side of the stumps: the batsman plays it along the ground through
-				// the gap for four.
-				Ball (h, rhm, 6, m => Marker (m, RED, "LegSide", "OffSide"));
+				// A red marker on a short length: the batsman pulls it along the ground through the gap for four.
+				Ball (h, rhm, 6, m => Marker (m, RED, "Short"));
 				Assert.True (h.Logged ("aiShot=ground for4"));
 				Assert.Equal (4, rhm.runLastBall);
 				Assert.Equal ("FOUR", rhm.textRun.text);

@@ -48,7 +48,7 @@ namespace Host
 				Cluster ("Stumps", 0, 6, 4, 9, 40, 5, -30, 30, true),
 				Cluster ("OffSide", 0, 2, 4, 5, 25, 15, 20, 100, false),
 				Cluster ("LegSide", 0, 10, 4, 13, 10, 30, 250, 340, false),
-				Cluster ("Short", 5, 2, 8, 13, 20, 20, 200, 340, false),
+				Cluster ("Short", 5, 2, 8, 13, 20, 30, 240, 340, false),
 				Cluster ("Bouncer", 9, 2, 12, 13, 15, 20, 120, 240, false)
 			};
 
