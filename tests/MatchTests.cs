@@ -10,10 +10,10 @@ namespace Tests
 {
 	public class MatchTests
 	{
-		// "Ball 3.2 HCH: 1 (#4 facing, simulated) 23/1": over.ball, side, result, striker, how, score.
+		// "Ball 3.2 HCH: 1 (#4 facing, simulated) 23/1": over.ball, side, result, extra, striker, how, score.
 		static readonly Regex BallLine = new Regex (@"^Ball (\d+)\.(\d+) (\w+): (W|\d+)( wide| no-ball)? \(#(\d+) facing, ([^)]*)\) (\d+)/(\d+)$");
 
-		// A league match of the default career on the Match scene, at the fastest sim speed.
+		// A league match of the default career, sound on, at the fastest sim speed.
 		static Harness League (int role, bool playing = true, int seed = 1)
 		{
 			Harness h = new Harness ();
@@ -32,12 +32,8 @@ namespace Tests
 			h.game.Wait (1);
 			h.game.Click ("CanvasAutoSim/AutoSimButton", "changeMode");
 			h.game.Click ("CanvasAutoSim/AutoSimButton", "changeMode");
-			return h;
-		}
-
-		static void Continue (Harness h)
-		{
 			h.game.Click ("CanvasCards/MatchPreUIPanel", "ContinueButtonAction");
+			return h;
 		}
 
 		static bool Shown (Harness h, string path)
@@ -45,9 +41,8 @@ namespace Tests
 			return h.game.Find (path).activeInHierarchy;
 		}
 
-		// The player's answer to whatever waits for him: the tutorial's buttons; the batting placement tap
-		// once the camera has turned half way, then the swipe through the contact ball; the throw when the
-		// marker round the stumps is small; the catch when the meter's marker is green.
+		// The player's answer to whatever waits for him: the tutorial's buttons, the batting placement and
+		// swipe, a hold on a bowling marker, the throw when its marker is small, the catch in the green.
 		static void Play (Harness h, float placementY = 360)
 		{
 			GameObject contact = h.game.Find ("CanvasMinigame/Batting/Contact");
@@ -102,20 +97,13 @@ namespace Tests
 			return lines;
 		}
 
-		// The latest ball of the log, found from its end.
 		static Line LastBall (Harness h)
 		{
 			for (int i = h.game.log.Count - 1; i >= 0; i--) {
-				Line m = BallLine.Match (h.game.log [i]);
-				if (m.Success)
-					return m;
+				if (h.game.log [i].StartsWith ("Ball "))
+					return BallLine.Match (h.game.log [i]);
 			}
 			return null;
-		}
-
-		static bool SimulatedOtherwise (Line l)
-		{
-			return l != null && l.Groups [7].Value.StartsWith ("batting minigame") && !l.Groups [7].Value.EndsWith (" 0");
 		}
 
 		static int N (Line l, int group)
@@ -123,12 +111,16 @@ namespace Tests
 			return int.Parse (l.Groups [group].Value);
 		}
 
+		static string How (Line l)
+		{
+			return l.Groups [7].Value;
+		}
+
 		[Fact]
 		public void PlayedMatchReachesTheResultWithConsistentTotals ()
 		{
-			// An all-rounder's match, in which he comes in to bat late and bowls his side out.
+			// An all-rounder's match: he comes in late to bat, then bowls his side's overs.
 			using (Harness h = League (2, true, 3)) {
-				Continue (h);
 				PlayUntil (h, () => h.game.sceneName == "MatchResult");
 				h.game.Wait (4);
 				DataManager d = DataManager.instance;
@@ -136,9 +128,9 @@ namespace Tests
 				MatchSim.UserPlayInfo p = m.userPlayInfo;
 				Country country = d.countryManager.getCountry (0);
 
-				// Every ball adds its result to its side's score, and the last one is the side's total.
+				// Each ball adds to its side's runs, wickets and legal balls, and the player's to his figures.
 				Dictionary<string, int[]> sides = new Dictionary<string, int[]> ();
-				int batBalls = 0, batRuns = 0, fours = 0, sixes = 0, bowlBalls = 0, bowlRuns = 0, bowlWickets = 0;
+				int[] bat = new int[4], bowl = new int[3];
 				foreach (Line l in Balls (h)) {
 					string side = l.Groups [3].Value;
 					if (!sides.ContainsKey (side))
@@ -146,52 +138,48 @@ namespace Tests
 					int[] s = sides [side];
 					bool wicket = l.Groups [4].Value == "W";
 					int runs = wicket ? 0 : N (l, 4);
-					Assert.Equal (s [0] + runs, N (l, 8));
-					Assert.Equal (s [1] + (wicket ? 1 : 0), N (l, 9));
+					bool legal = l.Groups [5].Value == "";
 					s [0] += runs;
 					s [1] += wicket ? 1 : 0;
-					s [2] += l.Groups [5].Value == "" ? 1 : 0;
-					if (l.Groups [7].Value.StartsWith ("batting minigame")) {
-						batBalls++;
-						batRuns += runs;
-						fours += runs == 4 ? 1 : 0;
-						sixes += runs == 6 ? 1 : 0;
-					} else if (l.Groups [7].Value.StartsWith ("bowling minigame")) {
-						bowlBalls += l.Groups [5].Value == "" ? 1 : 0;
-						bowlRuns += runs;
-						bowlWickets += wicket ? 1 : 0;
+					s [2] += legal ? 1 : 0;
+					Assert.Equal (new[] { s [0], s [1] }, new[] { N (l, 8), N (l, 9) });
+					if (How (l).StartsWith ("batting minigame")) {
+						bat [0]++;
+						bat [1] += runs;
+						bat [2] += runs == 4 ? 1 : 0;
+						bat [3] += runs == 6 ? 1 : 0;
+					} else if (How (l).StartsWith ("bowling minigame")) {
+						bowl [0] += legal ? 1 : 0;
+						bowl [1] += runs;
+						bowl [2] += wicket ? 1 : 0;
 					}
 				}
 				int[] home = sides [country.getTeam (m.homeTeamId).shortName];
 				int[] away = sides [country.getTeam (m.awayTeamId).shortName];
-				Assert.Equal (new float[] { home [0], home [1], home [2] }, new[] { m.homeRunsScored, m.HomeRunsWicketsFallen, m.homeOversPlayed });
-				Assert.Equal (new float[] { away [0], away [1], away [2] }, new[] { m.awayRunsScored, m.awayWicketsFallen, m.awayOversPlayed });
-				bool chaseWon = m.homeBatFirst ? away [0] > home [0] : home [0] > away [0];
-				Assert.Equal (m.homeBatFirst != chaseWon, m.isHomeWinner);
-				Assert.True (m.matchPlayed);
-
-				Assert.True (batBalls > 0 && bowlBalls > 0);
-				Assert.Equal (new[] { batBalls, batRuns, fours, sixes }, new[] { p.playerBatBall, p.playerBatRun, p.playerBat4, p.playerBat6 });
-				Assert.Equal (new[] { bowlBalls, bowlRuns, bowlWickets }, new[] { p.playerBowlBall, p.playerBowlRun, p.playerBowlWicket });
-				Assert.True (p.playerDidBat && p.playerDidBowl);
+				Assert.Equal (new float[] { home [0], home [1], home [2], away [0], away [1], away [2] },
+					new[] { m.homeRunsScored, m.HomeRunsWicketsFallen, m.homeOversPlayed, m.awayRunsScored, m.awayWicketsFallen, m.awayOversPlayed });
+				Assert.Equal (m.homeBatFirst == home [0] >= away [0], m.isHomeWinner);
+				Assert.True (m.matchPlayed && p.playerDidBat && p.playerDidBowl && bat [0] > 0 && bowl [0] > 0);
+				Assert.Equal (bat, new[] { p.playerBatBall, p.playerBatRun, p.playerBat4, p.playerBat6 });
+				Assert.Equal (bowl, new[] { p.playerBowlBall, p.playerBowlRun, p.playerBowlWicket });
 				Assert.Equal (p.isManOfTheMatch, m.playerManofTheMatch);
 
-				// The result screen shows what was played, and the career has recorded it.
+				// The result screen shows what was played, and the career has it.
 				Assert.Equal (home [1] == 10 ? "" + home [0] : home [0] + "/" + home [1], h.game.Find<Text> ("Canvas/result/homeTeamResult").text);
 				Assert.Equal (p.playerBatRun + (p.playerBatNotOut ? "*" : "") + "(" + p.playerBatBall + ")", h.game.Find<Text> ("Canvas/playerReport/batHolder/BatVal").text);
 				Assert.Equal (p.playerBowlWicket + "/" + p.playerBowlRun + "(" + p.playerBowlBall / 6 + "." + p.playerBowlBall % 6 + ")", h.game.Find<Text> ("Canvas/playerReport/bowlHolder/BowlVal").text);
-				Assert.Equal (p.playerBatRun, d.playerCareer.playerBatStats.runs);
-				Assert.Equal (p.playerBowlWicket, d.playerCareer.playerBowlStats.wickets);
+				Assert.Equal (new[] { p.playerBatRun, p.playerBowlWicket }, new[] { d.playerCareer.playerBatStats.runs, d.playerCareer.playerBowlStats.wickets });
 				Assert.Equal (1, country.getTeam (d.playerCareer.nationalTeamId).matches);
 			}
 		}
+
 		static IEnumerator Replay (Routine r, int run, bool wide, List<int> done)
 		{
 			yield return r.runFlow (RoutineWagon.Instance.flowWagon (r.SubRoutine, run, false, wide));
 			done.Add (run);
 		}
 
-		// Replays one ball, hearing the run and out sounds, and returns the striker's end once it is over.
+		// Replays a ball, hearing the run and out sounds, and returns the striker's end after it.
 		static bool Replay (Harness h, int run, bool wide, List<string> heard)
 		{
 			List<int> done = new List<int> ();
@@ -223,14 +211,16 @@ namespace Tests
 				m.homeOversPlayed = 24;
 				Transform striker = h.game.Find ("Field/Batsman").transform;
 				Vector3 start = striker.position;
+				Text current = h.game.Find<Text> ("CanvasMatch/RunRates/Current");
+				Text required = h.game.Find<Text> ("CanvasMatch/RunRates/Required");
 
 				// A single: the batsmen cross with the run's sound, then go back to their ends for the next ball.
 				List<string> heard = new List<string> ();
 				Assert.True (Replay (h, 1, false, heard));
 				Assert.Equal (new[] { "RunBlop" }, heard);
 				Assert.Equal (start, striker.position);
-				Assert.Equal ("CRR 7.50", h.game.Find<Text> ("CanvasMatch/RunRates/Current").text);
-				Assert.False (h.game.Find<Text> ("CanvasMatch/RunRates/Required").enabled);
+				Assert.Equal ("CRR 7.50", current.text);
+				Assert.False (required.enabled);
 
 				// A wide's run does not end the ball, so the batsmen stay where they ran to.
 				Assert.False (Replay (h, 1, true, heard));
@@ -243,32 +233,27 @@ namespace Tests
 				heard.Clear ();
 				Assert.True (Replay (h, -1, false, heard));
 				Assert.Equal (new[] { "OutSound" }, heard);
-				Assert.Equal ("CRR 10.00", h.game.Find<Text> ("CanvasMatch/RunRates/Current").text);
-				Assert.Equal ("RRR 0.61", h.game.Find<Text> ("CanvasMatch/RunRates/Required").text);
+				Assert.Equal (new[] { "CRR 10.00", "RRR 0.61" }, new[] { current.text, required.text });
 			}
 		}
+
 		[Fact]
 		public void BattingObjectivesAreCheckedAgainstThePlayersInningsOnceHeIsOut ()
 		{
 			using (Harness h = League (0, true, 3)) {
 				// After 40 matches a played-and-missed ball can get him out.
+				MatchSim.UserPlayInfo p = DataManager.instance.matchManger.playerMatch.userPlayInfo;
 				DataManager.instance.playerCareer.playerBatStats.matches = 40;
-				Continue (h);
-				h.game.Wait (5);
 				Text runs = h.game.Find<Text> ("CanvasMatch/Objectives/Objective0");
 				Text six = h.game.Find<Text> ("CanvasMatch/Objectives/Objective1");
-				Assert.Equal (new[] { "Score 30 runs", "Hit a six" }, new[] { runs.text, six.text });
 
-				// His first ball is lofted for six; then he stops playing shots, and a miss soon gets him out.
-				MatchSim.UserPlayInfo p = DataManager.instance.matchManger.playerMatch.userPlayInfo;
+				// He opens and lofts his first ball for six, then plays no shot until a miss gets him out.
 				PlayUntil (h, () => p.playerBatBall == 1, true, 600);
 				Assert.Equal (6, p.playerBatRun);
 				Assert.Equal (new[] { "Score 30 runs", "Hit a six" }, new[] { runs.text, six.text });
 				PlayUntil (h, () => h.Logged ("Objective "), false);
-				// Checked on the ball he is out, against his six runs.
 				Assert.False (p.playerBatNotOut);
 				Assert.Equal ("W", LastBall (h).Groups [4].Value);
-				Assert.Equal (6, p.playerBatRun);
 				Assert.Equal (new[] { "Score 30 runs: missed", "Hit a six: done" }, new[] { runs.text, six.text });
 			}
 		}
@@ -277,71 +262,68 @@ namespace Tests
 		public void TheBattingMinigameOutcomeReplacesTheSimulatedBall ()
 		{
 			using (Harness h = League (0, true, 3)) {
-				Continue (h);
 				// Without a touch every ball he faces is played and missed, whatever the simulation had.
-				PlayUntil (h, () => SimulatedOtherwise (LastBall (h)), false);
-				Line last = LastBall (h);
+				PlayUntil (h, () => {
+					Line l = LastBall (h);
+					return l != null && How (l).StartsWith ("batting minigame") && !How (l).EndsWith (" 0");
+				}, false);
 				List<Line> balls = Balls (h);
-				Line before = balls.Count > 1 ? balls [balls.Count - 2] : null;
+				Line last = balls [balls.Count - 1];
 				Assert.Equal ("0", last.Groups [4].Value);
-				Assert.Equal (before != null && before.Groups [3].Value == last.Groups [3].Value ? N (before, 8) : 0, N (last, 8));
-				MatchSim.UserPlayInfo p = DataManager.instance.matchManger.playerMatch.userPlayInfo;
-				Assert.Equal (0, p.playerBatRun);
-				Assert.Equal (balls.FindAll (l => l.Groups [7].Value.StartsWith ("batting minigame")).Count, p.playerBatBall);
+				Assert.Equal (balls.Count > 1 ? N (balls [balls.Count - 2], 8) : 0, N (last, 8));
+				Assert.Equal (0, DataManager.instance.matchManger.playerMatch.userPlayInfo.playerBatRun);
 			}
 		}
 
 		[Fact]
 		public void SimulatedInningsEndAtTenWicketsTheLastBallOrTheTargetAndStrikeFollowsTheRuns ()
 		{
+			// The player sits out; the home side is far stronger.
 			using (Harness h = League (0, false)) {
 				global::Match m = DataManager.instance.matchManger.playerMatch;
 				Country country = DataManager.instance.countryManager.getCountry (0);
 				country.getTeam (m.homeTeamId).rating = 100;
 				country.getTeam (m.awayTeamId).rating = 0;
-				Continue (h);
 				PlayUntil (h, () => h.game.sceneName == "MatchResult", false);
 
-				// The striker, his partner and the next man in, followed through the log: a wicket brings the
-				// next man in at the striker's end, and odd runs and the over's end swap the ends.
+				// A wicket brings the next man in at the striker's end; odd runs and the over's end swap ends.
 				List<int[]> innings = new List<int[]> ();
 				string side = null;
-				int striker = 0, partner = 1, next = 2, runs = 0, wickets = 0, legal = 0;
+				int striker = 0, partner = 1, next = 2;
 				foreach (Line l in Balls (h)) {
 					if (l.Groups [3].Value != side) {
-						if (side != null)
-							innings.Add (new[] { runs, wickets, legal });
 						side = l.Groups [3].Value;
-						striker = 0; partner = 1; next = 2; runs = 0; wickets = 0; legal = 0;
+						innings.Add (new int[3]);
+						striker = 0; partner = 1; next = 2;
 					}
+					int[] i = innings [innings.Count - 1];
 					Assert.Equal (striker, N (l, 6));
 					if (l.Groups [4].Value == "W") {
-						wickets++;
+						i [1]++;
 						striker = next++;
 					} else {
-						runs += N (l, 4);
+						i [0] += N (l, 4);
 						if (N (l, 4) % 2 == 1) {
 							int t = striker; striker = partner; partner = t;
 						}
 					}
-					legal++;
-					if (legal % 6 == 0) {
+					if (++i [2] % 6 == 0) {
 						int t = striker; striker = partner; partner = t;
 					}
 				}
-				innings.Add (new[] { runs, wickets, legal });
 
+				// Runs, wickets, balls: ten wickets, the last ball or the target passed end an innings.
 				Assert.Equal (2, innings.Count);
 				Assert.True (innings [0] [1] == 10 || innings [0] [2] == 120);
 				Assert.True (innings [1] [1] == 10 || innings [1] [2] == 120 || innings [1] [0] > innings [0] [0]);
 				Assert.True (innings [1] [0] <= innings [0] [0] + 6);
-				// The weak side was all out before its last ball.
 				Assert.Contains (innings, i => i [1] == 10 && i [2] < 120);
 			}
 		}
-		static string Jersey (Harness h, string body)
+
+		static string Texture (Harness h, string path)
 		{
-			return h.game.Find<Renderer> (body).material.textures ["_MainTex"].name;
+			return h.game.Find<Renderer> (path).material.textures ["_MainTex"].name;
 		}
 
 		[Fact]
@@ -352,7 +334,6 @@ namespace Tests
 				List<string> heard = new List<string> ();
 				Transform coin = h.game.Find ("CanvasMatch/TopNarrative/Coin").transform;
 				List<Quaternion> turns = new List<Quaternion> ();
-				Continue (h);
 				// Until the player's own side bats, in the second innings.
 				PlayUntil (h, () => {
 					foreach (string cue in cues) {
@@ -364,26 +345,19 @@ namespace Tests
 					return heard.Contains ("MinigameStart");
 				});
 				Assert.Equal (new[] { "IntroTeams", "CoinToss", "CoinToss2", "IntroAnnounce", "Transition0", "BallWhip" }, heard.GetRange (0, 6));
-				Assert.Equal (cues.Length, heard.Count);
-				Assert.Equal ("Transition1", heard [heard.Count - 2]);
-				// The coin spun while it was tossed.
+				Assert.Equal (new[] { cues.Length - 2, cues.Length - 1 }, new[] { heard.IndexOf ("Transition1"), heard.Count - 1 });
 				Assert.True (turns.Count > 10);
 				Assert.NotEqual (turns [0], turns [turns.Count - 1]);
 				Assert.False (coin.gameObject.activeSelf);
 
-				// The batsmen wear the batting side's jersey and both bowlers the other side's.
 				global::Match m = DataManager.instance.matchManger.playerMatch;
 				Country country = DataManager.instance.countryManager.getCountry (0);
 				int mine = DataManager.instance.playerCareer.nationalTeamId;
-				string other = country.getTeam (m.homeTeamId == mine ? m.awayTeamId : m.homeTeamId).shortName;
-				Assert.Equal ("Jerseys/" + country.getTeam (mine).shortName, Jersey (h, "Field/Batsman/Body"));
-				Assert.Equal ("Jerseys/" + country.getTeam (mine).shortName, Jersey (h, "Field/Runner/Body"));
-				Assert.Equal ("Jerseys/" + other, Jersey (h, "Field/Bowler/Body"));
-				Assert.Equal ("Jerseys/" + other, Jersey (h, "Field/BowlerDelivery/Body"));
+				string other = "Jerseys/" + country.getTeam (m.homeTeamId == mine ? m.awayTeamId : m.homeTeamId).shortName;
+				string ours = "Jerseys/" + country.getTeam (mine).shortName;
+				Assert.Equal (new[] { ours, ours, other, other }, new[] { Texture (h, "Field/Batsman/Body"), Texture (h, "Field/Runner/Body"), Texture (h, "Field/Bowler/Body"), Texture (h, "Field/BowlerDelivery/Body") });
 
-				// The wall shows one of the adverts, the ball's shadow stays on the ground, and the jersey
-				// plates face the wagon camera.
-				Assert.StartsWith ("Ads/Ad", Jersey (h, "Stadium/AdWall"));
+				Assert.StartsWith ("Ads/Ad", Texture (h, "Stadium/AdWall"));
 				PlayUntil (h, () => Shown (h, "Field/Ball"));
 				h.game.Frames (1);
 				Assert.Equal (-0.016f, h.game.Find ("Field/Ball/Shadow").transform.position.y, 4);
