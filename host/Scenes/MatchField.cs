@@ -58,7 +58,7 @@ namespace Host
 			Ball b = s.Add<Ball> (ball);
 			s.Body (ball, false, true, 0.16f);
 			s.Sphere (ball, 0.036f);
-			b.trailRender = s.Add<TrailRenderer> (ball);
+			b.trailRender = s.Add<TrailRenderer> (s.Obj ("Field/Ball/Trail"));
 			b.pitchPhysicsMaterial = new PhysicMaterial ();
 
 			// Batsmen
