@@ -307,24 +307,53 @@ namespace UnityEngine
 		internal static void Step (float dt)
 		{
 			List<Collider> colliders = ActiveColliders ();
-			foreach (Collider c in colliders)
-				previous [c] = c.worldCenter;
-			foreach (GameObject go in Engine.objects.ToArray ()) {
-				if (!go.activeInHierarchy)
-					continue;
-				Rigidbody rb = go.GetComponent<Rigidbody> ();
-				if (rb != null)
-					rb.Integrate (dt);
-			}
-			// Only pairs with a body can touch, so each body's colliders are checked against the rest.
-			List<Collider> withBody = colliders.FindAll (c => c.body != null);
-			for (int i = 0; i < withBody.Count; i++) {
-				foreach (Collider other in colliders) {
-					if (other == withBody [i] || withBody.IndexOf (other) >= 0 && withBody.IndexOf (other) < i)
-						continue;
-					Contact (withBody [i], other);
+			List<Collider> withBody = new List<Collider> ();
+			foreach (Collider c in colliders) {
+				if (c.body != null) {
+					withBody.Add (c);
+					previous [c] = c.worldCenter;
 				}
 			}
+			foreach (GameObject go in Engine.objects.ToArray ()) {
+				Rigidbody rb = go.GetComponent<Rigidbody> ();
+				if (rb != null && go.activeInHierarchy)
+					rb.Integrate (dt);
+			}
+			Vector3[] centers = new Vector3[colliders.Count];
+			float[] reach = new float[colliders.Count];
+			Dictionary<Collider, int> bodyIndex = new Dictionary<Collider, int> ();
+			for (int i = 0; i < withBody.Count; i++)
+				bodyIndex [withBody [i]] = i;
+			for (int j = 0; j < colliders.Count; j++) {
+				Collider c = colliders [j];
+				centers [j] = c.worldCenter;
+				// A body's bounding sphere reaches as far as it moved this step.
+				reach [j] = c.boundingRadius + (bodyIndex.ContainsKey (c) ? Vector3.Distance (previous [c], centers [j]) : 0);
+			}
+			// Only pairs with a body can touch, so each body's colliders are checked against the rest,
+			// first by their bounding spheres.
+			for (int j = 0; j < colliders.Count; j++) {
+				Collider a = colliders [j];
+				int i;
+				if (!bodyIndex.TryGetValue (a, out i))
+					continue;
+				for (int k = 0; k < colliders.Count; k++) {
+					Collider other = colliders [k];
+					int otherIndex;
+					if (other == a || bodyIndex.TryGetValue (other, out otherIndex) && otherIndex < i)
+						continue;
+					if (Vector3.Distance (centers [j], centers [k]) >= reach [j] + reach [k])
+						contacts.Remove (Key (a, other));
+					else
+						Contact (a, other);
+				}
+			}
+		}
+
+		static long Key (Collider a, Collider b)
+		{
+			int ha = a.GetHashCode (), hb = b.GetHashCode ();
+			return ha < hb ? ((long)ha << 32) | (uint)hb : ((long)hb << 32) | (uint)ha;
 		}
 
 		static bool Moving (Collider c)
@@ -341,7 +370,7 @@ namespace UnityEngine
 			bool trigger = a.isTrigger || b.isTrigger;
 			if (trigger ? ra == null && rb == null : !Moving (a) && !Moving (b))
 				return;
-			long key = a.GetHashCode () < b.GetHashCode () ? ((long)a.GetHashCode () << 32) | (uint)b.GetHashCode () : ((long)b.GetHashCode () << 32) | (uint)a.GetHashCode ();
+			long key = Key (a, b);
 			if (!Touching (a, b)) {
 				contacts.Remove (key);
 				return;
