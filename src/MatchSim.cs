@@ -233,13 +233,11 @@ public class MatchSim : MonoBehaviour {
 				showMinigame (true);
 				yield return r.runFlow (routineHitMarker.Flow (r.SubRoutine, autoSimScore, canvasMinigame));
 				batRuns = routineHitMarker.runLastBall;
-				// A no-ball gives one run more and gets no batsman out. A wide is the one run its
-				// declaration gives, and the batsmen do not run it.
+				// A no-ball's declaration has already added its one run, and gets no batsman out. A
+				// wide is the one run its declaration gives, and the batsmen do not run it.
 				if (routineHitMarker.noBall) {
 					extras = 1;
-					if (batRuns == -1) {
-						batRuns = 0;
-					}
+					batRuns = Mathf.Max (0, batRuns - 1);
 				} else if (routineHitMarker.wideBall) {
 					extras = batRuns;
 					batRuns = 0;

@@ -401,6 +401,7 @@ public class RoutineHitMarker : MonoBehaviour
         {
             hitPoint = CommonInfo.Instance.noBall.position;
             noBall = true;
+            wideBall = false;
         }
         else
         {
