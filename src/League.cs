@@ -27,20 +27,30 @@ public class League {
 	/// Orders the table by points, then by net run rate. Teams level on both keep their places.
 	/// </summary>
 	public void setStandings() {
+		sortTeams(standings, false);
+	}
+
+	/// <summary>
+	/// Orders team ids by the league's columns, or the tournament's t-prefixed ones.
+	/// </summary>
+	internal static void sortTeams(ArrayList teamIds, bool tournament) {
 		Country country = DataManager.instance.countryManager.getCountry(DataManager.instance.playerCareer.countryId);
-		for (int i = 1; i < standings.Count; i++) {
-			int teamId = (int)standings[i];
+		for (int i = 1; i < teamIds.Count; i++) {
+			int teamId = (int)teamIds[i];
 			Team team = country.getTeam(teamId);
 			int j = i;
-			while (j > 0 && ranksAbove(team, country.getTeam((int)standings[j - 1]))) {
-				standings[j] = standings[j - 1];
+			while (j > 0 && ranksAbove(team, country.getTeam((int)teamIds[j - 1]), tournament)) {
+				teamIds[j] = teamIds[j - 1];
 				j--;
 			}
-			standings[j] = teamId;
+			teamIds[j] = teamId;
 		}
 	}
 
-	bool ranksAbove(Team team, Team other) {
+	static bool ranksAbove(Team team, Team other, bool tournament) {
+		if (tournament) {
+			return team.tPoints > other.tPoints || (team.tPoints == other.tPoints && team.tNetRunRate > other.tNetRunRate);
+		}
 		return team.points > other.points || (team.points == other.points && team.netRunRate > other.netRunRate);
 	}
 

@@ -46,26 +46,8 @@ public class Tournament {
 	/// keep their places.
 	/// </summary>
 	public void setTheStanding() {
-		sortGroup(g1Standings);
-		sortGroup(g2Standings);
-	}
-
-	void sortGroup(ArrayList group) {
-		Country country = DataManager.instance.countryManager.getCountry(DataManager.instance.playerCareer.countryId);
-		for (int i = 1; i < group.Count; i++) {
-			int teamId = (int)group[i];
-			Team team = country.getTeam(teamId);
-			int j = i;
-			while (j > 0 && ranksAbove(team, country.getTeam((int)group[j - 1]))) {
-				group[j] = group[j - 1];
-				j--;
-			}
-			group[j] = teamId;
-		}
-	}
-
-	bool ranksAbove(Team team, Team other) {
-		return team.tPoints > other.tPoints || (team.tPoints == other.tPoints && team.tNetRunRate > other.tNetRunRate);
+		League.sortTeams(g1Standings, true);
+		League.sortTeams(g2Standings, true);
 	}
 
 	/// <summary>
