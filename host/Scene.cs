@@ -208,12 +208,6 @@ namespace Host
 			return m;
 		}
 
-		public static void Pose (GameObject go, Vector3 localPosition, Vector3 euler)
-		{
-			go.transform.localPos = localPosition;
-			go.transform.localRot = Quaternion.Euler (euler.x, euler.y, euler.z);
-		}
-
 		public static void Scale (GameObject go, Vector3 localScale)
 		{
 			go.transform.scale = localScale;

@@ -50,7 +50,6 @@ namespace UnityEngine
 		internal readonly Dictionary<string, object> parameters = new Dictionary<string, object> ();
 		internal Clip current;
 		internal float normalized;
-		internal bool unscaledTime;
 		float playSpeed = 1;
 
 		public float speed {
@@ -120,7 +119,7 @@ namespace UnityEngine
 		{
 			if (current == null || !isEnabled)
 				return;
-			float dt = (unscaledTime ? Engine.FrameTime : Time.deltaTime) * playSpeed;
+			float dt = Time.deltaTime * playSpeed;
 			float from = normalized;
 			float to = normalized + dt / current.length;
 			Clip playing = current;
