@@ -19,17 +19,7 @@ namespace Tests
 			using (Harness h = new Harness ()) {
 				h.game.Start ("Start");
 				DataManager d = DataManager.instance;
-				d.calender.PracticePlayed = true;
-				d.calender.setPlayersWeeklyMatches ();
-				d.calender.increaseWeek ();
-				d.calender.setPlayerMatchType ();
-				d.SavePlayerSeasonStats ();
-				d.SavePlayerCareerStats ();
-				d.SavePlayerHistoryStats ();
-				d.SaveCalender ();
-				d.SaveCountryManager ();
-				d.SaveInventory ();
-				d.SaveAchievements ();
+				StartSceneTests.SaveCareer (d.playerCareer.name);
 				h.game.Wait (1);
 				h.game.Click ("Canvas", "continueClicked");
 				Assert.Equal ("Home", h.game.sceneName);

@@ -13,7 +13,7 @@ namespace Tests
 		}
 
 		// The career is saved the way the end of a week saves it, then changed in memory only.
-		static void SaveCareer (string name)
+		internal static void SaveCareer (string name)
 		{
 			DataManager d = DataManager.instance;
 			d.playerCareer.name = name;
