@@ -22,7 +22,6 @@ namespace Tests
 			sim.userPlayInfo = new MatchSim.UserPlayInfo { battingForm = 50 };
 			DataManager.instance.matchManger.playerMatch.userPlayInfo = sim.userPlayInfo;
 			new CardEffect (Cards.MatchCards.NONE, Cards.ActiveCards.NONE);
-			h.game.Find ("CanvasMinigame").SetActive (true);
 			return h.game.Find<RoutinePlacement> ("Batting");
 		}
 
@@ -39,6 +38,42 @@ namespace Tests
 			Assert.True (condition ());
 		}
 
+		// One ball whose simulated result is autoSimScore, with the minigame canvas shown as MatchSim shows it: the shot
+		// placed at height tapY on the screen as the camera turns towards where that result goes, then a swipe through
+		// the contact ball, off its centre by off. Runs until the flow ends; seen gathers the illustration's texts, and
+		// rope and cue tell whether the boundary and an illustration's start sounded.
+		static void Bat (Harness h, RoutinePlacement rp, int autoSimScore, float tapY, float off, List<string> seen, out bool rope, out bool cue)
+		{
+			h.game.Find ("CanvasMinigame").SetActive (true);
+			Routine r = new Routine (h.game.Find<MatchSim> ("Matchsim"));
+			List<string> steps = new List<string> ();
+			r.Flow = Then (r, rp.Flow (r.SubRoutine, autoSimScore, h.game.Find ("CanvasMinigame")), steps, "ball over");
+			r.startRoutine ();
+
+			CameraAnimationManual turn = h.game.Find<CameraAnimationManual> ("CameraBatting");
+			GameObject placement = h.game.Find ("CanvasMinigame/Batting/Placement");
+			WaitUntil (h, () => placement.activeInHierarchy && turn.getRotationProgress () > 0.9f, 20);
+			h.game.Tap (640, tapY);
+
+			GameObject ball3D = h.game.Find ("CameraBatting/MainCamera/PlacementCanvas/Ball3D");
+			WaitUntil (h, () => ball3D.activeInHierarchy, 3);
+			h.game.Wait (0.3f);
+			Vector3 circle = h.game.Find ("CanvasMinigame/Batting/Contact").transform.position;
+			h.game.Drag (circle.x - 150, circle.y + off, circle.x + 150, circle.y + off, 0.25f);
+
+			AudioSource boundary = h.game.Find<AudioSource> ("AudioManager/Boundary");
+			AudioSource[] cues = { h.game.Find<AudioSource> ("AudioManager/IllustrationStart0"), h.game.Find<AudioSource> ("AudioManager/IllustrationStart1") };
+			bool heard = false, started = false;
+			WaitUntil (h, () => {
+				seen.AddRange (h.game.Show ("Illustration/RenderCamera/TextHolder"));
+				heard |= boundary.isPlaying;
+				started |= cues [0].isPlaying || cues [1].isPlaying;
+				return steps.Count > 0;
+			}, 30);
+			rope = heard;
+			cue = started;
+		}
+
 		[Fact]
 		public void ABallTappedHighAndSweptThroughItsCentreGoesForABoundaryWithItsIllustrationAndSounds ()
 		{
@@ -46,33 +81,9 @@ namespace Tests
 				System.IO.File.WriteAllText (System.IO.Path.Combine (h.folder, "PlayerPrefs.txt"), "soundState=On\n");
 				UnityEngine.Random.generator = new System.Random (3);
 				RoutinePlacement rp = StartBatting (h);
-				Routine r = new Routine (h.game.Find<MatchSim> ("Matchsim"));
-				List<string> steps = new List<string> ();
-				r.Flow = Then (r, rp.Flow (r.SubRoutine, 6, h.game.Find ("CanvasMinigame")), steps, "ball over");
-				r.startRoutine ();
-
-				// The camera turns towards the widest gap; the shot is placed high on the screen as it gets there.
-				CameraAnimationManual turn = h.game.Find<CameraAnimationManual> ("CameraBatting");
-				GameObject placement = h.game.Find ("CanvasMinigame/Batting/Placement");
-				WaitUntil (h, () => placement.activeInHierarchy && turn.getRotationProgress () > 0.9f, 20);
-				h.game.Tap (640, 600);
-
-				GameObject ball3D = h.game.Find ("CameraBatting/MainCamera/PlacementCanvas/Ball3D");
-				WaitUntil (h, () => ball3D.activeInHierarchy, 3);
-				h.game.Wait (0.3f);
-				Vector3 circle = h.game.Find ("CanvasMinigame/Batting/Contact").transform.position;
-				h.game.Drag (circle.x - 150, circle.y, circle.x + 150, circle.y, 0.25f);
-
 				List<string> shown = new List<string> ();
-				AudioSource boundary = h.game.Find<AudioSource> ("AudioManager/Boundary");
-				AudioSource[] cues = { h.game.Find<AudioSource> ("AudioManager/IllustrationStart0"), h.game.Find<AudioSource> ("AudioManager/IllustrationStart1") };
-				bool rope = false, cue = false;
-				WaitUntil (h, () => {
-					shown.AddRange (h.game.Show ("Illustration/RenderCamera/TextHolder"));
-					rope |= boundary.isPlaying;
-					cue |= cues [0].isPlaying || cues [1].isPlaying;
-					return steps.Count > 0;
-				}, 30);
+				bool rope, cue;
+				Bat (h, rp, 6, 600, 0, shown, out rope, out cue);
 				Assert.True (rp.runLastBall == 6 || rp.runLastBall == 4, "runLastBall " + rp.runLastBall);
 				Assert.Equal (rp.runLastBall, rp.totalRun);
 				Assert.Equal (0, rp.totalWicket);
@@ -81,6 +92,15 @@ namespace Tests
 				Assert.True (cue);
 				Assert.False (h.game.Find ("CanvasMinigame").activeSelf);
 				Assert.Equal (1, Time.timeScale);
+
+				// Tapped low and swept near the edge of the ball, which the camera has turned towards a fielder: a weak shot
+				// along the ground, which he stops inside the rope.
+				Bat (h, rp, 0, 300, 12, shown, out rope, out cue);
+				Assert.True (Fielder.FielderCollided);
+				Assert.False (Fielder.caughtBall);
+				Assert.False (rope);
+				Assert.InRange (rp.runLastBall, 0, 2);
+				Assert.InRange (Ball.Instance.transform.position.y, 0, 0.1f);
 			}
 		}
 

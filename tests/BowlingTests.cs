@@ -28,9 +28,10 @@ namespace Tests
 		}
 
 		// One ball, started as MatchSim starts a minigame. Once the bowler is in his stride and the markers are laid out,
-		// the player holds on the marker pick chooses (the top of the screen, off every marker, for none) for a second,
-		// which brings the red ball to the centre of the green circle. Runs until the camera turns back to its start.
-		static void Ball (Harness h, RoutineHitMarker rhm, int autoSimScore, Func<GameObject[][], GameObject> pick)
+		// the player holds on the marker pick chooses (the top of the screen, off every marker, for none), for a second
+		// unless told otherwise, which brings the red ball to the centre of the green circle. hit runs once the batsman
+		// has hit the ball. Runs until the camera turns back to its start.
+		static void Ball (Harness h, RoutineHitMarker rhm, int autoSimScore, Func<GameObject[][], GameObject> pick, float hold = 1, Action hit = null)
 		{
 			GameObject canvas = h.game.Find ("CanvasMinigame");
 			canvas.SetActive (true);
@@ -43,10 +44,14 @@ namespace Tests
 			}
 			GameObject marker = pick (BowlMarker.Instance.markers);
 			Vector3 p = marker == null ? new Vector3 (640, 700, 0) : h.game.Find<Camera> ("CameraBowling").WorldToScreenPoint (marker.transform.position);
-			h.game.Hold (p.x, p.y, 1);
+			h.game.Hold (p.x, p.y, hold);
 			for (int f = 0; !rhm.animCamera.GetCurrentAnimatorStateInfo (0).IsName ("Start"); f++) {
 				Assert.True (f < 60 * 60);
 				h.game.Frames (1);
+				if (hit != null && global::Ball.Instance.isBallHitStarted) {
+					hit ();
+					hit = null;
+				}
 			}
 		}
 
@@ -81,11 +86,29 @@ namespace Tests
 				Assert.True (CollisionStump.collidedStumps);
 				Assert.True (h.Logged ("State=Bold Out!"));
 
-				// A red marker on a short length: the batsman pulls it along the ground through the gap for four.
-				Ball (h, rhm, 6, m => Marker (m, RED, "Short"));
+				// A red marker on a short length: the batsman pulls it along the ground through the gap for four. With every
+				// fielder out of the way it runs on along the ground over the rope.
+				List<GameObject> away = new List<GameObject> ();
+				Ball (h, rhm, 6, m => Marker (m, RED, "Short"), 1, () => {
+					foreach (Fielder f in UnityEngine.Object.FindObjectsOfType<Fielder> ()) {
+						away.Add (f.gameObject);
+						f.gameObject.SetActive (false);
+					}
+				});
 				Assert.True (h.Logged ("aiShot=ground for4"));
 				Assert.Equal (4, rhm.runLastBall);
 				Assert.Equal ("FOUR", rhm.textRun.text);
+				Assert.InRange (global::Ball.Instance.transform.position.y, 0, 0.1f);
+				away.ForEach (go => go.SetActive (true));
+
+				// A short hold on a green marker off the stumps: the batsman only blocks it. It comes to rest on the field,
+				// where a fielder gets to it.
+				Ball (h, rhm, 0, m => Marker (m, GREEN, "OffSide", "LegSide", "Short"), 0.2f);
+				Assert.True (h.Logged ("aiShot=block forOut"));
+				Assert.True (Fielder.FielderCollided);
+				Assert.False (Fielder.caughtBall);
+				Assert.InRange (rhm.runLastBall, 0, 2);
+				Assert.InRange (global::Ball.Instance.transform.position.y, 0, 0.1f);
 
 				// A tap off every marker: a no ball, worth one run more than what the batsman made of it.
 				Ball (h, rhm, 0, m => null);

@@ -20,7 +20,11 @@ namespace Host
 			FielderAI fielderAI = s.Add<FielderAI> (field);
 			s.Add<CCUtility> (field);
 
-			s.Obj ("Field/Ground");
+			// The ground, its top at y 0: the ball bounces off it and rolls, slowed by the friction FielderAI reckons with.
+			Collider ground = s.Box (s.Obj ("Field/Ground"), new Vector3 (160, 10, 160));
+			ground.center = new Vector3 (0, -5, 0);
+			ground.bounciness = 0.5f;
+			ground.friction = 0.05f;
 			Scene.Scale (s.Obj ("Field/Pitch", new Vector3 (0, 0, 0)), new Vector3 (3.05f, 0.02f, 20.12f));
 			info.fieldCenter = s.Obj ("Field/FieldCenter", Vector3.zero).transform;
 			info.boundaryPos = s.Obj ("Field/Boundary", new Vector3 (0, 0, 65)).transform;
@@ -79,8 +83,9 @@ namespace Host
 			br.stoppingDistance = 0.1f;
 			info.runner = runner.transform;
 
-			// The bowler in the field, and the one who bowls: the two swap at the release and after the ball.
-			Transform pitchPoint = s.Obj ("Field/BowlPitchPointAI", new Vector3 (0.1f, 0.036f, -4.5f)).transform;
+			// The bowler in the field, and the one who bowls: the two swap at the release and after the ball. The AI's
+			// deliveries pitch on a length outside the off stump, and go on past it.
+			Transform pitchPoint = s.Obj ("Field/BowlPitchPointAI", new Vector3 (0.45f, 0.036f, -4.5f)).transform;
 			GameObject bowlerGo = Player (s, "Field/Bowler", new Vector3 (0.6f, 0, 9.6f), 180);
 			Bowler fieldBowler = s.Add<Bowler> (bowlerGo);
 			FielderBody (s, bowlerGo);
@@ -167,8 +172,7 @@ namespace Host
 			return go;
 		}
 
-		// A fielder's capsule reaches 2.2 m up. It also reaches 10 m down: the stand-in's ground does not stop the ball,
-		// so a ball that has come down runs on below the surface, and the fielder must still be able to take it.
+		// A fielder's capsule reaches 2.2 m up. His kinematic body takes the ball's touch without turning it.
 		static void FielderBody (Scene s, GameObject go)
 		{
 			s.Add<Fielder> (go);
@@ -176,8 +180,9 @@ namespace Host
 			agent.agentSpeed = 6.5f;
 			agent.agentAcceleration = 10;
 			agent.stopping = 0.1f;
-			Collider c = s.Capsule (go, 0.5f, 12.2f);
-			c.center = new Vector3 (0, -3.9f, 0);
+			s.Body (go, true, false);
+			Collider c = s.Capsule (go, 0.5f, 2.2f);
+			c.center = new Vector3 (0, 1.1f, 0);
 		}
 
 		static GameObject Fielder (Scene s, string name, float x, float z)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: rigid bodies, colliders, contacts and ray casts. Bodies move by their
 // velocity and gravity in fixed steps; overlapping colliders send OnCollisionEnter or OnTriggerEnter
-// once per contact. There is no collision response.
+// once per contact. The only collision response is that of a moving sphere against a collider with no
+// body, such as the ground: it bounces off it and friction slows it along it.
 using System;
 using System.Collections.Generic;
 
@@ -86,6 +87,8 @@ namespace UnityEngine
 	{
 		internal Vector3 center;
 		internal bool isTrigger;
+		// Unity's defaults for a collider with no material.
+		internal float bounciness = 0, friction = 0.6f;
 
 		internal Rigidbody body {
 			get {
@@ -307,12 +310,13 @@ namespace UnityEngine
 		internal static void Step (float dt)
 		{
 			List<Collider> colliders = ActiveColliders ();
-			List<Collider> withBody = new List<Collider> ();
-			foreach (Collider c in colliders) {
-				if (c.body != null) {
-					withBody.Add (c);
-					previous [c] = c.worldCenter;
-				}
+			// Each collider's place among those with a body, or -1.
+			int[] bodyIndex = new int[colliders.Count];
+			int bodies = 0;
+			for (int j = 0; j < colliders.Count; j++) {
+				bodyIndex [j] = colliders [j].body != null ? bodies++ : -1;
+				if (bodyIndex [j] >= 0)
+					previous [colliders [j]] = colliders [j].worldCenter;
 			}
 			foreach (GameObject go in Engine.objects.ToArray ()) {
 				Rigidbody rb = go.GetComponent<Rigidbody> ();
@@ -321,33 +325,27 @@ namespace UnityEngine
 			}
 			Vector3[] centers = new Vector3[colliders.Count];
 			float[] reach = new float[colliders.Count];
-			Dictionary<Collider, int> bodyIndex = new Dictionary<Collider, int> ();
-			for (int i = 0; i < withBody.Count; i++)
-				bodyIndex [withBody [i]] = i;
 			for (int j = 0; j < colliders.Count; j++) {
 				Collider c = colliders [j];
 				centers [j] = c.worldCenter;
 				// A body's bounding sphere reaches as far as it moved this step.
-				reach [j] = c.boundingRadius + (bodyIndex.ContainsKey (c) ? Vector3.Distance (previous [c], centers [j]) : 0);
+				reach [j] = c.boundingRadius + (bodyIndex [j] >= 0 ? Vector3.Distance (previous [c], centers [j]) : 0);
 			}
 			// Only pairs with a body can touch, so each body's colliders are checked against the rest,
-			// first by their bounding spheres.
+			// first by their bounding spheres. A contact is kept only while its pair touches.
+			HashSet<long> touching = new HashSet<long> ();
 			for (int j = 0; j < colliders.Count; j++) {
-				Collider a = colliders [j];
-				int i;
-				if (!bodyIndex.TryGetValue (a, out i))
+				if (bodyIndex [j] < 0)
 					continue;
 				for (int k = 0; k < colliders.Count; k++) {
-					Collider other = colliders [k];
-					int otherIndex;
-					if (other == a || bodyIndex.TryGetValue (other, out otherIndex) && otherIndex < i)
+					if (k == j || bodyIndex [k] >= 0 && bodyIndex [k] < bodyIndex [j])
 						continue;
-					if (Vector3.Distance (centers [j], centers [k]) >= reach [j] + reach [k])
-						contacts.Remove (Key (a, other));
-					else
-						Contact (a, other);
+					float r = reach [j] + reach [k];
+					if ((centers [j] - centers [k]).sqrMagnitude < r * r && Contact (colliders [j], colliders [k]))
+						touching.Add (Key (colliders [j], colliders [k]));
 				}
 			}
+			contacts.IntersectWith (touching);
 		}
 
 		static long Key (Collider a, Collider b)
@@ -362,21 +360,23 @@ namespace UnityEngine
 			return rb != null && !rb.kinematic;
 		}
 
-		static void Contact (Collider a, Collider b)
+		// Whether the pair touches; its messages go out when it starts to.
+		static bool Contact (Collider a, Collider b)
 		{
 			Rigidbody ra = a.body, rb = b.body;
 			if (ra == rb)
-				return;
+				return false;
 			bool trigger = a.isTrigger || b.isTrigger;
 			if (trigger ? ra == null && rb == null : !Moving (a) && !Moving (b))
-				return;
-			long key = Key (a, b);
-			if (!Touching (a, b)) {
-				contacts.Remove (key);
-				return;
+				return false;
+			if (!Touching (a, b))
+				return false;
+			if (!trigger) {
+				Stop (a, b);
+				Stop (b, a);
 			}
-			if (!contacts.Add (key))
-				return;
+			if (!contacts.Add (Key (a, b)))
+				return true;
 			if (trigger) {
 				Send (a, "OnTriggerEnter", b);
 				Send (b, "OnTriggerEnter", a);
@@ -384,6 +384,7 @@ namespace UnityEngine
 				Send (a, "OnCollisionEnter", new Collision { other = b });
 				Send (b, "OnCollisionEnter", new Collision { other = a });
 			}
+			return true;
 		}
 
 		static void Send (Collider target, string message, object argument)
@@ -394,7 +395,39 @@ namespace UnityEngine
 			}
 		}
 
-		// A moving sphere is swept from its last position, so a fast ball cannot pass through a stump.
+		// Unity's default: a slower meeting does not bounce.
+		const float bounceThreshold = 2;
+
+		// A moving sphere does not pass into a collider with no body. It is put back out of the surface where it
+		// first touched it, its speed into the surface is reversed and scaled by the bounciness, and friction takes speed
+		// off along the surface by its share of the push, but no more than the two sevenths a sphere loses before it
+		// rolls. So a ball that lands keeps running, and one that rests on the ground slows to a stop.
+		static void Stop (Collider a, Collider b)
+		{
+			if (!(a is SphereCollider) || !Moving (a) || b.body != null)
+				return;
+			Vector3 clear;
+			Sweep (a, b, out clear);
+			Vector3 surface = b.Closest (clear);
+			Vector3 normal = clear - surface;
+			// A sphere whose centre is inside the shape has no side to be put back on.
+			if (normal.sqrMagnitude == 0)
+				return;
+			normal = normal.normalized;
+			Rigidbody rb = a.body;
+			float depth = a.boundingRadius - Vector3.Dot (a.worldCenter - surface, normal);
+			if (depth > 0)
+				rb.transform.position = rb.transform.position + normal * depth;
+			float into = -Vector3.Dot (rb.v, normal);
+			if (into <= 0)
+				return;
+			float bounce = into >= bounceThreshold ? b.bounciness : 0;
+			Vector3 along = rb.v + normal * into;
+			float speed = along.magnitude;
+			float slowed = Math.Max (speed * 5 / 7, speed - b.friction * (1 + bounce) * into);
+			rb.v = (speed > 0 ? along * (slowed / speed) : Vector3.zero) + normal * (into * bounce);
+		}
+
 		static bool Touching (Collider a, Collider b)
 		{
 			if (b is SphereCollider && !(a is SphereCollider)) {
@@ -404,9 +437,18 @@ namespace UnityEngine
 			}
 			if (!(a is SphereCollider))
 				return Vector3.Distance (a.worldCenter, b.worldCenter) < a.boundingRadius + b.boundingRadius;
+			Vector3 clear;
+			return Sweep (a, b, out clear);
+		}
+
+		// A moving sphere is swept from its last position, so a fast ball cannot pass through a stump. clear is the
+		// last point of the sweep that keeps clear of the other shape.
+		static bool Sweep (Collider a, Collider b, out Vector3 clear)
+		{
 			Vector3 from, to = a.worldCenter;
 			if (!previous.TryGetValue (a, out from))
 				from = to;
+			clear = from;
 			float r = a.boundingRadius;
 			// A path that keeps clear of the other shape's bounding sphere cannot touch it.
 			if (DistanceToSegment (b.worldCenter, from, to) >= r + b.boundingRadius)
@@ -416,6 +458,7 @@ namespace UnityEngine
 				Vector3 p = Vector3.Lerp (from, to, (float)i / samples);
 				if (Vector3.Distance (p, b.Closest (p)) < r)
 					return true;
+				clear = p;
 			}
 			return false;
 		}
