@@ -61,15 +61,15 @@ public class Calender {
 	/// a new year, with new competitions and a practice match to play again.
 	/// </summary>
 	public void increaseWeek() {
-		weekNumber++;
 		yearChanged = false;
 		if (playerCurrentLeague.weekNumber > playerCurrentLeague.endWeek && playerCurrentTournament.weekNumber > playerCurrentTournament.endWeek) {
 			yearNumber++;
-			weekNumber = 1;
 			yearChanged = true;
 			PracticePlayed = false;
 			setCompetitions();
 		}
+		// Worked out from the competitions' weeks, so entering the same week again keeps it.
+		weekNumber = PracticePlayed ? playerCurrentLeague.weekNumber + playerCurrentTournament.weekNumber : 1;
 	}
 
 	/// <summary>
@@ -97,12 +97,16 @@ public class Calender {
 
 	/// <summary>
 	/// Hands the coming week's fixtures to the match manager: the player's team's match (null when
-	/// the team does not play that week) and the other matches. The competitions' own week numbers
-	/// tell which week is next; with both over, it is next year's practice match.
+	/// the team does not play that week) and the other matches. Until it is played, it is the
+	/// practice match. The competitions' own week numbers tell which week is next; with both over,
+	/// it is next year's practice match.
 	/// </summary>
 	public void setPlayersWeeklyMatches() {
 		ArrayList week;
-		if (playerCurrentLeague.weekNumber <= playerCurrentLeague.endWeek) {
+		if (!PracticePlayed) {
+			setPracticeMatch();
+			return;
+		} else if (playerCurrentLeague.weekNumber <= playerCurrentLeague.endWeek) {
 			week = (ArrayList)leagueFixture[playerCurrentLeague.weekNumber - 1];
 		} else if (playerCurrentTournament.weekNumber <= playerCurrentTournament.endWeek) {
 			week = (ArrayList)playerCurrentTournament.tournamentFixture[playerCurrentTournament.weekNumber - 1];

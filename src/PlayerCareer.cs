@@ -33,6 +33,7 @@ public class PlayerCareer : PlayerStats {
 	int money = 500;
 	float fanRelation = 50f;
 	float teamRelation = 50f;
+	int moneyMultiplier;
 
 	public PlayerCareer() {
 		setSkills();
@@ -59,14 +60,20 @@ public class PlayerCareer : PlayerStats {
 	}
 
 	/// <summary>
-	/// The fans' opinion sets the pay: 1 below 25, then one more for every 25, up to 5 at 100.
+	/// The fans' opinion sets the pay: 1 below 25, then one more for every 25, up to 5 at 100. It
+	/// is read when an earning is first worked out and holds until that earning is credited, so
+	/// the amount shown is the amount paid.
 	/// </summary>
 	public int getMoneyMultiplier() {
-		return 1 + (int)(fanRelation / 25f);
+		if (moneyMultiplier == 0) {
+			moneyMultiplier = 1 + (int)(fanRelation / 25f);
+		}
+		return moneyMultiplier;
 	}
 
 	public void increaseMoney(int amount) {
 		money += amount;
+		moneyMultiplier = 0;
 	}
 
 	/// <summary>

@@ -190,7 +190,8 @@ public class StartScene : MonoBehaviour {
 		DataManager.instance.LoadInventory();
 		DataManager.instance.LoadAchievements();
 		
-		// Continuing advances the calendar by a week right after loading. Nothing is saved here.
+		// Continuing enters the saved week again right after loading, which hands on its matches.
+		// Nothing is saved here.
 		DataManager.instance.calender.setPlayersWeeklyMatches();
 		DataManager.instance.calender.increaseWeek();
 		DataManager.instance.calender.setPlayerMatchType();

@@ -157,6 +157,13 @@ namespace Tests
 				Assert.Equal (0, d.playerSeason.playerBatStats.runs);
 				Assert.Equal (0, country.getTeam (winner1).tPoints);
 				Assert.Equal (80, country.getTeam (4).rating);
+				// Continue enters the saved week again: the practice match and the week stay.
+				c.setPlayersWeeklyMatches ();
+				c.increaseWeek ();
+				c.setPlayerMatchType ();
+				Assert.Equal (1, c.weekNumber);
+				Assert.False (c.PracticePlayed || c.leagueMatch);
+				Assert.Empty (d.matchManger.otherMatches);
 
 				EndWeek (d);
 				Assert.False (c.yearChanged);

@@ -82,6 +82,9 @@ namespace Tests
 
 				Match m = d.matchManger.playerMatch;
 				Played (d, m);
+				// The fans stand at 70, and this match takes them past 75: the pay still goes by the
+				// multiplier shown.
+				d.playerCareer.setRelationsValue (100, 0, 0, 0, 0, 0, false, false);
 				int money = Money (d);
 				float energy = d.playerCareer.energy;
 				Show (h, "MatchResult", 4);
@@ -130,6 +133,8 @@ namespace Tests
 				d.playerCareer.playingRole = 0;
 				int money = Money (d);
 				int week = d.calender.weekNumber;
+				// Standings moves the league on before the award.
+				d.calender.playerCurrentLeague.updateWeek ();
 
 				Show (h, "MOM", 3.5f);
 				Assert.Equal ("+6", Text (h, "Canvas/reward/Text"));

@@ -12,7 +12,7 @@ namespace Tests
 		}
 
 		// A week's other matches are simulated when the week is entered and not again when a continued
-		// game replays that week; the Simulation screen then reveals the first two winners.
+		// game replays that week; the Simulation screen then reveals each winner.
 		[Fact]
 		public void TheWeeksOtherMatchesArePlayedOnceAndRevealed ()
 		{
@@ -44,7 +44,7 @@ namespace Tests
 				Assert.Equal (0f, slider.fillAmount);
 				h.game.Wait (4f);
 				Assert.Equal (1f, slider.fillAmount);
-				for (int i = 0; i < 2; i++) {
+				for (int i = 0; i < 3; i++) {
 					string panel = "Canvas/Match" + (i + 1);
 					h.game.Wait (i == 0 ? 2.2f : 6.9f);
 					Match m = others [i];
@@ -52,7 +52,7 @@ namespace Tests
 					Assert.Equal (m.isHomeWinner ? "go_home" : "go_away", h.game.Find<Animator> (panel + "/cup").current.state);
 				}
 				h.game.Wait (0.5f);
-				Assert.Equal ("up", h.game.Find<Animator> ("Canvas/Match3").current.state);
+				Assert.Equal ("up", h.game.Find<Animator> ("Canvas/Match4").current.state);
 				Assert.Equal ("active", h.game.Find<Animator> ("Canvas/Match3/flash").current.state);
 			}
 		}

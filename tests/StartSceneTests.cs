@@ -32,7 +32,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ContinueLoadsTheSavedCareerMovesAWeekOnAndGoesHome ()
+		public void ContinueLoadsTheSavedCareerEntersItsWeekAndGoesHome ()
 		{
 			using (Harness h = new Harness ()) {
 				h.game.Start ("Splash");
@@ -45,7 +45,7 @@ namespace Tests
 				Assert.Equal ("Home", h.game.sceneName);
 				Calender c = DataManager.instance.calender;
 				Assert.Equal ("Saved Player", DataManager.instance.playerCareer.name);
-				Assert.Equal (3, c.weekNumber);
+				Assert.Equal (2, c.weekNumber);
 				Assert.True (c.leagueMatch);
 				Assert.Equal (1, c.playerCurrentLeague.weekNumber);
 				Assert.NotNull (DataManager.instance.matchManger.playerMatch);

@@ -4,8 +4,8 @@ using UnityEngine.UI;
 namespace Host
 {
 	/// <summary>
-	/// The week's other matches: a panel per match down the screen. Match1 and Match2 each reveal one
-	/// result on their panel's nowPlaying strip (dots, a filling slider, the winner's name, the cup
+	/// The week's other matches: a panel per match down the screen. Match1, Match2 and a second Match2
+	/// on the third panel each reveal one result on their panel's nowPlaying strip (dots, a filling slider, the winner's name, the cup
 	/// going to the winning side and that side's glow); the panels below make room and come back;
 	/// Match3's panel flashes at the end. OtherMatchesReveal on the Canvas starts them in turn.
 	/// </summary>
@@ -24,7 +24,7 @@ namespace Host
 			GameObject panel3 = Clips (s, s.UI ("Canvas/Match3"), "down", "up");
 			Match3 match3 = s.Add<Match3> (panel3);
 			// The player's own match, last on the screen.
-			GameObject panel4 = Clips (s, s.UI ("Canvas/Match4"), "down", "pos2Down", "pos2", "pos1");
+			GameObject panel4 = Clips (s, s.UI ("Canvas/Match4"), "down", "up", "pos2Down", "pos2", "pos1");
 
 			match1.nowPlaying = NowPlaying (s, "Canvas/Match1");
 			match1.cup = Cup (s, "Canvas/Match1");
@@ -40,11 +40,19 @@ namespace Host
 			match2.awayGlow = Glow (s, "Canvas/Match2/awayGlow");
 			match2.match3 = panel3;
 
+			Match2 thirdMatch = s.Add<Match2> (panel3);
+			thirdMatch.nowPlaying = NowPlaying (s, "Canvas/Match3");
+			thirdMatch.cup = Cup (s, "Canvas/Match3");
+			thirdMatch.homeGlow = Glow (s, "Canvas/Match3/homeGlow");
+			thirdMatch.awayGlow = Glow (s, "Canvas/Match3/awayGlow");
+			thirdMatch.match3 = panel4;
+
 			match3.flash = Clips (s, s.Image ("Canvas/Match3/flash").gameObject, "active", "deactive");
 			match3.flash2 = Clips (s, s.Image ("Canvas/Match3/flash2").gameObject, "active", "deactive");
 
 			reveal.match1 = match1;
 			reveal.match2 = match2;
+			reveal.thirdMatch = thirdMatch;
 			reveal.match3 = match3;
 		}
 
