@@ -56,6 +56,8 @@ namespace Host
 			} else
 				Print ("(" + scene + " is not part of this project)");
 			Engine.SceneBuilt ();
+			// As in Unity, the new scene's scripts start before any input reaches them.
+			Engine.RunStarts ();
 		}
 
 		public void Frames (int count)

@@ -212,18 +212,5 @@ namespace Host
 		{
 			go.transform.scale = localScale;
 		}
-
-		/// <summary>A serialized field that the script keeps private.</summary>
-		public static void Set (object target, string field, object value)
-		{
-			for (Type t = target.GetType (); t != null; t = t.BaseType) {
-				FieldInfo f = t.GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null) {
-					f.SetValue (target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException (target.GetType ().Name, field);
-		}
 	}
 }

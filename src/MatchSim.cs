@@ -71,15 +71,15 @@ public class MatchSim : MonoBehaviour {
 		routine.startRoutine ();
 	}
 
-	// The minigames, the canvas they share and the match UI, filled in from the scene.
-	RoutinePlacement routinePlacement;
-	RoutineHitMarker routineHitMarker;
-	RoutineFieldingThrow routineFieldingThrow;
-	RoutineFieldingLongCatch routineFieldingLongCatch;
-	GameObject canvasMinigame;
-	Text textNarrative;
-	GameObject coin;
-	Text[] textObjectives;
+	// The minigames, the canvas they share and the match UI.
+	public RoutinePlacement routinePlacement;
+	public RoutineHitMarker routineHitMarker;
+	public RoutineFieldingThrow routineFieldingThrow;
+	public RoutineFieldingLongCatch routineFieldingLongCatch;
+	public GameObject canvasMinigame;
+	public Text textNarrative;
+	public GameObject coin;
+	public Text[] textObjectives;
 
 	float introTime = 2f;
 	float tossTime = 1.5f;
@@ -132,8 +132,10 @@ public class MatchSim : MonoBehaviour {
 		bestOtherPoints [match.homeTeamId] = 0;
 		bestOtherPoints [match.awayTeamId] = 0;
 
-		MGObjectives.Instance.addObjective (MGObjectives.CCObjectTypes.Batting, new CCObjective ("Score " + objectiveRuns [playerRole] + " runs", objectiveRuns [playerRole], 0, 0, textObjectives [0]));
-		MGObjectives.Instance.addObjective (MGObjectives.CCObjectTypes.Batting, new CCObjective ("Hit a six", 0, 0, 1, textObjectives [1]));
+		if (playerPlays) {
+			MGObjectives.Instance.addObjective (MGObjectives.CCObjectTypes.Batting, new CCObjective ("Score " + objectiveRuns [playerRole] + " runs", objectiveRuns [playerRole], 0, 0, textObjectives [0]));
+			MGObjectives.Instance.addObjective (MGObjectives.CCObjectTypes.Batting, new CCObjective ("Hit a six", 0, 0, 1, textObjectives [1]));
+		}
 
 		textNarrative.text = teamName (match.homeTeamId) + " v " + teamName (match.awayTeamId);
 		AudioManagerTest.getInstance ().playIntroTeams ();
@@ -434,9 +436,12 @@ public class MatchSim : MonoBehaviour {
 		return form;
 	}
 
-	//this function shows the minigame canvas at normal speed; the active card's canvas only for batting and bowling
+	//this function shows the minigame canvas at normal speed, with the ball's own trail in place of the replay's; the active card's canvas only for batting and bowling
 	void showMinigame(bool activeCard) {
 		Time.timeScale = 1f;
+		Ball.Instance.trailRender.gameObject.SetActive (true);
+		Ball.Instance.trailRenderWagon.gameObject.SetActive (false);
+		Ball.Instance.canvasWagon.SetActive (false);
 		canvasMinigame.SetActive (true);
 		MinigameUIManager.Instance.gameObject.SetActive (true);
 		CanvasActiveCardMinigame.SetActive (activeCard && activeCardUse);

@@ -13,10 +13,8 @@ public class Meter : MonoBehaviour {
 	public bool shallMoveBar;
 
 	// Bar units per second.
-	[SerializeField]
-	float speed = 150f;
-	[SerializeField]
-	bool isTimer = false;
+	public float speed = 150f;
+	public bool isTimer = false;
 
 	float value;
 	bool goDown;

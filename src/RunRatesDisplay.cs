@@ -11,8 +11,8 @@ public class RunRatesDisplay : MonoBehaviour {
 
 	private static RunRatesDisplay instance;
 
-	Text textCurrentRate;
-	Text textRequiredRate;
+	public Text textCurrentRate;
+	public Text textRequiredRate;
 
 	public RunRatesDisplay() {
 		instance = this;
@@ -30,17 +30,18 @@ public class RunRatesDisplay : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The chase has begun once the side batting second has faced a ball. Rates are runs per six
-	/// balls, e.g. 45 off 36 balls is 7.50; the target is the first innings plus one.
+	/// The chase has begun once the first innings is over, at its last ball or tenth wicket. Rates are
+	/// runs per six balls, e.g. 45 off 36 balls is 7.50; the target is the first innings plus one.
 	/// </summary>
 	public void updateRunRates() {
 		Match m = DataManager.instance.matchManger.playerMatch;
 		float firstRuns = m.homeBatFirst ? m.homeRunsScored : m.awayRunsScored;
 		float firstBalls = m.homeBatFirst ? m.homeOversPlayed : m.awayOversPlayed;
+		float firstWickets = m.homeBatFirst ? m.HomeRunsWicketsFallen : m.awayWicketsFallen;
 		float secondRuns = m.homeBatFirst ? m.awayRunsScored : m.homeRunsScored;
 		float secondBalls = m.homeBatFirst ? m.awayOversPlayed : m.homeOversPlayed;
 
-		if (secondBalls == 0) {
+		if (firstBalls < m.totalBallsToSim && firstWickets < 10) {
 			textCurrentRate.text = "CRR " + rate(firstRuns, firstBalls);
 			textRequiredRate.enabled = false;
 		} else {

@@ -25,6 +25,8 @@ public class UIHitMarker : MonoBehaviour {
 	// slide gives.
 	float rotationPerScreen = 60f;
 	float maxRotation = 15f;
+	// The Swing Boost card makes the same slide swing the ball twice as much.
+	float swingBoost = 2f;
 
 	/// <summary>
 	/// The markers are laid out with the last delivery's accuracy, as a percentage. The tap is cast
@@ -57,10 +59,11 @@ public class UIHitMarker : MonoBehaviour {
 		Transform redBall = HitMarker.transform.GetChild(0);
 		float holdTime = 0;
 		float lastX = Input.mousePosition.x;
+		float perScreen = rotationPerScreen * (CardEffect.Instance.getActiveCardEffect(Cards.ActiveCards.SWING_BOOST_BOWLING) ? swingBoost : 1);
 		while (Input.GetMouseButton(0)) {
 			yield return r.runTask(skipFrame());
 			holdTime += Time.deltaTime;
-			totalRotation += (Input.mousePosition.x - lastX) / Screen.width * rotationPerScreen;
+			totalRotation += (Input.mousePosition.x - lastX) / Screen.width * perScreen;
 			lastX = Input.mousePosition.x;
 			redBall.localPosition = new Vector3(redBallStart * (1 - holdTime / centreTime), 0, 0);
 		}

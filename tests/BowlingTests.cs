@@ -17,8 +17,8 @@ namespace Tests
 			h.game.Start ("Match");
 			MatchSim.Instance.isTutorialOn = false;
 			PlayerCareer player = DataManager.instance.playerCareer;
-			Host.Scene.Set (player, "accuracySkill", skill);
-			Host.Scene.Set (player, "swingSkill", skill);
+			Harness.Set (player, "accuracySkill", skill);
+			Harness.Set (player, "swingSkill", skill);
 			player.bowlingForm = 100;
 			Match match = new Match (0, 1, 2);
 			match.userPlayInfo = new MatchSim.UserPlayInfo { bowlingForm = 100 };
@@ -30,8 +30,8 @@ namespace Tests
 		// One ball, started as MatchSim starts a minigame. Once the bowler is in his stride and the markers are laid out,
 		// the player holds on the marker pick chooses (the top of the screen, off every marker, for none), for a second
 		// unless told otherwise, which brings the red ball to the centre of the green circle. hit runs once the batsman
-		// has hit the ball. Runs until the camera turns back to its start.
-		static void Ball (Harness h, RoutineHitMarker rhm, int autoSimScore, Func<GameObject[][], GameObject> pick, float hold = 1, Action hit = null)
+		// has hit the ball; a slide moves the finger sideways while it holds. Runs until the camera turns back to its start.
+		static void Ball (Harness h, RoutineHitMarker rhm, int autoSimScore, Func<GameObject[][], GameObject> pick, float hold = 1, Action hit = null, float slide = 0)
 		{
 			GameObject canvas = h.game.Find ("CanvasMinigame");
 			canvas.SetActive (true);
@@ -44,7 +44,10 @@ namespace Tests
 			}
 			GameObject marker = pick (BowlMarker.Instance.markers);
 			Vector3 p = marker == null ? new Vector3 (640, 700, 0) : h.game.Find<Camera> ("CameraBowling").WorldToScreenPoint (marker.transform.position);
-			h.game.Hold (p.x, p.y, hold);
+			if (slide == 0)
+				h.game.Hold (p.x, p.y, hold);
+			else
+				h.game.Drag (p.x, p.y, p.x + slide, p.y, hold);
 			for (int f = 0; !rhm.animCamera.GetCurrentAnimatorStateInfo (0).IsName ("Start"); f++) {
 				Assert.True (f < 60 * 60);
 				h.game.Frames (1);
@@ -126,6 +129,12 @@ namespace Tests
 				Assert.True (rhm.wideBall);
 				Assert.Equal (1, rhm.runLastBall);
 				Assert.Equal ("Wide", rhm.textRun.text);
+
+				// Swing Boost: a slide of a fortieth of the screen swings the ball 3, twice what it gives without the card.
+				new CardEffect (Cards.MatchCards.NONE, Cards.ActiveCards.SWING_BOOST_BOWLING);
+				Ball (h, rhm, 2, m => m [2] [0], 1, null, 32);
+				new CardEffect (Cards.MatchCards.NONE, Cards.ActiveCards.NONE);
+				Assert.Equal (3, rhm.uiHitMarker.totalRotation, 3);
 			}
 		}
 
@@ -166,7 +175,7 @@ namespace Tests
 		{
 			using (Harness h = new Harness ()) {
 				RoutineHitMarker rhm = Bowling (h, 50);
-				Host.Scene.Set (rhm, "missed", missed);
+				Harness.Set (rhm, "missed", missed);
 				rhm.wideBall = wide;
 				rhm.noBall = noBall;
 				CollisionStump.collidedStumps = false;

@@ -29,8 +29,8 @@ namespace Tests
 				h.game.Start ("Home");
 				Cards cards = DataManager.instance.inventory.cards;
 				DataManager.instance.playerCareer.playingRole = 1;
-				h.game.LoadScene ("Match");
 				Time.timeScale = 0.5f;
+				h.game.LoadScene ("Match");
 
 				// The card slots take no click until they have slid in.
 				h.game.Click (Screen + "/MatchCard", "MatchCardButtonAction");

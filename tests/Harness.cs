@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Host;
 using Xunit;
 
@@ -19,6 +20,12 @@ namespace Tests
 			Directory.CreateDirectory (folder);
 			Environment.SetEnvironmentVariable ("CC_DATA_PATH", folder);
 			game = new Game ();
+		}
+
+		// A private field of the game's, which a test sets as its case needs.
+		public static void Set (object target, string field, object value)
+		{
+			target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue (target, value);
 		}
 
 		public bool Logged (string text)

@@ -226,6 +226,14 @@ namespace Tests
 				Assert.False (Replay (h, 1, true, heard));
 				Assert.True (striker.position.z > 9);
 
+				// The home side is all out. A wide before the chase's first legal ball already shows the chase's
+				// rates: 30 needed off 120 balls.
+				m.HomeRunsWicketsFallen = 10;
+				m.awayRunsScored = 1;
+				RunRatesDisplay.Instance.updateRunRates ();
+				Assert.Equal (new[] { "CRR 0.00", "RRR 1.50" }, new[] { current.text, required.text });
+				Assert.True (required.enabled);
+
 				// A wicket in the chase: the out sound, and the rate the chasing side needs, 11 off 108 balls.
 				m.awayRunsScored = 20;
 				m.awayOversPlayed = 12;
@@ -284,6 +292,7 @@ namespace Tests
 				Country country = DataManager.instance.countryManager.getCountry (0);
 				country.getTeam (m.homeTeamId).rating = 100;
 				country.getTeam (m.awayTeamId).rating = 0;
+				Assert.Empty (MGObjectives.Instance.dictObjectives);
 				PlayUntil (h, () => h.game.sceneName == "MatchResult", false);
 
 				// A wicket brings the next man in at the striker's end; odd runs and the over's end swap ends.
@@ -349,6 +358,8 @@ namespace Tests
 				Assert.True (turns.Count > 10);
 				Assert.NotEqual (turns [0], turns [turns.Count - 1]);
 				Assert.False (coin.gameObject.activeSelf);
+				// After the replays the minigame's ball has its own trail again, not the replay's trail and score.
+				Assert.Equal (new[] { true, false, false }, new[] { h.game.Find ("Field/Ball/Trail").activeSelf, h.game.Find ("Field/Ball/TrailWagon").activeSelf, h.game.Find ("Field/Ball/CanvasWagon").activeSelf });
 
 				global::Match m = DataManager.instance.matchManger.playerMatch;
 				Country country = DataManager.instance.countryManager.getCountry (0);

@@ -107,10 +107,10 @@ namespace Host
 			GameObject go = s.UI (path, false);
 			s.Add<Image> (go).fillAmount = 0;
 			Meter m = s.Add<Meter> (go);
-			Scene.Set (m, "isTimer", isTimer);
+			m.isTimer = isTimer;
 			// The timer gives both taps three seconds.
 			if (isTimer)
-				Scene.Set (m, "speed", 100 / 3f);
+				m.speed = 100 / 3f;
 			return m;
 		}
 	}

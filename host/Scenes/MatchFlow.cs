@@ -17,17 +17,17 @@ namespace Host
 			GameObject ui = s.UI ("CanvasMatch");
 			s.Add<MatchSceneUIControllerScript> (ui);
 			s.Add<TopNarrative> (s.Image ("CanvasMatch/TopNarrative").gameObject);
-			Scene.Set (sim, "textNarrative", s.Text ("CanvasMatch/TopNarrative/Text"));
+			sim.textNarrative = s.Text ("CanvasMatch/TopNarrative/Text");
 			GameObject coin = s.Image ("CanvasMatch/TopNarrative/Coin", false).gameObject;
 			s.Add<ContinuousSpin> (coin).speed = 12;
-			Scene.Set (sim, "coin", coin);
+			sim.coin = coin;
 
 			RunRatesDisplay rates = s.Add<RunRatesDisplay> (s.UI ("CanvasMatch/RunRates"));
-			Scene.Set (rates, "textCurrentRate", s.Text ("CanvasMatch/RunRates/Current"));
-			Scene.Set (rates, "textRequiredRate", s.Text ("CanvasMatch/RunRates/Required"));
+			rates.textCurrentRate = s.Text ("CanvasMatch/RunRates/Current");
+			rates.textRequiredRate = s.Text ("CanvasMatch/RunRates/Required");
 
 			s.Add<MGObjectives> (s.UI ("CanvasMatch/Objectives"));
-			Scene.Set (sim, "textObjectives", new Text[] { s.Text ("CanvasMatch/Objectives/Objective0"), s.Text ("CanvasMatch/Objectives/Objective1") });
+			sim.textObjectives = new Text[] { s.Text ("CanvasMatch/Objectives/Objective0"), s.Text ("CanvasMatch/Objectives/Objective1") };
 
 			// The wagon replay: its camera looks over the field from behind the striker; the ball carries the
 			// replay's trail and the canvas with the ball's score, and its shadow on the ground.
@@ -62,16 +62,16 @@ namespace Host
 				Ball ball = s.Obj ("Field/Ball").GetComponent<Ball> ();
 				ball.trailRenderWagon = trail;
 				ball.canvasWagon = ballCanvas;
-				Scene.Set (sim, "canvasMinigame", s.Obj ("CanvasMinigame"));
+				sim.canvasMinigame = s.Obj ("CanvasMinigame");
 				foreach (GameObject go in Engine.objects) {
 					if (go.GetComponent<RoutinePlacement> () != null)
-						Scene.Set (sim, "routinePlacement", go.GetComponent<RoutinePlacement> ());
+						sim.routinePlacement = go.GetComponent<RoutinePlacement> ();
 					if (go.GetComponent<RoutineHitMarker> () != null)
-						Scene.Set (sim, "routineHitMarker", go.GetComponent<RoutineHitMarker> ());
+						sim.routineHitMarker = go.GetComponent<RoutineHitMarker> ();
 					if (go.GetComponent<RoutineFieldingThrow> () != null)
-						Scene.Set (sim, "routineFieldingThrow", go.GetComponent<RoutineFieldingThrow> ());
+						sim.routineFieldingThrow = go.GetComponent<RoutineFieldingThrow> ();
 					if (go.GetComponent<RoutineFieldingLongCatch> () != null)
-						Scene.Set (sim, "routineFieldingLongCatch", go.GetComponent<RoutineFieldingLongCatch> ());
+						sim.routineFieldingLongCatch = go.GetComponent<RoutineFieldingLongCatch> ();
 				}
 			});
 		}

@@ -211,6 +211,19 @@ namespace UnityEngine
 			Input.Reset ();
 		}
 
+		// Start for the scripts that have not had it, as before a frame's Updates and input.
+		internal static void RunStarts ()
+		{
+			while (pendingStart.Count > 0) {
+				MonoBehaviour mb = pendingStart [0];
+				pendingStart.RemoveAt (0);
+				if (mb.destroyed || mb.started || !mb.isEnabled || !mb.gameObject.activeInHierarchy)
+					continue;
+				mb.started = true;
+				mb.Send ("Start");
+			}
+		}
+
 		// ---- one frame ----
 
 		internal static void Frame ()
@@ -227,14 +240,7 @@ namespace UnityEngine
 				Resume (co => co.waitingFor is WaitForFixedUpdate);
 			}
 
-			while (pendingStart.Count > 0) {
-				MonoBehaviour mb = pendingStart [0];
-				pendingStart.RemoveAt (0);
-				if (mb.destroyed || mb.started || !mb.isEnabled || !mb.gameObject.activeInHierarchy)
-					continue;
-				mb.started = true;
-				mb.Send ("Start");
-			}
+			RunStarts ();
 			foreach (GameObject go in objects.ToArray ()) {
 				if (!go.activeInHierarchy)
 					continue;

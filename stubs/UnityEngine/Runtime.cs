@@ -240,11 +240,6 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class TooltipAttribute : Attribute
 	{
 		public TooltipAttribute (string tooltip)
