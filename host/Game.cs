@@ -167,8 +167,15 @@ namespace Host
 			Frames (1);
 		}
 
-		// Active texts, images, buttons and the animators' triggered states under a path (or the whole
-		// scene), one per line.
+		// The renderers the minigames ask the player to watch, and the camera that each is seen through.
+		static readonly Dictionary<string, string> watched = new Dictionary<string, string> {
+			{ "BowlMarkers", "CameraBowling" },
+			{ "HitMarker", "CameraBowling" },
+			{ "RunOut/MarkerParent/ThrowMarker", "CameraBatting/MainCamera" }
+		};
+
+		// Active texts, images, buttons, watched renderers and the animators' triggered states under a path
+		// (or the whole scene), one per line.
 		public List<string> Show (string path = null)
 		{
 			List<string> lines = new List<string> ();
@@ -185,7 +192,7 @@ namespace Host
 			return lines;
 		}
 
-		static void Describe (GameObject go, string path, List<string> lines)
+		void Describe (GameObject go, string path, List<string> lines)
 		{
 			if (!go.activeInHierarchy)
 				return;
@@ -203,8 +210,25 @@ namespace Host
 			Animator animator = go.GetComponent<Animator> ();
 			if (animator != null && animator.current != null && animator.current.trigger != null)
 				lines.Add (path + ": animator " + animator.current.state);
+			Renderer renderer = go.GetComponent<Renderer> ();
+			foreach (KeyValuePair<string, string> w in watched) {
+				if (renderer != null && (path == w.Key || path.StartsWith (w.Key + "/")))
+					lines.Add (path + ": " + Watched (renderer, Find<Camera> (w.Value)));
+			}
 			foreach (Transform child in go.transform.children.ToArray ())
 				Describe (child.gameObject, path + "/" + child.gameObject.name, lines);
+		}
+
+		// A watched renderer's material, its hidden state, its scale and, while its camera is on, its screen point.
+		static string Watched (Renderer renderer, Camera camera)
+		{
+			Vector3 scale = renderer.transform.localScale;
+			string line = "renderer " + (renderer.assigned == null ? "-" : renderer.assigned.name) + (renderer.enabled ? "" : " (hidden)")
+				+ " size " + string.Format (CultureInfo.InvariantCulture, "{0:0.00} {1:0.00} {2:0.00}", scale.x, scale.y, scale.z);
+			if (camera == null || !camera.isEnabled || !camera.gameObject.activeInHierarchy)
+				return line;
+			Vector3 point = camera.WorldToScreenPoint (renderer.transform.position);
+			return point.z > 0 ? line + string.Format (CultureInfo.InvariantCulture, " at {0:0} {1:0}", point.x, point.y) : line;
 		}
 
 		// One typed command; false once the game should end.
