@@ -39,10 +39,13 @@ namespace Tests
 		}
 
 		// One ball whose simulated result is autoSimScore, with the minigame canvas shown as MatchSim shows it: the shot
-		// placed at height tapY on the screen as the camera turns towards where that result goes, then a swipe through
-		// the contact ball, off its centre by off. Runs until the flow ends; seen gathers the illustration's texts, and
-		// rope and cue tell whether the boundary and an illustration's start sounded.
-		static void Bat (Harness h, RoutinePlacement rp, int autoSimScore, float tapY, float off, List<string> seen, out bool rope, out bool cue)
+		// placed at height tapY on the screen as the camera turns towards where that result goes, then a quick swipe
+		// along the point of contact's height, off it by off. The contact ball flies in from up the pitch, down the
+		// screen to that point at 30% of its height, gathering pace. The swipe starts when, at the pace it has, the ball
+		// is six frames from that point, or, if early, as soon as it shows. (Before its clip moves it, the circle is at
+		// 0, then for a frame at the horizon.) Runs until the flow ends; seen gathers the illustration's texts, and rope
+		// and cue tell whether the boundary and an illustration's start sounded.
+		static void Bat (Harness h, RoutinePlacement rp, int autoSimScore, float tapY, float off, bool early, List<string> seen, out bool rope, out bool cue)
 		{
 			h.game.Find ("CanvasMinigame").SetActive (true);
 			Routine r = new Routine (h.game.Find<MatchSim> ("Matchsim"));
@@ -56,10 +59,13 @@ namespace Tests
 			h.game.Tap (640, tapY);
 
 			GameObject ball3D = h.game.Find ("CameraBatting/MainCamera/PlacementCanvas/Ball3D");
-			WaitUntil (h, () => ball3D.activeInHierarchy, 3);
-			h.game.Wait (0.3f);
-			Vector3 circle = h.game.Find ("CanvasMinigame/Batting/Contact").transform.position;
-			h.game.Drag (circle.x - 150, circle.y + off, circle.x + 150, circle.y + off, 0.25f);
+			Transform circle = h.game.Find ("CanvasMinigame/Batting/Contact").transform;
+			WaitUntil (h, () => ball3D.activeInHierarchy && circle.position.y > 0 && circle.position.y < 300, 3);
+			for (float y = circle.position.y; !early && circle.position.y - 216 > 6 * (y - circle.position.y); ) {
+				y = circle.position.y;
+				h.game.Frames (1);
+			}
+			h.game.Drag (490, 216 + off, 790, 216 + off, 0.1f);
 
 			AudioSource boundary = h.game.Find<AudioSource> ("AudioManager/Boundary");
 			AudioSource[] cues = { h.game.Find<AudioSource> ("AudioManager/IllustrationStart0"), h.game.Find<AudioSource> ("AudioManager/IllustrationStart1") };
@@ -83,7 +89,7 @@ namespace Tests
 				RoutinePlacement rp = StartBatting (h);
 				List<string> shown = new List<string> ();
 				bool rope, cue;
-				Bat (h, rp, 6, 600, 0, shown, out rope, out cue);
+				Bat (h, rp, 6, 600, 0, false, shown, out rope, out cue);
 				Assert.True (rp.runLastBall == 6 || rp.runLastBall == 4, "runLastBall " + rp.runLastBall);
 				Assert.Equal (rp.runLastBall, rp.totalRun);
 				Assert.Equal (0, rp.totalWicket);
@@ -95,12 +101,18 @@ namespace Tests
 
 				// Tapped low and swept near the edge of the ball, which the camera has turned towards a fielder: a weak shot
 				// along the ground, which he stops inside the rope.
-				Bat (h, rp, 0, 300, 12, shown, out rope, out cue);
+				Bat (h, rp, 0, 300, 12, false, shown, out rope, out cue);
 				Assert.True (Fielder.FielderCollided);
 				Assert.False (Fielder.caughtBall);
 				Assert.False (rope);
 				Assert.InRange (rp.runLastBall, 0, 2);
 				Assert.InRange (Ball.Instance.transform.position.y, 0, 0.1f);
+
+				// Swept as soon as the ball shows, while it is still far up the pitch: played and missed.
+				Bat (h, rp, 6, 600, 0, true, shown, out rope, out cue);
+				Assert.True (rp.missed);
+				Assert.Equal (0, rp.uiContact.accuracy);
+				Assert.Equal (0, rp.runLastBall);
 			}
 		}
 

@@ -56,10 +56,13 @@ namespace Tests
 			else if (Shown (h, "CanvasTutorial/CatchComplete"))
 				h.game.Click ("Catch", "catchTutorialCompletePressed");
 			else if (contact.activeInHierarchy) {
-				if (Shown (h, "CameraBatting/MainCamera/PlacementCanvas/Ball3D")) {
-					h.game.Frames (30);
-					Vector3 c = contact.transform.position;
-					h.game.Drag (c.x - 150, c.y, c.x + 150, c.y, 0.25f);
+				// Timed as in BattingTests.Bat.
+				float y = contact.transform.position.y;
+				if (Shown (h, "CameraBatting/MainCamera/PlacementCanvas/Ball3D") && y > 0 && y < 300) {
+					h.game.Frames (1);
+					float now = contact.transform.position.y;
+					if (now - 216 <= 6 * (y - now))
+						h.game.Drag (490, 216, 790, 216, 0.1f);
 				}
 				h.game.Frames (1);
 			} else if (Shown (h, "CanvasMinigame/Batting/Placement") && h.game.Find<CameraAnimationManual> ("CameraBatting").getRotationProgress () > 0.5f)

@@ -53,8 +53,6 @@ namespace Host
 			cl.listEasyBalls2 = new int[] { 2, 3 };
 			cl.listMediumBalls = new int[] { 3, 4, 5 };
 			cl.listHardBalls = new int[] { 4, 5, 6 };
-			// The contact ball waits on the placement surface instead of flying in from far away.
-			cl.delZStart = 0;
 			cl.layerMask = Scene.Mask (5);
 			ui.contactListener = cl;
 			ui.HitLayer = Scene.Mask (MatchField.HitLayer);

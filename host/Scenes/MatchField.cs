@@ -145,11 +145,17 @@ namespace Host
 			GameObject ball3D = s.Obj ("CameraBatting/MainCamera/PlacementCanvas/Ball3D", false);
 			s.Sphere (ball3D, 0.4f);
 			s.Body (ball3D, true, false, 1);
-			// One flight per animNum; ContactListener ends the ball at 97% of it.
+			// One flight per animNum, in the placement surface's space: from far up the pitch, through the point of
+			// contact at 85% of the clip, on towards the batsman. That point is where ContactListener puts the ball, on
+			// the surface at 30% of the screen's height. ContactListener ends the ball at 97% of the clip or as it leaves
+			// the screen. The harder ones are quicker and come in from further to the side.
 			Animator ball3DAnim = s.Animator (ball3D);
 			ball3DAnim.AddClip ("Idle", 1, "switchIdle", null, true);
-			for (int n = 1; n <= 6; n++)
-				ball3DAnim.AddClip ("Ball" + n, 0.5f + 0.02f * n, "animNum=" + n);
+			Vector3 contact = new Vector3 (0, -0.69f, 0);
+			for (int n = 1; n <= 6; n++) {
+				Vector3 far = new Vector3 ((n % 2 == 0 ? -0.4f : 0.4f) * (n - 1), -1.2f, 6);
+				ball3DAnim.AddClip ("Ball" + n, 0.45f - 0.01f * n, "animNum=" + n).Move (far, contact + (contact - far) * (0.15f / 0.85f));
+			}
 
 			GameObject top = s.Obj ("CameraTop", new Vector3 (0, 80, 0));
 			top.transform.localRotation = Quaternion.Euler (90, 0, 0);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Animator, the legacy Animation and AnimationCurve. Clips, with their
-// lengths, the trigger or Play name that starts them and their events, are scene data from the host.
+// lengths, the trigger or Play name that starts them, their events and the path an Animator's clip moves
+// its object along, are scene data from the host.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,11 +12,22 @@ namespace UnityEngine
 		internal string trigger;
 		internal string next;
 		internal bool loop;
+		internal bool moves;
+		internal Vector3 from, to;
 		internal readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>> ();
 
 		internal Clip Event (float normalizedTime, string method)
 		{
 			events.Add (new KeyValuePair<float, string> (normalizedTime, method));
+			return this;
+		}
+
+		// The clip moves its object's local position from one point to the other over its length.
+		internal Clip Move (Vector3 from, Vector3 to)
+		{
+			moves = true;
+			this.from = from;
+			this.to = to;
 			return this;
 		}
 
@@ -124,6 +136,8 @@ namespace UnityEngine
 			float to = normalized + dt / current.length;
 			Clip playing = current;
 			normalized = to;
+			if (playing.moves)
+				transform.localPosition = Vector3.Lerp (playing.from, playing.to, to);
 			if (to >= 1 && (current.next != null || current.loop)) {
 				playing.Fire (gameObject, from, 1.0001f);
 				if (current == playing) {
