@@ -173,7 +173,8 @@ namespace Host
 		static readonly Dictionary<string, string> watched = new Dictionary<string, string> {
 			{ "BowlMarkers", "CameraBowling" },
 			{ "HitMarker", "CameraBowling" },
-			{ "RunOut/MarkerParent/ThrowMarker", "CameraBatting/MainCamera" }
+			{ "RunOut/MarkerParent/ThrowMarker", "CameraBatting/MainCamera" },
+			{ "CameraBatting/MainCamera/PlacementCanvas/Ball3D", "CameraBatting/MainCamera/Ball3DCamera" }
 		};
 
 		// Active texts, images, buttons, watched renderers and the animators' triggered states under a path

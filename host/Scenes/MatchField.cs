@@ -145,6 +145,7 @@ namespace Host
 			GameObject ball3D = s.Obj ("CameraBatting/MainCamera/PlacementCanvas/Ball3D", false);
 			s.Sphere (ball3D, 0.4f);
 			s.Body (ball3D, true, false, 1);
+			s.Add<Renderer> (ball3D);
 			// One flight per animNum, in the placement surface's space: from far up the pitch, through the point of
 			// contact at 85% of the clip, on towards the batsman. That point is where ContactListener puts the ball, on
 			// the surface at 30% of the screen's height. ContactListener ends the ball at 97% of the clip or as it leaves
