@@ -69,6 +69,7 @@ public class Ball : MonoBehaviour {
 		}else {
 			friction.x = 0;
 		}
+		pitchPhysicsMaterial.frictionDirection2 = friction;
 	
 	}
 

@@ -89,9 +89,10 @@ public class Batsman : MonoBehaviour {
 		if(shallRun){
 			float step = speed * Time.deltaTime;
 			float distance = Vector3.Distance(transform.position, destination);
-			// Within stoppingDistance the batsman snaps onto the destination and stops. Otherwise
-			// he moves speed × deltaTime in a straight line, e.g. 1.2 × 0.02 s = 0.024 units.
-			if(distance <= stoppingDistance){
+			// Within stoppingDistance, or within this frame's step, the batsman snaps onto the
+			// destination and stops. Otherwise he moves speed × deltaTime in a straight line, e.g.
+			// 1.2 × 0.02 s = 0.024 units.
+			if(distance <= stoppingDistance || distance <= step){
 				transform.position  = destination;
 				shallRun = false;
 				setToIdle();

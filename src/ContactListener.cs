@@ -156,6 +156,7 @@ public class ContactListener : MonoBehaviour
 			touchStarted = true;
 			swipePeriod = 0f;
 			startPosition = Input.mousePosition ;
+			touchPoints.Clear ();
 			insertTouchPoint( startPosition );
 			Vector3 p = getPointOnCanvas( Input.mousePosition );
 
@@ -280,7 +281,7 @@ public class ContactListener : MonoBehaviour
 
 			// minD persists across frames until StartListener resets it, so the result on release
 			// reflects the closest approach found so far.
-			if (up)
+			if (up && i == touchPoints.Count - 2)
 			{
 				if (contactMade)
 				{

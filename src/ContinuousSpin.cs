@@ -11,7 +11,7 @@ public class ContinuousSpin : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Rotates by speed degrees every frame, so the spin rate follows the frame rate.
-		transform.Rotate(new Vector3(0, 0, speed));
+		// Rotates by speed degrees a second, whatever the frame rate.
+		transform.Rotate(new Vector3(0, 0, speed * Time.deltaTime));
 	}
 }

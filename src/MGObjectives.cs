@@ -41,8 +41,12 @@ public class MGObjectives : MonoBehaviour
 
     public void recordUserBatScore()
     {
-        // Throws KeyNotFoundException when no batting objective has been added, because a type's
-        // list exists only after its first add.
+        // A type's list exists only after its first add, so with no batting objective there is
+        // nothing to check.
+        if (!dictObjectives.ContainsKey(CCObjectTypes.Batting))
+        {
+            return;
+        }
         foreach (CCObjective objective in dictObjectives[CCObjectTypes.Batting])
         {
             objective.checkDone();

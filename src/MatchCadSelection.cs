@@ -246,6 +246,7 @@ public class MatchCadSelection : MonoBehaviour
 		SetMatchCardDescription (Cards.MatchCards.CONTACT_BALL_SPEED_BATTING);
 		SetMatchCardDescriptionHeader (Cards.MatchCards.CONTACT_BALL_SPEED_BATTING);
 		MatchCard.transform.GetChild (0).transform.GetComponent<Text> ().text = DataManager.instance.inventory.cards.getMatchCardName (Cards.MatchCards.CONTACT_BALL_SPEED_BATTING);
+		CCAnalytics.Instance.logEventWithParams(CC_EVENTS_CARDS.CARD_TAP_DRAWER.ToString(),new System.Collections.Generic.Dictionary<string, string>{{ "Match Card Name" , "CONTACT_BALL_SPEED_BATTING" } });
 	}
 
 	public void MatchCardSelectButton4Action()

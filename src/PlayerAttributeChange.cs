@@ -101,7 +101,7 @@ public class PlayerAttributeChange : MonoBehaviour {
 			}
 
 	} 
-		if (DataManager.instance.playerCareer.playingNextMatch) {
+		if (DataManager.instance.playerCareer.playingNextMatch && DataManager.instance.matchManger.playerMatch != null) {
 						// Credits the same amount that setPlayerMoney shows, with the same bands,
 						// so both formulas must change together or the shown earning and the
 						// credited money will differ.

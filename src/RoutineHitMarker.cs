@@ -330,7 +330,7 @@ public class RoutineHitMarker : MonoBehaviour
             TutorialV1.getInstance().enableSuccessPanelVisibility(true);
         }
         //state vars
-        resetInnings();
+        StartCoroutine(resetInnings());
         Batsman.resetAllBatsman();
         Stump.resetALL();
         fielderAI.resetDirectly();

@@ -302,7 +302,7 @@ public class RoutinePlacement : MonoBehaviour {
                 TutorialV1.getInstance().enableSuccessPanelVisibility(true);
         }
 
-        resetInnings();
+        StartCoroutine(resetInnings());
         Stump.resetALL();
         Batsman.resetAllBatsman();
         routineSingleBall.reset();

@@ -102,7 +102,7 @@ public class RoutineSingleBall : MonoBehaviour {
     public IEnumerator FlowBowlUserDelivery(Routine routine, float endZ) {
 
       bowlerBallDelivery.GetComponent<Bowler>().throwBall(false);
-      yield return routine.runTask(waitBallEnd(CommonInfo.Instance.batPos.position.z), eventBallEnd);
+      yield return routine.runTask(waitBallEnd(endZ), eventBallEnd);
     }
 
     public float getBowlingProgress() {

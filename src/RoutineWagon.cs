@@ -72,7 +72,7 @@ public class RoutineWagon : MonoBehaviour {
 		if (run == 1) {
 			yield return r.runFlow(MiniMatchSystem.instance.runBetweenWicketRoutine(r.SubRoutine,1));
 		} else if (run == 2) {
-			yield return r.runFlow(MiniMatchSystem.instance.runBetweenWicketRoutine(r.SubRoutine,1));
+			yield return r.runFlow(MiniMatchSystem.instance.runBetweenWicketRoutine(r.SubRoutine,2));
 		}else if (run == -1) {
 			yield return r.runFlow(MiniMatchSystem.instance.wicketRoutine(r.SubRoutine));
 		} else {

@@ -303,7 +303,7 @@ public class StartScene : MonoBehaviour {
 			PlayerPrefs.SetString("soundState","On");
 			PlayListManager.getInstance().soundActive = true;
 		}
-		CCAnalytics.Instance.logEvent(CC_EVENTS_STARTSCENE.STARTSCENE_BUTTON_OPTION_MUSIC.ToString());
+		CCAnalytics.Instance.logEvent(CC_EVENTS_STARTSCENE.STARTSCENE_BUTTON_OPTION_SOUND.ToString());
 	}
 	
 	public void QualityButtonClicked()

@@ -149,6 +149,7 @@ public class UIFieldingThrow : MonoBehaviour {
             {
                 isAnimateThrowMarker = false;
                 loft = accuracy = 0;
+                return;
             }
             Vector3 ls = throwMarker.transform.localScale;
             ls.y = 0.01f;
@@ -200,6 +201,8 @@ public class UIFieldingThrow : MonoBehaviour {
 
 	void animateThrowMarker(){
 		isAnimateThrowMarker = true;
+		goDown = false;
+		rev = 0;
 		StartCoroutine (timerRunner());
 	}
 

@@ -44,8 +44,8 @@ namespace Tests
 		// screen to that point at 30% of its height, gathering pace. The swipe starts when, at the pace it has, the ball
 		// is six frames from that point, or, if early, as soon as it shows. (Before its clip moves it, the circle is at
 		// 0, then for a frame at the horizon.) Runs until the flow ends; seen gathers the illustration's texts, and rope
-		// and cue tell whether the boundary and an illustration's start sounded.
-		static void Bat (Harness h, RoutinePlacement rp, int autoSimScore, float tapY, float off, bool early, List<string> seen, out bool rope, out bool cue)
+		// and cue tell whether the boundary and an illustration's start sounded. A swipe given takes the quick one's place.
+		static void Bat (Harness h, RoutinePlacement rp, int autoSimScore, float tapY, float off, bool early, List<string> seen, out bool rope, out bool cue, Action swipe = null)
 		{
 			h.game.Find ("CanvasMinigame").SetActive (true);
 			Routine r = new Routine (h.game.Find<MatchSim> ("Matchsim"));
@@ -65,7 +65,10 @@ namespace Tests
 				y = circle.position.y;
 				h.game.Frames (1);
 			}
-			h.game.Drag (490, 216 + off, 790, 216 + off, 0.1f);
+			if (swipe == null)
+				h.game.Drag (490, 216 + off, 790, 216 + off, 0.1f);
+			else
+				swipe ();
 
 			AudioSource boundary = h.game.Find<AudioSource> ("AudioManager/Boundary");
 			AudioSource[] cues = { h.game.Find<AudioSource> ("AudioManager/IllustrationStart0"), h.game.Find<AudioSource> ("AudioManager/IllustrationStart1") };
@@ -106,7 +109,19 @@ namespace Tests
 				Assert.False (Fielder.caughtBall);
 				Assert.False (rope);
 				Assert.InRange (rp.runLastBall, 0, 2);
+				Assert.Equal (rp.runLastBall, rp.totalRun);
 				Assert.InRange (Ball.Instance.transform.position.y, 0, 0.1f);
+
+				// A long swipe whose last stretch, from its last held point to where it lets go, crosses the ball.
+				Bat (h, rp, 6, 600, 0, false, shown, out rope, out cue, () => h.game.Drag (40, 216, 840, 216, 2 / 60f));
+				Assert.False (rp.missed);
+
+				// A tap below the ball, then a swipe far above it: no contact.
+				Bat (h, rp, 6, 600, 0, false, shown, out rope, out cue, () => {
+					h.game.Tap (630, 60);
+					h.game.Drag (630, 600, 930, 600, 0.1f);
+				});
+				Assert.True (rp.missed);
 
 				// Swept as soon as the ball shows, while it is still far up the pitch: played and missed.
 				Bat (h, rp, 6, 600, 0, true, shown, out rope, out cue);

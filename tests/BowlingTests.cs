@@ -135,6 +135,9 @@ namespace Tests
 				Ball (h, rhm, 2, m => m [2] [0], 1, null, 32);
 				new CardEffect (Cards.MatchCards.NONE, Cards.ActiveCards.NONE);
 				Assert.Equal (3, rhm.uiHitMarker.totalRotation, 3);
+				// The ball is sent with that swing, which turns the pitch's friction to the side it swings to.
+				global::Ball.Instance.setSwing (rhm.uiHitMarker.totalRotation);
+				Assert.Equal (-1, global::Ball.Instance.pitchPhysicsMaterial.frictionDirection2.x);
 			}
 		}
 

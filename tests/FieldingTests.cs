@@ -81,6 +81,7 @@ namespace Tests
 				Start (h, rt.Flow);
 				shown = WaitForEnd (h, "RUNOUT", out booed);
 				Assert.Equal (0, rt.totalWicket);
+				Assert.Equal (0, h.game.Find<UIFieldingThrow> ("RunOut").accuracy);
 				Assert.Contains ("Illustration/RenderCamera/TextHolder/SafeText: \"SAFE!\"", shown);
 				Assert.True (booed);
 			}

@@ -228,6 +228,8 @@ namespace Tests
 				// A wide's run does not end the ball, so the batsmen stay where they ran to.
 				Assert.False (Replay (h, 1, true, heard));
 				Assert.True (striker.position.z > 9);
+				// Two runs off a wide take them across and back.
+				Assert.False (Replay (h, 2, true, heard));
 
 				// The home side is all out. A wide before the chase's first legal ball already shows the chase's
 				// rates: 30 needed off 120 balls.
@@ -296,6 +298,7 @@ namespace Tests
 				country.getTeam (m.homeTeamId).rating = 100;
 				country.getTeam (m.awayTeamId).rating = 0;
 				Assert.Empty (MGObjectives.Instance.dictObjectives);
+				MGObjectives.Instance.recordUserBatScore ();
 				PlayUntil (h, () => h.game.sceneName == "MatchResult", false);
 
 				// A wicket brings the next man in at the striker's end; odd runs and the over's end swap ends.

@@ -365,6 +365,14 @@ namespace Tests
 				h.game.Click ("Canvas", "checkAll");
 				Assert.Equal ("Standings", h.game.sceneName);
 				Assert.False (h.Logged ("Ad: big ad"));
+
+				// A week his side does not play: he rests and earns nothing.
+				d.playerCareer.playingNextMatch = true;
+				d.matchManger.setPlayerMatch (null);
+				d.playerCareer.energy = 60;
+				Show (h, "MatchResult", 0.1f);
+				Assert.Equal (90f, d.playerCareer.energy);
+				Assert.Equal (money, Money (d));
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace Host
 			s.Add<TopNarrative> (s.Image ("CanvasMatch/TopNarrative").gameObject);
 			sim.textNarrative = s.Text ("CanvasMatch/TopNarrative/Text");
 			GameObject coin = s.Image ("CanvasMatch/TopNarrative/Coin", false).gameObject;
-			s.Add<ContinuousSpin> (coin).speed = 12;
+			s.Add<ContinuousSpin> (coin).speed = 720;
 			sim.coin = coin;
 
 			RunRatesDisplay rates = s.Add<RunRatesDisplay> (s.UI ("CanvasMatch/RunRates"));

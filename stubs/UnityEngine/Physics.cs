@@ -20,6 +20,7 @@ namespace UnityEngine
 
 		public Vector3 frictionDirection2 {
 			get { return friction2; }
+			set { friction2 = value; }
 		}
 	}
 
