@@ -95,17 +95,17 @@ public class RoutineWagon : MonoBehaviour {
 				Ball.Instance.gameObject.SetActive (true);
 
 				trailBall.time = wagonTrailTime;
-				Vector3 gt = Physics.gravity;
-				Vector3 g = Physics.gravity;
-				float ts = 1f;
+				Vector3 savedGravity = Physics.gravity;
+				Vector3 gravity = Physics.gravity;
+				float hitTimeScale = 1f;
 				if (run == -1 || run == -6 || run == 4) {
-					ts = 0.6f;
+					hitTimeScale = 0.6f;
 				}
 				else {
-					ts = 0.4f;
+					hitTimeScale = 0.4f;
 				}
-				Physics.gravity = g;
-				yield return r.runTask (CCUtility.Instance.AIHitBallForRun (run,ts), CCUtility.Instance.eventAIHitBallForRun);
+				Physics.gravity = gravity;
+				yield return r.runTask (CCUtility.Instance.AIHitBallForRun (run,hitTimeScale), CCUtility.Instance.eventAIHitBallForRun);
 				Ball.Instance.startHit ();
 				if (run == -1) {
 					textBallScore2D.text = "W";
@@ -116,7 +116,7 @@ public class RoutineWagon : MonoBehaviour {
 				yield return r.runTask (waitBallEnd(run), eventBallEnd);
 
 				yield return r.runTask (CCUtility.Instance.resetBall (), CCUtility.Instance.eventBallReset);
-				Physics.gravity = gt;
+				Physics.gravity = savedGravity;
 			}
 		}
 
@@ -151,26 +151,26 @@ public class RoutineWagon : MonoBehaviour {
 	/// </summary>
 	public IEnumerator waitBallEnd(int run){
 		yield return 0;
-		Vector3 bd;
+		Vector3 target;
 		if (run == 6 || run == 4) {
-			bd = CommonInfo.Instance.boundaryPos.position;
+			target = CommonInfo.Instance.boundaryPos.position;
 
 		} else {
-			bd = CommonInfo.Instance.innerCircle.position;
+			target = CommonInfo.Instance.innerCircle.position;
 
 		}
-		Vector3 bt = CommonInfo.Instance.batPos.position;
-		bt.y = bd.y;
-		float delD = 0;
+		Vector3 batPosition = CommonInfo.Instance.batPos.position;
+		batPosition.y = target.y;
+		float distanceLeft = 0;
 		do {
 			yield return new WaitForEndOfFrame ();
-			Vector3 bp = Ball.Instance.transform.position;
+			Vector3 ballPosition = Ball.Instance.transform.position;
 			// Height is dropped so that only ground distance counts.
-			bp.y = bt.y;
+			ballPosition.y = batPosition.y;
 
-			delD = Vector3.Distance (bt, bd)*0.38f - Vector3.Distance (bt, bp);
+			distanceLeft = Vector3.Distance (batPosition, target)*0.38f - Vector3.Distance (batPosition, ballPosition);
 
-		} while(delD>0);
+		} while(distanceLeft>0);
 		eventBallEnd.trigger ();
 	}
 
