@@ -412,8 +412,7 @@ public class RoutineHitMarker : MonoBehaviour
 
         //following is the code which adds force of velocity to bowler
         Vector3 impulse = new Vector3();
-        Vector3 ballMainPosition = hitPoint;
-        Vector3 direction = ballMainPosition - routineSingleBall.bowlerBallDelivery.GetComponent<Bowler>().bowlerBall.transform.position;
+        Vector3 direction = hitPoint - routineSingleBall.bowlerBallDelivery.GetComponent<Bowler>().bowlerBall.transform.position;
         float forceInSec = 0.25f;
         float distance = direction.magnitude;
         forceInSec = distance / 4.5f;
@@ -693,9 +692,9 @@ public class RoutineHitMarker : MonoBehaviour
                 position.y = target.y;
                 // The catch target is pulled to 75–100% of the distance to the chosen fielder
                 // along the same line, so the ball comes down at or short of him.
-                float fos = Vector3.Distance(position, target) * UnityEngine.Random.Range(0.75f, 1f);
+                float catchDistance = Vector3.Distance(position, target) * UnityEngine.Random.Range(0.75f, 1f);
                 Vector3 dir = (target - position);
-                target = dir.normalized * fos + position;
+                target = dir.normalized * catchDistance + position;
                 CCUtility.Instance.addGlitchToVector(UnityEngine.Random.Range(0.01f, 1f), 0.5f, true, ref target);
                 timeMultiplier = UnityEngine.Random.Range(0.4f, 0.5f);
             }
@@ -705,19 +704,19 @@ public class RoutineHitMarker : MonoBehaviour
             // The integer overload returns 0..99, so with cv under 30, below 70 gives a 70% chance
             // of a six.
             float hitOverBoundary = UnityEngine.Random.Range(0, 100);
-            bool decideZone = false;
+            bool hitForSix = false;
             // From cv 30 up, a red marker never produces a six, only a four along the ground or in
             // the air.
             if (cv < 30)
             {
                 if (hitOverBoundary < 70f)
-                    decideZone = true;
+                    hitForSix = true;
             }
             else
             {
-                decideZone = false;
+                hitForSix = false;
             }
-            if (!decideZone)
+            if (!hitForSix)
             {
                 float rangeDeg = 0.05f;
                 float rangeMag = 0.015f;
