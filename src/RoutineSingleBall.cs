@@ -109,10 +109,10 @@ public class RoutineSingleBall : MonoBehaviour {
       return bowlerBallDelivery.GetComponent<Bowler>().getBowlingProgress();
     }
 
-    internal void updateJersey(string p)
+    internal void updateJersey(string jerseyPath)
     {
-        bowler.GetComponent<Bowler>().setJersey(p);
-        bowlerBallDelivery.GetComponent<Bowler>().setJersey(p);
+        bowler.GetComponent<Bowler>().setJersey(jerseyPath);
+        bowlerBallDelivery.GetComponent<Bowler>().setJersey(jerseyPath);
 
     }
 }
