@@ -315,8 +315,8 @@ public class RoutinePlacement : MonoBehaviour {
 
         // The bowler's agent acceleration and speed are saved here and written back after the
         // delivery. Values changed during the ball then do not carry into the next one.
-        float fb_a=CommonInfo.Instance.bowler.gameObject.GetComponent<NavMeshAgent>().acceleration;
-        float fb_s=CommonInfo.Instance.bowler.gameObject.GetComponent<NavMeshAgent>().speed;
+        float bowlerAcceleration=CommonInfo.Instance.bowler.gameObject.GetComponent<NavMeshAgent>().acceleration;
+        float bowlerSpeed=CommonInfo.Instance.bowler.gameObject.GetComponent<NavMeshAgent>().speed;
 
         textRun.enabled=false;
         Ball.Instance.gameObject.SetActive(false);
@@ -496,8 +496,8 @@ public class RoutinePlacement : MonoBehaviour {
 
         rotateCamera(autoSimScore, angle);
 
-        CommonInfo.Instance.bowler.gameObject.GetComponent<NavMeshAgent>().acceleration=fb_a;
-        CommonInfo.Instance.bowler.gameObject.GetComponent<NavMeshAgent>().speed=fb_s;
+        CommonInfo.Instance.bowler.gameObject.GetComponent<NavMeshAgent>().acceleration=bowlerAcceleration;
+        CommonInfo.Instance.bowler.gameObject.GetComponent<NavMeshAgent>().speed=bowlerSpeed;
 
         MinigameUIManager.Instance.hideMinigameUI();
 
@@ -524,24 +524,24 @@ public class RoutinePlacement : MonoBehaviour {
         System.Collections.Generic.Dictionary<string, string> { { "ContactAccuracy", string.Empty + accuracy } });
 
         CommonInfo.ShotType shotType = CommonInfo.ShotType.STRAIGHT;
-        float temp = angle;
+        float shotAngle = angle;
 
         // Folds the angle into 0–360. For example, -45 becomes 315, which is a LEG shot, and -20
         // becomes 340, which is STRAIGHT. The STRAIGHT band wraps around 0, from 330 to 30.
-        if (temp < 0)
+        if (shotAngle < 0)
         {
-            temp = 360 + temp;
+            shotAngle = 360 + shotAngle;
         }
 
-        if (temp <= 30 || temp >= 330)
+        if (shotAngle <= 30 || shotAngle >= 330)
         {
             shotType = CommonInfo.ShotType.STRAIGHT;
         }
-        else if (temp > 30 && temp <= 180)
+        else if (shotAngle > 30 && shotAngle <= 180)
         {
             shotType = CommonInfo.ShotType.OFF;
         }
-        else if (temp < 330 && temp > 180)
+        else if (shotAngle < 330 && shotAngle > 180)
         {
             shotType = CommonInfo.ShotType.LEG;
         }
@@ -735,7 +735,7 @@ public class RoutinePlacement : MonoBehaviour {
       }
     }
 
-    private void addForceBall(float a,float l, float p,Vector3 hitPoint) {
+    private void addForceBall(float accuracy,float loft, float powerMult,Vector3 hitPoint) {
 
       float ps = DataManager.instance.playerCareer.getPlacementSkill();
       float bf = DataManager.instance.playerCareer.battingForm;
@@ -751,23 +751,23 @@ public class RoutinePlacement : MonoBehaviour {
         // overwritten here.
         maxPower = Utility.range(10, 100, minPow, maxPow, skillScore);
 
-        a/=100.0f;
-      l/=100.0f;
+        accuracy/=100.0f;
+      loft/=100.0f;
 
-      if( l< 0.1f ) {
-        l=0.1f;
+      if( loft< 0.1f ) {
+        loft=0.1f;
       }
 
-      if( a<0.1f ) {
-        a=0.1f;
+      if( accuracy<0.1f ) {
+        accuracy=0.1f;
       }
 
       Vector3 dir=hitPoint-Ball.Instance.transform.position;
       dir.Normalize();
 
-      // Accuracy counts twice as much as loft. For example, l 0.5 and a 0.8 give (0.5 + 1.6) / 3 =
+      // Accuracy counts twice as much as loft. For example, loft 0.5 and accuracy 0.8 give (0.5 + 1.6) / 3 =
       // 0.7. Because both are floored at 0.1, power is at least 0.1.
-      float power=(l+2.0f*a)/3.0f;
+      float power=(loft+2.0f*accuracy)/3.0f;
       
       // Each band's bounds are passed as the input span with a new output span. Adjacent output
       // spans meet at 0.6, 0.7 and 0.8, so the bands join without gaps.
@@ -791,7 +791,7 @@ public class RoutinePlacement : MonoBehaviour {
 
       // Scaling only the vertical part by loft keeps low-loft shots flatter. Power and maxPower
       // set the force size, and the card multiplier applies last.
-      dir.y*=l;
+      dir.y*=loft;
       dir*=power*maxPower;
 
       multiplier = CardEffect.Instance.getMatchCardEffect(Cards.MatchCards.POWER_BOOST_BATTING);
