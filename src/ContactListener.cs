@@ -84,15 +84,15 @@ public class ContactListener : MonoBehaviour
 	/// Drops points within 0.1 of the last stored point so a still finger adds no duplicates. The
 	/// first point is always stored.
 	/// </summary>
-	void insertTouchPoint(Vector3 t)
+	void insertTouchPoint(Vector3 point)
 	{
 		if (touchPoints.Count > 0) {
-			if (Vector3.Distance(t, (Vector3)touchPoints [touchPoints.Count - 1]) > 0.1f) {
-				touchPoints.Add(t);
+			if (Vector3.Distance(point, (Vector3)touchPoints [touchPoints.Count - 1]) > 0.1f) {
+				touchPoints.Add(point);
 			}
 		}
 		else {
-			touchPoints.Add(t);
+			touchPoints.Add(point);
 		}
 	}
 	
@@ -231,21 +231,21 @@ public class ContactListener : MonoBehaviour
 		}
 
 		// Each segment between stored points is sampled every 15% of the hit radius, for example
-		// every 3 px for a 20 px radius. The hit radius must be above zero or md never advances.
+		// every 3 px for a 20 px radius. The hit radius must be above zero or distanceAlong never advances.
 		for (int i = 0; i <= touchPoints.Count - 2; i++)
 		{
 			bool isIn = false;
-			float d = Vector3.Distance( (Vector3)touchPoints[i], (Vector3)touchPoints[i+1] );
+			float segmentLength = Vector3.Distance( (Vector3)touchPoints[i], (Vector3)touchPoints[i+1] );
 			float interval = radiusBall * 0.15f;
-			Vector3 n = (Vector3)touchPoints[i+1] - (Vector3)touchPoints[i];
-			n.Normalize();
-			for (float md = 0; md <= d; md += interval)
+			Vector3 direction = (Vector3)touchPoints[i+1] - (Vector3)touchPoints[i];
+			direction.Normalize();
+			for (float distanceAlong = 0; distanceAlong <= segmentLength; distanceAlong += interval)
 			{
-				Vector3 w3 = (Vector3)touchPoints[i] + n * md;
+				Vector3 samplePoint = (Vector3)touchPoints[i] + direction * distanceAlong;
 				
 				Vector3 p = transform.position;
-				p.z = w3.z;
-				float dist = Vector3.Distance( p, w3 );
+				p.z = samplePoint.z;
+				float dist = Vector3.Distance( p, samplePoint );
 				if (dist < radiusBall) {
 					if (dist < minD || minD == -1)
 					{
@@ -254,11 +254,11 @@ public class ContactListener : MonoBehaviour
 					
 					if (!contactMade)
 					{
-						entry = w3;
+						entry = samplePoint;
 					}
 					else
 					{
-						exit = w3;
+						exit = samplePoint;
 					}
 				
 					contactMade = true;
@@ -272,8 +272,7 @@ public class ContactListener : MonoBehaviour
 			{
 				Ray2D r = new Ray2D( entry, exit);
 
-				float p = calculatePerformance(minD);
-				contactAccuracy = p;
+				contactAccuracy = calculatePerformance(minD);
 
 				finish();
 				break;
@@ -285,8 +284,7 @@ public class ContactListener : MonoBehaviour
 			{
 				if (contactMade)
 				{
-					float p = calculatePerformance (minD);
-					contactAccuracy = p;
+					contactAccuracy = calculatePerformance (minD);
 				}
 				else
 				{
@@ -306,10 +304,10 @@ public class ContactListener : MonoBehaviour
 		}
 	}
 
-	Vector3 getPointOnCanvas(Vector3 t)
+	Vector3 getPointOnCanvas(Vector3 screenPoint)
 	{
-		Ray rr = cameraMain.ScreenPointToRay (t) ;
-		RaycastHit[] hits = Physics.RaycastAll(rr, Mathf.Infinity);
+		Ray ray = cameraMain.ScreenPointToRay (screenPoint) ;
+		RaycastHit[] hits = Physics.RaycastAll(ray, Mathf.Infinity);
 		
 		for (int i = 0; i < hits.Length; i++)
 		{
@@ -380,8 +378,7 @@ public class ContactListener : MonoBehaviour
 			// 50 and redP 0.1, a distance of 27.5 gives (27.5 - 5) / 45 = 50%, so the accuracy is
 			// 50.
 			distance = Mathf.Max( 0f, distance - radius * redP );
-			float per = 0;
-			per = Mathf.Min( 1f, distance/(radius - radius * redP) ) * 100f;
+			float per = Mathf.Min( 1f, distance/(radius - radius * redP) ) * 100f;
 			contactAccuracy = Mathf.Max(0f, 100f-per);
 		}
 		else
@@ -461,15 +458,15 @@ public class ContactListener : MonoBehaviour
 		speed *= 0.7f;
 
 
-		float position = 0f;
+		float matchForm = 0f;
 		// Any exception while reading the match form leaves it at 0.
 		try {
-			position = DataManager.instance.matchManger.playerMatch.userPlayInfo.battingForm;
+			matchForm = DataManager.instance.matchManger.playerMatch.userPlayInfo.battingForm;
 		} catch {
 		}
-		float per = Utility.range (20f, 80f, 1f, 1.4f, position);
-		speed *= per ;
-		timeBall3D *= per;
+		float formFactor = Utility.range (20f, 80f, 1f, 1.4f, matchForm);
+		speed *= formFactor ;
+		timeBall3D *= formFactor;
 
 		if (isTestTimeBall3D)
 		{
