@@ -30,11 +30,11 @@ public class PlacementListener : MonoBehaviour {
 		if (Input.GetMouseButtonDown (0)) {
 			RaycastHit[] hits;
 			hits = Physics.RaycastAll (cameraMain.ScreenPointToRay (Input.mousePosition), Mathf.Infinity);
-			foreach (RaycastHit hi in hits) {
-				if (hi.collider.tag == "CanvasPlacement") {
+			foreach (RaycastHit hit in hits) {
+				if (hit.collider.tag == "CanvasPlacement") {
 					//The first raycast hit object with collider tagged canvas is our receiver
 					targetObject.SetActive (true);
-					targetObject.transform.position = hi.point;
+					targetObject.transform.position = hit.point;
 					touched = true;
 					mousePosition = Input.mousePosition;
 					break;
@@ -44,8 +44,8 @@ public class PlacementListener : MonoBehaviour {
 		if (Input.GetMouseButtonUp (0)) {
 			RaycastHit[] hits;
 			hits = Physics.RaycastAll (cameraMain.ScreenPointToRay (Input.mousePosition), Mathf.Infinity);
-			foreach (RaycastHit hi in hits) {
-				if (hi.collider.tag == "CanvasPlacement") {
+			foreach (RaycastHit hit in hits) {
+				if (hit.collider.tag == "CanvasPlacement") {
 					mousePosition = Input.mousePosition;
 					targetObject.SetActive (false);
 					touched = false;
@@ -72,11 +72,11 @@ public class PlacementListener : MonoBehaviour {
 		if (touched) {
 			RaycastHit[] hits;
 			hits = Physics.RaycastAll (cameraMain.ScreenPointToRay (Input.mousePosition), Mathf.Infinity);
-			foreach (RaycastHit hi in hits) {
-				if (hi.collider.tag == "CanvasPlacement") {
+			foreach (RaycastHit hit in hits) {
+				if (hit.collider.tag == "CanvasPlacement") {
 					mousePosition = Input.mousePosition;
 					didUserSwipe = true;
-					targetObject.transform.position = hi.point;
+					targetObject.transform.position = hit.point;
 					break;
 				}
 			}
