@@ -211,9 +211,9 @@ public class RoutineFieldingLongCatch : MonoBehaviour
         cameraContainer.transform.rotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
 
         CommonInfo.Instance.batsman.GetComponent<Animator>().SetTrigger("switchBatPose");
-        Fielder[] fl = FindObjectsOfType<Fielder>();
-        int r = UnityEngine.Random.Range(0, fl.Length);
-        testFielder = fl[r];
+        Fielder[] fielders = FindObjectsOfType<Fielder>();
+        int randomIndex = UnityEngine.Random.Range(0, fielders.Length);
+        testFielder = fielders[randomIndex];
         // Rerolls until the pick is neither bowler nor wicketkeeper. This needs at least one other
         // Fielder in the scene, or the loop never ends.
         while (
@@ -221,8 +221,8 @@ public class RoutineFieldingLongCatch : MonoBehaviour
         (testFielder.transform == CommonInfo.Instance.wicketKeeper)
                 )
         {
-            r = UnityEngine.Random.Range(0, fl.Length);
-            testFielder = fl[r];
+            randomIndex = UnityEngine.Random.Range(0, fielders.Length);
+            testFielder = fielders[randomIndex];
         }
 
         // Bowler mode replaces the random pick with the bowler, halted at the bowling position.
@@ -306,21 +306,21 @@ public class RoutineFieldingLongCatch : MonoBehaviour
                 }
                 randomDeviation *= (float)random.NextDouble();
 
-                Vector3 temp = new Vector3();
-                temp.x = randomDeviation * Mathf.Cos(randomAngle);
-                temp.z = randomDeviation * Mathf.Sin(randomAngle);
-                targetPoint = targetPoint + temp;
+                Vector3 offset = new Vector3();
+                offset.x = randomDeviation * Mathf.Cos(randomAngle);
+                offset.z = randomDeviation * Mathf.Sin(randomAngle);
+                targetPoint = targetPoint + offset;
             }
 
         }
 
 
 
-        Vector3 acceleration = targetPoint - Ball.Instance.transform.position;
+        Vector3 displacement = targetPoint - Ball.Instance.transform.position;
         // Flight time grows with distance relative to the boundary, with a floor of 1.2 s. A
         // target at the boundary gives 3 s, at half of it 1.5 s, and anything under 0.4 of it
         // gives 1.2 s.
-        float totalTime = Mathf.Max(1.2f, ((3.0f * acceleration.magnitude) / boundaryDist));
+        float totalTime = Mathf.Max(1.2f, ((3.0f * displacement.magnitude) / boundaryDist));
 
         if (gameMode == CatchingGameMode.BOWLER)
             totalTime = 1.1f;
@@ -334,7 +334,7 @@ public class RoutineFieldingLongCatch : MonoBehaviour
         // Impulse that lands the ball on targetPoint after totalTime under Physics.gravity (drag
         // ignored): velocity = d/T - 0.5*g*T. With gravity -3 and T = 1.2 the vertical speed is
         // d.y/1.2 + 1.8; the result is scaled by mass because ForceMode.Impulse changes momentum.
-        force = (mass / totalTime) * (acceleration - 0.5f * (Physics.gravity) * totalTime * totalTime);
+        force = (mass / totalTime) * (displacement - 0.5f * (Physics.gravity) * totalTime * totalTime);
 
         Ball.Instance.rigidbody.AddForce(force, ForceMode.Impulse);
         if(gameMode != CatchingGameMode.BOWLER)
@@ -351,9 +351,9 @@ public class RoutineFieldingLongCatch : MonoBehaviour
 
         // Sideways camera offset of 0.3 to 0.5 with a random sign. It is passed only in bowler
         // mode.
-        float rv = UnityEngine.Random.Range(0.3f, 0.5f);
-        rv = (UnityEngine.Random.Range(0, 100) < 50) ? -rv : rv;
-        CameraRotate.focusBallWhileCatching(cameraContainer, testFielder.gameObject, gameMode, (gameMode == CatchingGameMode.BOWLER) ? new Vector3(rv, 0, 0) : new Vector3(0, 0, 0));
+        float sideOffset = UnityEngine.Random.Range(0.3f, 0.5f);
+        sideOffset = (UnityEngine.Random.Range(0, 100) < 50) ? -sideOffset : sideOffset;
+        CameraRotate.focusBallWhileCatching(cameraContainer, testFielder.gameObject, gameMode, (gameMode == CatchingGameMode.BOWLER) ? new Vector3(sideOffset, 0, 0) : new Vector3(0, 0, 0));
 
         testFielder.goChase(targetPoint);
 
@@ -491,13 +491,13 @@ public class RoutineFieldingLongCatch : MonoBehaviour
         Quaternion targetRotation = testFielder.transform.rotation;
         testFielder.transform.rotation = tempRotation;
 
-        Vector3 fp = testFielder.transform.position + new Vector3(0, 0, 0);
+        Vector3 fielderPos = testFielder.transform.position + new Vector3(0, 0, 0);
         //deviating the camera towards right 3 degree
-        fp = CCUtility.RotatePointAroundPivot(fp, CommonInfo.Instance.midStump.position, Quaternion.Euler(0, 3, 0));
+        fielderPos = CCUtility.RotatePointAroundPivot(fielderPos, CommonInfo.Instance.midStump.position, Quaternion.Euler(0, 3, 0));
         //extending the camera towards outer side of pitch by 0.4
-        Vector3 direction = fp - CommonInfo.Instance.midStump.position;
+        Vector3 direction = fielderPos - CommonInfo.Instance.midStump.position;
         direction.Normalize();
-        Vector3 camPos = direction * 0.4f + fp;
+        Vector3 camPos = direction * 0.4f + fielderPos;
         //restoring camera height
         camPos.y = positionCameraStart.y;
         //final target position 
