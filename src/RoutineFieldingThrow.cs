@@ -213,10 +213,10 @@ public class RoutineFieldingThrow : MonoBehaviour
 
 		Stump.resetALL();
 		fielderAI.resetDirectly();
-		Fielder[] fl = FindObjectsOfType(typeof(Fielder)) as Fielder[];
+		Fielder[] fielders = FindObjectsOfType(typeof(Fielder)) as Fielder[];
 
-		int r = UnityEngine.Random.Range(0, fl.Length);
-		testFielder = fl[r];
+		int randomIndex = UnityEngine.Random.Range(0, fielders.Length);
+		testFielder = fielders[randomIndex];
 		Vector3 fc = CommonInfo.Instance.fieldCenter.position;
 		// Sets fc to the fielder's height so the distance check is horizontal only. The reroll
 		// below repeats this for each new pick.
@@ -224,12 +224,12 @@ public class RoutineFieldingThrow : MonoBehaviour
 		// Inner circle radius scaled by 40/30. A radius of 30 allows 40.
 		float allowedDistance = Vector3.Distance(CommonInfo.Instance.fieldCenter.position, CommonInfo.Instance.innerCircle.transform.position) * 40f / 30f;
 		// Rerolls until the fielder is neither bowler nor keeper and is within allowedDistance.
-		// This never ends if no fielder qualifies, and an empty fl throws at the index above.
+		// This never ends if no fielder qualifies, and an empty fielders array throws at the index above.
 		while (testFielder.transform == CommonInfo.Instance.bowler 
 			|| testFielder.transform == CommonInfo.Instance.wicketKeeper
 			|| Vector3.Distance(testFielder.transform.position, fc) > allowedDistance) {
-			r = UnityEngine.Random.Range (0, fl.Length);
-			testFielder = fl[r];
+			randomIndex = UnityEngine.Random.Range (0, fielders.Length);
+			testFielder = fielders[randomIndex];
 			fc.y = testFielder.transform.position.y;
 		}
 		missed = false;
@@ -494,26 +494,26 @@ public class RoutineFieldingThrow : MonoBehaviour
 
 	private void callRBW()
 	{
-		Vector3 sp = CommonInfo.Instance.strikeEndTarget.position;
-		GameObject g = CommonInfo.Instance.batsman.gameObject;
+		Vector3 strikeEnd = CommonInfo.Instance.strikeEndTarget.position;
+		GameObject batsman = CommonInfo.Instance.batsman.gameObject;
 		// Striker heads to the non-striker's end and runner to the striker's end, so they cross.
-		g.GetComponent<Batsman>().setDestination(CommonInfo.Instance.nonStrikeEndTarget.position);
-		GameObject r = CommonInfo.Instance.runner.gameObject;
-		r.GetComponent<Batsman>().setDestination(sp);
+		batsman.GetComponent<Batsman>().setDestination(CommonInfo.Instance.nonStrikeEndTarget.position);
+		GameObject runner = CommonInfo.Instance.runner.gameObject;
+		runner.GetComponent<Batsman>().setDestination(strikeEnd);
 
-		float rs = DataManager.instance.playerCareer.getThrowSkill();
-		float rbw = Utility.range(100f, 0f, 0.35f, 0.5f, rs);
+		float throwSkill = DataManager.instance.playerCareer.getThrowSkill();
+		float rbw = Utility.range(100f, 0f, 0.35f, 0.5f, throwSkill);
 
 		int matches = DataManager.instance.playerCareer.playerBowlStats.matches;
 
 		// Fewer than 10 matches and 10 or more are mapped with separate bands.
 		if (matches < 10)
 		{
-			rbw = Utility.range(0f, 10f, 0.25f, 0.35f, matches * Utility.range(0f, 100f, 1f, 0.4f, rs));
+			rbw = Utility.range(0f, 10f, 0.25f, 0.35f, matches * Utility.range(0f, 100f, 1f, 0.4f, throwSkill));
 		}
 		else
 		{
-			rbw = Utility.range(10f, 50f, 0.35f, 0.5f, matches * Utility.range(0f, 100f, 1f, 0.4f, rs));
+			rbw = Utility.range(10f, 50f, 0.35f, 0.5f, matches * Utility.range(0f, 100f, 1f, 0.4f, throwSkill));
 		}
 
 		// Must be saved before scaling. Flow writes these back after the result, so a second call
@@ -533,21 +533,21 @@ public class RoutineFieldingThrow : MonoBehaviour
 
 	private void applyLoftness(ref Vector3 p, float loft)
 	{
-		float rs = DataManager.instance.playerCareer.getThrowSkill();
+		float throwSkill = DataManager.instance.playerCareer.getThrowSkill();
 		// Overwritten from throw skill on every call, so the serialized value has no effect.
-		maxLoftNessDeviation = Utility.range(100f, 0f, 0.1f, 0.5f, rs);
-		float m = Utility.range(100f, 0f, 0.3f, 0.1f, rs);
-		float lD = Utility.range(0f, 1f - m, maxLoftNessDeviation, 0f, loft);
+		maxLoftNessDeviation = Utility.range(100f, 0f, 0.1f, 0.5f, throwSkill);
+		float m = Utility.range(100f, 0f, 0.3f, 0.1f, throwSkill);
+		float loftDeviation = Utility.range(0f, 1f - m, maxLoftNessDeviation, 0f, loft);
 
-		p.y += lD;
+		p.y += loftDeviation;
 	}
 
 	private void applyAccurary(ref Vector3 p, float accuracy)
 	{
-		float rs = DataManager.instance.playerCareer.getThrowSkill();
+		float throwSkill = DataManager.instance.playerCareer.getThrowSkill();
 		// Overwritten from throw skill on every call, as in applyLoftness.
-		maxAccuracyDeviation = Utility.range(100f, 0f, 0.07f, 0.3f, rs);
-		float m = Utility.range(100f, 0f, 0.3f, 0.1f, rs);
+		maxAccuracyDeviation = Utility.range(100f, 0f, 0.07f, 0.3f, throwSkill);
+		float m = Utility.range(100f, 0f, 0.3f, 0.1f, throwSkill);
 
 		// Sets the out flag from accuracy alone. With m = 0.2 the threshold is 0.8 * 0.85 = 0.68.
 		if (accuracy >= (1f - (m)) * 0.85f) {
@@ -555,11 +555,11 @@ public class RoutineFieldingThrow : MonoBehaviour
 		}
 			
 			
-		float aD = Utility.range(0f, 1f - m, maxAccuracyDeviation, 0f, accuracy);
+		float accuracyDeviation = Utility.range(0f, 1f - m, maxAccuracyDeviation, 0f, accuracy);
 
 		// The same offset goes on x and z, so the miss runs along the world diagonal.
-		p.x += aD;
-		p.z += aD;
+		p.x += accuracyDeviation;
+		p.z += accuracyDeviation;
 	}
 
 	private void switchCameraAnim(string animName)
@@ -575,11 +575,11 @@ public class RoutineFieldingThrow : MonoBehaviour
 
 	private void animateCameraAfterHit()
 	{
-		Vector3 r = -1f * cameraView.transform.forward;
-		r.y += 0.12f;
-		r.z += 0.1f;
+		Vector3 dir = -1f * cameraView.transform.forward;
+		dir.y += 0.12f;
+		dir.z += 0.1f;
 
-		CameraRotate.zoomOut(cameraContainer, r, zoomOutTime, 7.2f);
+		CameraRotate.zoomOut(cameraContainer, dir, zoomOutTime, 7.2f);
 
 		if (switchCamera)
 		{
