@@ -220,36 +220,36 @@ public class PlayerAttributeChange : MonoBehaviour {
 	void setPlayerStats ()
 	{
 		if (DataManager.instance.matchManger.playerMatch != null && DataManager.instance.playerCareer.playingNextMatch) {
-			MatchSim.UserPlayInfo pin = DataManager.instance.matchManger.playerMatch.userPlayInfo;
+			MatchSim.UserPlayInfo playInfo = DataManager.instance.matchManger.playerMatch.userPlayInfo;
 			
-			DataManager.instance.playerCareer.mom += pin.isManOfTheMatch ? 1 : 0;
-			DataManager.instance.playerHistory.mom += pin.isManOfTheMatch ? 1 : 0;
-			DataManager.instance.playerSeason.mom += pin.isManOfTheMatch ? 1 : 0;
+			DataManager.instance.playerCareer.mom += playInfo.isManOfTheMatch ? 1 : 0;
+			DataManager.instance.playerHistory.mom += playInfo.isManOfTheMatch ? 1 : 0;
+			DataManager.instance.playerSeason.mom += playInfo.isManOfTheMatch ? 1 : 0;
 
 			DataManager.instance.playerCareer.playerBatStats.matches++;
 			DataManager.instance.playerHistory.playerBatStats.matches++;
 			DataManager.instance.playerSeason.playerBatStats.matches++;
 			//Batting status
-			if (pin.playerDidBat && DataManager.instance.playerCareer.playingRole != 1) {
-				DataManager.instance.playerCareer.playerBatStats.balls += pin.playerBatBall;
-				DataManager.instance.playerCareer.playerBatStats.runs += pin.playerBatRun;
+			if (playInfo.playerDidBat && DataManager.instance.playerCareer.playingRole != 1) {
+				DataManager.instance.playerCareer.playerBatStats.balls += playInfo.playerBatBall;
+				DataManager.instance.playerCareer.playerBatStats.runs += playInfo.playerBatRun;
 				DataManager.instance.playerCareer.playerBatStats.innings++;
-				DataManager.instance.playerCareer.playerBatStats.fours += pin.playerBat4;
-				DataManager.instance.playerCareer.playerBatStats.sixes += pin.playerBat6;
+				DataManager.instance.playerCareer.playerBatStats.fours += playInfo.playerBat4;
+				DataManager.instance.playerCareer.playerBatStats.sixes += playInfo.playerBat6;
 				
-				DataManager.instance.playerHistory.playerBatStats.balls += pin.playerBatBall;
-				DataManager.instance.playerHistory.playerBatStats.runs += pin.playerBatRun;
+				DataManager.instance.playerHistory.playerBatStats.balls += playInfo.playerBatBall;
+				DataManager.instance.playerHistory.playerBatStats.runs += playInfo.playerBatRun;
 				DataManager.instance.playerHistory.playerBatStats.innings++;
-				DataManager.instance.playerHistory.playerBatStats.fours += pin.playerBat4;
-				DataManager.instance.playerHistory.playerBatStats.sixes += pin.playerBat6;
+				DataManager.instance.playerHistory.playerBatStats.fours += playInfo.playerBat4;
+				DataManager.instance.playerHistory.playerBatStats.sixes += playInfo.playerBat6;
 				
-				DataManager.instance.playerSeason.playerBatStats.balls += pin.playerBatBall;
-				DataManager.instance.playerSeason.playerBatStats.runs += pin.playerBatRun;
+				DataManager.instance.playerSeason.playerBatStats.balls += playInfo.playerBatBall;
+				DataManager.instance.playerSeason.playerBatStats.runs += playInfo.playerBatRun;
 				DataManager.instance.playerSeason.playerBatStats.innings++;
-				DataManager.instance.playerSeason.playerBatStats.fours += pin.playerBat4;
-				DataManager.instance.playerSeason.playerBatStats.sixes += pin.playerBat6;
+				DataManager.instance.playerSeason.playerBatStats.fours += playInfo.playerBat4;
+				DataManager.instance.playerSeason.playerBatStats.sixes += playInfo.playerBat6;
 				
-				if (pin.playerBatNotOut) {
+				if (playInfo.playerBatNotOut) {
 					DataManager.instance.playerCareer.playerBatStats.notOuts++;
 					DataManager.instance.playerHistory.playerBatStats.notOuts++;
 					DataManager.instance.playerSeason.playerBatStats.notOuts++;
@@ -257,13 +257,13 @@ public class PlayerAttributeChange : MonoBehaviour {
 				
 				// The bands do not overlap: a hundred is counted only as a hundred, never also as
 				// a fifty.
-				if (pin.playerBatRun >= 50 && pin.playerBatRun < 100) {
+				if (playInfo.playerBatRun >= 50 && playInfo.playerBatRun < 100) {
 					DataManager.instance.playerCareer.playerBatStats.fifties++;
 					DataManager.instance.playerHistory.playerBatStats.fifties++;
 					DataManager.instance.playerSeason.playerBatStats.fifties++;
 				}
 				
-				if (pin.playerBatRun >= 100) {
+				if (playInfo.playerBatRun >= 100) {
 					DataManager.instance.playerCareer.playerBatStats.hundreds++;
 					DataManager.instance.playerHistory.playerBatStats.hundreds++;
 					DataManager.instance.playerSeason.playerBatStats.hundreds++;
@@ -271,9 +271,9 @@ public class PlayerAttributeChange : MonoBehaviour {
 				
 				// Only a strictly higher score replaces the best, so a later equal score never
 				// changes the stored figure or its star.
-				if (DataManager.instance.playerCareer.playerBatStats.best < pin.playerBatRun) {
-					DataManager.instance.playerCareer.playerBatStats.best = pin.playerBatRun;
-					if (pin.playerBatNotOut) {
+				if (DataManager.instance.playerCareer.playerBatStats.best < playInfo.playerBatRun) {
+					DataManager.instance.playerCareer.playerBatStats.best = playInfo.playerBatRun;
+					if (playInfo.playerBatNotOut) {
 						// A not-out best gets a "*" suffix, e.g. 73 not out is stored as "73*".
 						DataManager.instance.playerCareer.playerBatStats.bestFigure = DataManager.instance.playerCareer.playerBatStats.best + "*";
 					} else {
@@ -288,9 +288,9 @@ public class PlayerAttributeChange : MonoBehaviour {
 					}
 				}
 				
-				if (DataManager.instance.playerHistory.playerBatStats.best < pin.playerBatRun) {
-					DataManager.instance.playerHistory.playerBatStats.best = pin.playerBatRun;
-					if (pin.playerBatNotOut) {
+				if (DataManager.instance.playerHistory.playerBatStats.best < playInfo.playerBatRun) {
+					DataManager.instance.playerHistory.playerBatStats.best = playInfo.playerBatRun;
+					if (playInfo.playerBatNotOut) {
 						DataManager.instance.playerHistory.playerBatStats.bestFigure = DataManager.instance.playerHistory.playerBatStats.best + "*";
 					} else {
 						DataManager.instance.playerHistory.playerBatStats.bestFigure = DataManager.instance.playerHistory.playerBatStats.best + string.Empty;
@@ -302,9 +302,9 @@ public class PlayerAttributeChange : MonoBehaviour {
 					}
 				}
 				
-				if (DataManager.instance.playerSeason.playerBatStats.best < pin.playerBatRun) {
-					DataManager.instance.playerSeason.playerBatStats.best = pin.playerBatRun;
-					if (pin.playerBatNotOut) {
+				if (DataManager.instance.playerSeason.playerBatStats.best < playInfo.playerBatRun) {
+					DataManager.instance.playerSeason.playerBatStats.best = playInfo.playerBatRun;
+					if (playInfo.playerBatNotOut) {
 						DataManager.instance.playerSeason.playerBatStats.bestFigure = DataManager.instance.playerSeason.playerBatStats.best + "*";
 					} else {
 						DataManager.instance.playerSeason.playerBatStats.bestFigure = DataManager.instance.playerSeason.playerBatStats.best + string.Empty;
@@ -330,26 +330,26 @@ public class PlayerAttributeChange : MonoBehaviour {
 			DataManager.instance.playerSeason.playerBowlStats.matches++;
 			
 			//Bowl stats
-			if (pin.playerDidBowl && DataManager.instance.playerCareer.playingRole != 0) {
-				DataManager.instance.playerCareer.playerBowlStats.balls += pin.playerBowlBall;
-				DataManager.instance.playerCareer.playerBowlStats.runs += pin.playerBowlRun;
+			if (playInfo.playerDidBowl && DataManager.instance.playerCareer.playingRole != 0) {
+				DataManager.instance.playerCareer.playerBowlStats.balls += playInfo.playerBowlBall;
+				DataManager.instance.playerCareer.playerBowlStats.runs += playInfo.playerBowlRun;
 				DataManager.instance.playerCareer.playerBowlStats.innings++;
-				DataManager.instance.playerCareer.playerBowlStats.wickets += pin.playerBowlWicket;
-				DataManager.instance.playerCareer.playerBowlStats.maidens += pin.playerBowlM;
-				DataManager.instance.playerHistory.playerBowlStats.balls += pin.playerBowlBall;
-				DataManager.instance.playerHistory.playerBowlStats.runs += pin.playerBowlRun;
+				DataManager.instance.playerCareer.playerBowlStats.wickets += playInfo.playerBowlWicket;
+				DataManager.instance.playerCareer.playerBowlStats.maidens += playInfo.playerBowlM;
+				DataManager.instance.playerHistory.playerBowlStats.balls += playInfo.playerBowlBall;
+				DataManager.instance.playerHistory.playerBowlStats.runs += playInfo.playerBowlRun;
 				DataManager.instance.playerHistory.playerBowlStats.innings++;
-				DataManager.instance.playerHistory.playerBowlStats.wickets += pin.playerBowlWicket;
-				DataManager.instance.playerHistory.playerBowlStats.maidens += pin.playerBowlM;
-				DataManager.instance.playerSeason.playerBowlStats.balls += pin.playerBowlBall;
-				DataManager.instance.playerSeason.playerBowlStats.runs += pin.playerBowlRun;
+				DataManager.instance.playerHistory.playerBowlStats.wickets += playInfo.playerBowlWicket;
+				DataManager.instance.playerHistory.playerBowlStats.maidens += playInfo.playerBowlM;
+				DataManager.instance.playerSeason.playerBowlStats.balls += playInfo.playerBowlBall;
+				DataManager.instance.playerSeason.playerBowlStats.runs += playInfo.playerBowlRun;
 				DataManager.instance.playerSeason.playerBowlStats.innings++;
-				DataManager.instance.playerSeason.playerBowlStats.wickets += pin.playerBowlWicket;
-				DataManager.instance.playerSeason.playerBowlStats.maidens += pin.playerBowlM;
+				DataManager.instance.playerSeason.playerBowlStats.wickets += playInfo.playerBowlWicket;
+				DataManager.instance.playerSeason.playerBowlStats.maidens += playInfo.playerBowlM;
 				
 				// Four or more wickets in one match count as one haul, e.g. 5 wickets adds 1, not
 				// 2.
-				if (pin.playerBowlWicket >= 4) {
+				if (playInfo.playerBowlWicket >= 4) {
 					DataManager.instance.playerCareer.playerBowlStats.fourWickets++;
 					DataManager.instance.playerHistory.playerBowlStats.fourWickets++;
 					DataManager.instance.playerSeason.playerBowlStats.fourWickets++;
@@ -357,16 +357,16 @@ public class PlayerAttributeChange : MonoBehaviour {
 				
 				// More wickets always wins; with equal wickets the lower run cost wins, e.g. 3/20
 				// replaces 3/25.
-				if (DataManager.instance.playerCareer.playerBowlStats.bestWicket < pin.playerBowlWicket) {
-					DataManager.instance.playerCareer.playerBowlStats.bestWicket = pin.playerBowlWicket;
-					DataManager.instance.playerCareer.playerBowlStats.bestRun = pin.playerBowlRun;
+				if (DataManager.instance.playerCareer.playerBowlStats.bestWicket < playInfo.playerBowlWicket) {
+					DataManager.instance.playerCareer.playerBowlStats.bestWicket = playInfo.playerBowlWicket;
+					DataManager.instance.playerCareer.playerBowlStats.bestRun = playInfo.playerBowlRun;
 					if (DataManager.instance.matchManger.playerMatch.homeTeamId.Equals(DataManager.instance.playerCareer.nationalTeamId)) {
 						DataManager.instance.playerCareer.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.awayTeamId);
 					} else {
 						DataManager.instance.playerCareer.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.homeTeamId);
 					}
-				} else if (DataManager.instance.playerCareer.playerBowlStats.bestWicket == pin.playerBowlWicket && DataManager.instance.playerCareer.playerBowlStats.bestRun > pin.playerBowlRun) {
-					DataManager.instance.playerCareer.playerBowlStats.bestRun = pin.playerBowlRun;
+				} else if (DataManager.instance.playerCareer.playerBowlStats.bestWicket == playInfo.playerBowlWicket && DataManager.instance.playerCareer.playerBowlStats.bestRun > playInfo.playerBowlRun) {
+					DataManager.instance.playerCareer.playerBowlStats.bestRun = playInfo.playerBowlRun;
 					if (DataManager.instance.matchManger.playerMatch.homeTeamId.Equals(DataManager.instance.playerCareer.nationalTeamId)) {
 						DataManager.instance.playerCareer.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.awayTeamId);
 					} else {
@@ -374,16 +374,16 @@ public class PlayerAttributeChange : MonoBehaviour {
 					}
 				}
 				
-				if (DataManager.instance.playerHistory.playerBowlStats.bestWicket < pin.playerBowlWicket) {
-					DataManager.instance.playerHistory.playerBowlStats.bestWicket = pin.playerBowlWicket;
-					DataManager.instance.playerHistory.playerBowlStats.bestRun = pin.playerBowlRun;
+				if (DataManager.instance.playerHistory.playerBowlStats.bestWicket < playInfo.playerBowlWicket) {
+					DataManager.instance.playerHistory.playerBowlStats.bestWicket = playInfo.playerBowlWicket;
+					DataManager.instance.playerHistory.playerBowlStats.bestRun = playInfo.playerBowlRun;
 					if (DataManager.instance.matchManger.playerMatch.homeTeamId.Equals(DataManager.instance.playerCareer.nationalTeamId)) {
 						DataManager.instance.playerHistory.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.awayTeamId);
 					} else {
 						DataManager.instance.playerHistory.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.homeTeamId);
 					}
-				} else if (DataManager.instance.playerHistory.playerBowlStats.bestWicket == pin.playerBowlWicket && DataManager.instance.playerHistory.playerBowlStats.bestRun > pin.playerBowlRun) {
-					DataManager.instance.playerHistory.playerBowlStats.bestRun = pin.playerBowlRun;
+				} else if (DataManager.instance.playerHistory.playerBowlStats.bestWicket == playInfo.playerBowlWicket && DataManager.instance.playerHistory.playerBowlStats.bestRun > playInfo.playerBowlRun) {
+					DataManager.instance.playerHistory.playerBowlStats.bestRun = playInfo.playerBowlRun;
 					if (DataManager.instance.matchManger.playerMatch.homeTeamId.Equals(DataManager.instance.playerCareer.nationalTeamId)) {
 						DataManager.instance.playerHistory.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.awayTeamId);
 					} else {
@@ -391,16 +391,16 @@ public class PlayerAttributeChange : MonoBehaviour {
 					}
 				}
 				
-				if (DataManager.instance.playerSeason.playerBowlStats.bestWicket < pin.playerBowlWicket) {
-					DataManager.instance.playerSeason.playerBowlStats.bestWicket = pin.playerBowlWicket;
-					DataManager.instance.playerSeason.playerBowlStats.bestRun = pin.playerBowlRun;
+				if (DataManager.instance.playerSeason.playerBowlStats.bestWicket < playInfo.playerBowlWicket) {
+					DataManager.instance.playerSeason.playerBowlStats.bestWicket = playInfo.playerBowlWicket;
+					DataManager.instance.playerSeason.playerBowlStats.bestRun = playInfo.playerBowlRun;
 					if (DataManager.instance.matchManger.playerMatch.homeTeamId.Equals(DataManager.instance.playerCareer.nationalTeamId)) {
 						DataManager.instance.playerSeason.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.awayTeamId);
 					} else {
 						DataManager.instance.playerSeason.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.homeTeamId);
 					}
-				} else if (DataManager.instance.playerSeason.playerBowlStats.bestWicket == pin.playerBowlWicket && DataManager.instance.playerSeason.playerBowlStats.bestRun > pin.playerBowlRun) {
-					DataManager.instance.playerSeason.playerBowlStats.bestRun = pin.playerBowlRun;
+				} else if (DataManager.instance.playerSeason.playerBowlStats.bestWicket == playInfo.playerBowlWicket && DataManager.instance.playerSeason.playerBowlStats.bestRun > playInfo.playerBowlRun) {
+					DataManager.instance.playerSeason.playerBowlStats.bestRun = playInfo.playerBowlRun;
 					if (DataManager.instance.matchManger.playerMatch.homeTeamId.Equals(DataManager.instance.playerCareer.nationalTeamId)) {
 						DataManager.instance.playerSeason.playerBowlStats.bestFigureTeam = "vs " + country.getTeamName(DataManager.instance.matchManger.playerMatch.awayTeamId);
 					} else {
@@ -416,20 +416,20 @@ public class PlayerAttributeChange : MonoBehaviour {
 			}
 			
 			//Field Stats
-			DataManager.instance.playerCareer.playerFieldStats.catchChances += pin.playerFieldingCatchChances;
-			DataManager.instance.playerCareer.playerFieldStats.catches += pin.playerFieldingCatchTaken;
-			DataManager.instance.playerCareer.playerFieldStats.runOutChances += pin.playerFieldingChances;
-			DataManager.instance.playerCareer.playerFieldStats.runOuts += pin.playerFieldingRunOut;
+			DataManager.instance.playerCareer.playerFieldStats.catchChances += playInfo.playerFieldingCatchChances;
+			DataManager.instance.playerCareer.playerFieldStats.catches += playInfo.playerFieldingCatchTaken;
+			DataManager.instance.playerCareer.playerFieldStats.runOutChances += playInfo.playerFieldingChances;
+			DataManager.instance.playerCareer.playerFieldStats.runOuts += playInfo.playerFieldingRunOut;
 			
-			DataManager.instance.playerHistory.playerFieldStats.catchChances += pin.playerFieldingCatchChances;
-			DataManager.instance.playerHistory.playerFieldStats.catches += pin.playerFieldingCatchTaken;
-			DataManager.instance.playerHistory.playerFieldStats.runOutChances += pin.playerFieldingChances;
-			DataManager.instance.playerHistory.playerFieldStats.runOuts += pin.playerFieldingRunOut;
+			DataManager.instance.playerHistory.playerFieldStats.catchChances += playInfo.playerFieldingCatchChances;
+			DataManager.instance.playerHistory.playerFieldStats.catches += playInfo.playerFieldingCatchTaken;
+			DataManager.instance.playerHistory.playerFieldStats.runOutChances += playInfo.playerFieldingChances;
+			DataManager.instance.playerHistory.playerFieldStats.runOuts += playInfo.playerFieldingRunOut;
 			
-			DataManager.instance.playerSeason.playerFieldStats.catchChances += pin.playerFieldingCatchChances;
-			DataManager.instance.playerSeason.playerFieldStats.catches += pin.playerFieldingCatchTaken;
-			DataManager.instance.playerSeason.playerFieldStats.runOutChances += pin.playerFieldingChances;
-			DataManager.instance.playerSeason.playerFieldStats.runOuts += pin.playerFieldingRunOut;
+			DataManager.instance.playerSeason.playerFieldStats.catchChances += playInfo.playerFieldingCatchChances;
+			DataManager.instance.playerSeason.playerFieldStats.catches += playInfo.playerFieldingCatchTaken;
+			DataManager.instance.playerSeason.playerFieldStats.runOutChances += playInfo.playerFieldingChances;
+			DataManager.instance.playerSeason.playerFieldStats.runOuts += playInfo.playerFieldingRunOut;
 			
 			
 		}
@@ -601,12 +601,12 @@ public class PlayerAttributeChange : MonoBehaviour {
 	void setPlayerForms(){
 		batVal = DataManager.instance.playerCareer.battingForm;
 		bowlVal = DataManager.instance.playerCareer.bowlingForm;
-		Text val = batting.transform.FindChild ("Text").gameObject.GetComponent<Text> ();
+		Text formLabel = batting.transform.FindChild ("Text").gameObject.GetComponent<Text> ();
 		// Appends to the label's current text, so this must run only once per screen load or the
 		// suffix repeats.
-		val.text = val.text + " (" + string.Format("{0:0}%",Mathf.Round (DataManager.instance.matchManger.playerMatch.formIncreasedBat ))+ ")";
-		val = bowling.transform.FindChild ("Text").gameObject.GetComponent<Text> ();
-		val.text = val.text + " (" + string.Format("{0:0}%",Mathf.Round (DataManager.instance.matchManger.playerMatch.formIncreasedBowl ))+ ")";
+		formLabel.text = formLabel.text + " (" + string.Format("{0:0}%",Mathf.Round (DataManager.instance.matchManger.playerMatch.formIncreasedBat ))+ ")";
+		formLabel = bowling.transform.FindChild ("Text").gameObject.GetComponent<Text> ();
+		formLabel.text = formLabel.text + " (" + string.Format("{0:0}%",Mathf.Round (DataManager.instance.matchManger.playerMatch.formIncreasedBowl ))+ ")";
 		
 		batting.transform.FindChild ("txtValue").gameObject.GetComponent<Text> ().text = string.Format("{0:0}%",Mathf.Round(batVal ));
 		// Form is on a 0 to 100 scale and the slider on 0 to 1, e.g. 65 fills it to 0.65.
