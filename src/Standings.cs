@@ -216,32 +216,32 @@ public class Standings : MonoBehaviour {
 		// teamRows needs at least standings.Count entries. Each entry is a boxed int team id.
 		for(int i=0;i<standings.Count;i++){
 			
-			int countryId = (int)standings[i];
+			int teamId = (int)standings[i];
 			int rowNumber = i+1;
 			
 			// Each row needs a "texts" child holding pos, team, played, win, lose, points and nrr.
 			teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("pos").gameObject.GetComponent<Text>().text = rowNumber+"";
-			teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("team").gameObject.GetComponent<Text>().text = country.getTeam(countryId).shortName.ToUpper();
+			teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("team").gameObject.GetComponent<Text>().text = country.getTeam(teamId).shortName.ToUpper();
 
 			// League rows use season totals. Tournament rows use the t-prefixed totals.
 			if(DataManager.instance.calender.leagueMatch){
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("played").gameObject.GetComponent<Text>().text = country.getTeam(countryId).matches.ToString();
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("win").gameObject.GetComponent<Text>().text = country.getTeam(countryId).win.ToString();
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("lose").gameObject.GetComponent<Text>().text = country.getTeam(countryId).lose.ToString();
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("points").gameObject.GetComponent<Text>().text = country.getTeam(countryId).points.ToString();
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("played").gameObject.GetComponent<Text>().text = country.getTeam(teamId).matches.ToString();
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("win").gameObject.GetComponent<Text>().text = country.getTeam(teamId).win.ToString();
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("lose").gameObject.GetComponent<Text>().text = country.getTeam(teamId).lose.ToString();
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("points").gameObject.GetComponent<Text>().text = country.getTeam(teamId).points.ToString();
 				// Rounds to one decimal, for example 1.256 becomes "1.3".
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("nrr").gameObject.GetComponent<Text>().text = string.Format("{0:0.0}", country.getTeam(countryId).netRunRate);
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("nrr").gameObject.GetComponent<Text>().text = string.Format("{0:0.0}", country.getTeam(teamId).netRunRate);
 			}else if(DataManager.instance.calender.tournamentMatch){
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("played").gameObject.GetComponent<Text>().text = country.getTeam(countryId).tMatches.ToString();
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("win").gameObject.GetComponent<Text>().text = country.getTeam(countryId).tWin.ToString();
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("lose").gameObject.GetComponent<Text>().text = country.getTeam(countryId).tLose.ToString();
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("points").gameObject.GetComponent<Text>().text = country.getTeam(countryId).tPoints.ToString();
-				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("nrr").gameObject.GetComponent<Text>().text = string.Format("{0:0.0}", country.getTeam(countryId).tNetRunRate);
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("played").gameObject.GetComponent<Text>().text = country.getTeam(teamId).tMatches.ToString();
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("win").gameObject.GetComponent<Text>().text = country.getTeam(teamId).tWin.ToString();
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("lose").gameObject.GetComponent<Text>().text = country.getTeam(teamId).tLose.ToString();
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("points").gameObject.GetComponent<Text>().text = country.getTeam(teamId).tPoints.ToString();
+				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("nrr").gameObject.GetComponent<Text>().text = string.Format("{0:0.0}", country.getTeam(teamId).tNetRunRate);
 			}
 
 			Color yellow = new Color(0.94f, 0.95f, 0.42f, 1);
 			// Only the player's row is recoloured. Other rows keep their existing text colour.
-			if(DataManager.instance.playerCareer.nationalTeamId.Equals(countryId)){
+			if(DataManager.instance.playerCareer.nationalTeamId.Equals(teamId)){
 				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("pos").gameObject.GetComponent<Text>().color = yellow;
 				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("team").gameObject.GetComponent<Text>().color = yellow;
 				teamRows[i].transform.FindChild("texts").gameObject.transform.FindChild("played").gameObject.GetComponent<Text>().color = yellow;
@@ -279,14 +279,14 @@ public class Standings : MonoBehaviour {
 				DataManager.instance.eventManager.showMOMEvent();
 			} else {
 				DataManager.instance.selectedAch = 2;	//Cummlative MOM Award
-				Achievement mymanAch = (Achievement)DataManager.instance.achievements.listOfAchievementTypes[DataManager.instance.selectedAch];
-				mymanAch.checkForAchievementsUnlocked();
+				Achievement momAchievement = (Achievement)DataManager.instance.achievements.listOfAchievementTypes[DataManager.instance.selectedAch];
+				momAchievement.checkForAchievementsUnlocked();
 
 				bool isAchieved = false;
 				// A null array means nothing new. Any entry equal to 1 counts as an unlock.
-				if(mymanAch.newUnlockedAchievements != null){
-					for(int i=0; i < mymanAch.newUnlockedAchievements.Length; i++) {
-						if(mymanAch.newUnlockedAchievements[i] == 1) {
+				if(momAchievement.newUnlockedAchievements != null){
+					for(int i=0; i < momAchievement.newUnlockedAchievements.Length; i++) {
+						if(momAchievement.newUnlockedAchievements[i] == 1) {
 							isAchieved = true;
 							DataManager.instance.achUnlocked = true;
 						}
