@@ -15,7 +15,7 @@ public class MOM : MonoBehaviour {
 	public GameObject giftText, rewardGift;
 	public Sprite coinImage, spImage;
 
-	ArrayList list;
+	ArrayList gifts;
 	bool giftShown;
 	// Use this for initialization
 	void Start () {
@@ -29,7 +29,7 @@ public class MOM : MonoBehaviour {
 
 		// Gifts are copied into a list before the animation starts, so showAnimation can choose
 		// between showGifts and continueClicked.
-		list = new ArrayList ();
+		gifts = new ArrayList ();
 		checkForGifts ();
 
 		StartCoroutine (showAnimation ());
@@ -42,12 +42,12 @@ public class MOM : MonoBehaviour {
 
 	private void checkForGifts()
 	{
-		ArrayList array = MOMGifts.getMOMGifts ();
+		ArrayList momGifts = MOMGifts.getMOMGifts ();
 
-		if (array.Count > 0) {
-			for (int i = 0; i < array.Count; i++) {
+		if (momGifts.Count > 0) {
+			for (int i = 0; i < momGifts.Count; i++) {
 
-				list.Add (array [i]);
+				gifts.Add (momGifts [i]);
 			}
 
 		}
@@ -85,19 +85,19 @@ public class MOM : MonoBehaviour {
 
 		// With no gifts the screen goes straight to continueClicked; otherwise showGifts calls it
 		// after the last gift.
-		if (list.Count > 0) {
+		if (gifts.Count > 0) {
 
 
-			StartCoroutine (showGifts (list));
+			StartCoroutine (showGifts (gifts));
 		} else {
 			
 			continueClicked ();
 		}
 	}
 
-	IEnumerator showGifts(ArrayList list)
+	IEnumerator showGifts(ArrayList gifts)
 	{
-		int listNum = 0;
+		int giftIndex = 0;
 		gift.GetComponent<Animator> ().SetTrigger ("active");
 
 		yield return new WaitForSeconds (0.1f);
@@ -105,7 +105,7 @@ public class MOM : MonoBehaviour {
 		// One pass per gift, stopping after the last. The first pass reads index 0 before any
 		// count check, so the list must not be empty.
 		while (!giftShown) {
-			Gift aGift = (Gift)list [listNum];
+			Gift aGift = (Gift)gifts [giftIndex];
 
 			rewardGift.transform.FindChild ("Text").gameObject.GetComponent <Text>().text = ("+"+aGift.reward.ToString ());
 			giftText.GetComponent<Text> ().text = aGift.name;
@@ -156,9 +156,9 @@ public class MOM : MonoBehaviour {
 			giftText.GetComponent<Animator> ().SetTrigger ("deactive");
 			rewardGift.GetComponent<Animator> ().SetTrigger ("deactive");
 
-			listNum++;
+			giftIndex++;
 
-			if (listNum == list.Count) {
+			if (giftIndex == gifts.Count) {
 				giftShown = true;
 			}
 
@@ -189,23 +189,23 @@ public class MOM : MonoBehaviour {
 		// Index 2 picks the achievement type that is checked below.
 		DataManager.instance.selectedAch = 2;
         DataManager.instance.playerCareer.increaseMoney(DataManager.instance.playerCareer.getMoneyMultiplier() * 2);
-		CC.Achievement achievements = (CC.Achievement)DataManager.instance.achievements.listOfAchievementTypes[DataManager.instance.selectedAch];
-		achievements.checkForAchievementsUnlocked ();
-		bool val = false;
-		if (achievements.newUnlockedAchievements != null) {
-			for (int i = 0; i < achievements.newUnlockedAchievements.Length; i++) {
+		CC.Achievement momAchievement = (CC.Achievement)DataManager.instance.achievements.listOfAchievementTypes[DataManager.instance.selectedAch];
+		momAchievement.checkForAchievementsUnlocked ();
+		bool isAchieved = false;
+		if (momAchievement.newUnlockedAchievements != null) {
+			for (int i = 0; i < momAchievement.newUnlockedAchievements.Length; i++) {
 
 				// An entry of 1 marks a newly unlocked achievement. In that case the week is not
 				// advanced here.
-				if (achievements.newUnlockedAchievements [i] == 1) {
-					val = true;
+				if (momAchievement.newUnlockedAchievements [i] == 1) {
+					isAchieved = true;
 					DataManager.instance.achUnlocked = true;
 				} 
 
 			}
 		}
 
-		if (val) {
+		if (isAchieved) {
 			Application.LoadLevel ("Achievement");
 		} else {
 			DataManager.instance.achievements.checkForPageUnlock ();
