@@ -82,8 +82,8 @@ public class Match
 
 		// 20% chance the side is bowled out: 10 wickets in 75–100% of the balls (90–120 for T20).
 		// Otherwise it bats every ball and loses 3–8 wickets.
-		bool randOver = UnityEngine.Random.Range(0,100)<20?true:false;
-		if(randOver)
+		bool allOut = UnityEngine.Random.Range(0,100)<20?true:false;
+		if(allOut)
 		{
 			this.homeOversPlayed = (int)UnityEngine.Random.Range(this.totalBallsToSim*0.75f,this.totalBallsToSim*1.0f);
 			this.HomeRunsWicketsFallen = 10;
@@ -96,8 +96,8 @@ public class Match
 		// Away scores 75–100% of one less than home, truncated, so it is always lower. For
 		// example, 160 gives 119–159.
 		this.awayRunsScored =(int) UnityEngine.Random.Range((homeRunsScored-1)*0.75f,(homeRunsScored-1));
-		randOver = UnityEngine.Random.Range(0,100)<20?true:false;
-		if(randOver)
+		allOut = UnityEngine.Random.Range(0,100)<20?true:false;
+		if(allOut)
 		{
 			this.awayOversPlayed =(int) UnityEngine.Random.Range(this.totalBallsToSim*0.75f,this.totalBallsToSim*1);
 			this.awayWicketsFallen = 10;
@@ -117,7 +117,7 @@ public class Match
 
 		// The winner's per-ball run rate less the loser's, taken while home still holds the higher
 		// score. For example, 160/120 − 140/120 ≈ 0.167.
-		float val = (this.homeRunsScored / this.homeOversPlayed) - (this.awayRunsScored / this.awayOversPlayed);
+		float runRateMargin = (this.homeRunsScored / this.homeOversPlayed) - (this.awayRunsScored / this.awayOversPlayed);
 
 		// A roll of 0–99 above randChance flips the winner. All innings values are swapped so the
 		// winner still holds the higher score.
@@ -136,19 +136,19 @@ public class Match
 
 		if (DataManager.instance.calender.leagueMatch) {
 			if (this.isHomeWinner) {
-				country.getTeam (this.homeTeamId).netRunRate += val;
-				country.getTeam (this.awayTeamId).netRunRate -= val;
+				country.getTeam (this.homeTeamId).netRunRate += runRateMargin;
+				country.getTeam (this.awayTeamId).netRunRate -= runRateMargin;
 			} else {
-				country.getTeam (this.homeTeamId).netRunRate -= val;
-				country.getTeam (this.awayTeamId).netRunRate += val;
+				country.getTeam (this.homeTeamId).netRunRate -= runRateMargin;
+				country.getTeam (this.awayTeamId).netRunRate += runRateMargin;
 			}
 		} else if (DataManager.instance.calender.tournamentMatch) {
 			if (this.isHomeWinner) {
-				country.getTeam (this.homeTeamId).tNetRunRate += val;
-				country.getTeam (this.awayTeamId).tNetRunRate -= val;
+				country.getTeam (this.homeTeamId).tNetRunRate += runRateMargin;
+				country.getTeam (this.awayTeamId).tNetRunRate -= runRateMargin;
 			} else {
-				country.getTeam (this.homeTeamId).tNetRunRate -= val;
-				country.getTeam (this.awayTeamId).tNetRunRate += val;
+				country.getTeam (this.homeTeamId).tNetRunRate -= runRateMargin;
+				country.getTeam (this.awayTeamId).tNetRunRate += runRateMargin;
 			}
 		}
 
