@@ -34,20 +34,20 @@ public class RunRatesDisplay : MonoBehaviour {
 	/// runs per six balls, e.g. 45 off 36 balls is 7.50; the target is the first innings plus one.
 	/// </summary>
 	public void updateRunRates() {
-		Match m = DataManager.instance.matchManger.playerMatch;
-		float firstRuns = m.homeBatFirst ? m.homeRunsScored : m.awayRunsScored;
-		float firstBalls = m.homeBatFirst ? m.homeOversPlayed : m.awayOversPlayed;
-		float firstWickets = m.homeBatFirst ? m.HomeRunsWicketsFallen : m.awayWicketsFallen;
-		float secondRuns = m.homeBatFirst ? m.awayRunsScored : m.homeRunsScored;
-		float secondBalls = m.homeBatFirst ? m.awayOversPlayed : m.homeOversPlayed;
+		Match match = DataManager.instance.matchManger.playerMatch;
+		float firstRuns = match.homeBatFirst ? match.homeRunsScored : match.awayRunsScored;
+		float firstBalls = match.homeBatFirst ? match.homeOversPlayed : match.awayOversPlayed;
+		float firstWickets = match.homeBatFirst ? match.HomeRunsWicketsFallen : match.awayWicketsFallen;
+		float secondRuns = match.homeBatFirst ? match.awayRunsScored : match.homeRunsScored;
+		float secondBalls = match.homeBatFirst ? match.awayOversPlayed : match.homeOversPlayed;
 
-		if (firstBalls < m.totalBallsToSim && firstWickets < 10) {
+		if (firstBalls < match.totalBallsToSim && firstWickets < 10) {
 			textCurrentRate.text = "CRR " + rate(firstRuns, firstBalls);
 			textRequiredRate.enabled = false;
 		} else {
 			textCurrentRate.text = "CRR " + rate(secondRuns, secondBalls);
 			float need = firstRuns + 1 - secondRuns;
-			float left = m.totalBallsToSim - secondBalls;
+			float left = match.totalBallsToSim - secondBalls;
 			textRequiredRate.enabled = need > 0 && left > 0;
 			textRequiredRate.text = "RRR " + rate(need, left);
 		}
