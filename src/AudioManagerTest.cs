@@ -38,7 +38,7 @@ public class AudioManagerTest : MonoBehaviour {
 	
 	public 	GUISkin playButtonSkin;
 	public 	GUISkin stopButtonSkin;
-	private int index;
+	private int applauseIndex;
 	
 	public AudioSource[] illustrationStartSounds;
 	public AudioSource minigameStartFX;
@@ -134,7 +134,7 @@ public class AudioManagerTest : MonoBehaviour {
 
     public AudioSource[] getAudioSources()
     {
-        AudioSource[] sources = GetComponentsInChildren<AudioSource>() as AudioSource[];
+        AudioSource[] sources = GetComponentsInChildren<AudioSource>();
         return sources;
     }
 	
@@ -256,11 +256,11 @@ public class AudioManagerTest : MonoBehaviour {
 		crowdAmbient.pitch = 1;
 		// Alternates between applauses[0] and applauses[1], so applauses needs at least two
 		// entries.
-		applauses[index].Play();
-		if(index == 0)
-			index = 1;
+		applauses[applauseIndex].Play();
+		if(applauseIndex == 0)
+			applauseIndex = 1;
 		else
-			index = 0;
+			applauseIndex = 0;
 	}
 	
 	internal void inningsStart ()
@@ -316,10 +316,10 @@ public class AudioManagerTest : MonoBehaviour {
 	{
 		yield return 0;
 		runningAudio = new ArrayList();
-		foreach(AudioSource ado in this.getAudioSources())
+		foreach(AudioSource source in this.getAudioSources())
 		{
-			if(ado.isPlaying)
-				runningAudio.Add(ado);
+			if(source.isPlaying)
+				runningAudio.Add(source);
 		}
 		if(runningAudio.Count>0)
 		{
