@@ -114,7 +114,7 @@ public class BowlMarker : MonoBehaviour {
 		totalMarkers = rowNumber * colNumber;
 		markers = new GameObject[rowNumber][];
 		for (int i = 0 ; i < rowNumber; i++) {
-			markers[i] = new GameObject[16];
+			markers[i] = new GameObject[colNumber];
 			for(int j = 0 ; j < colNumber; j++){
 				if(i == 0 && j == 0 ){
 					markers[i][j] = hitMarker;
@@ -173,12 +173,12 @@ public class BowlMarker : MonoBehaviour {
 		bowlingRatio = (bowlingRatio * 0.49f) + (accuracy * 0.51f);
 		float additiveGreen = Utility.range(60f,100f, 1f,1.2f,bowlingRatio);
 		float additiveRed = Utility.range(0f,60f, 1.2f,1f,bowlingRatio);
-		float speedAdd = CardEffect.Instance.getMatchCardEffect(Cards.MatchCards.GREEN_INCREASE_BOWLING);
+		float cardMultiplier = CardEffect.Instance.getMatchCardEffect(Cards.MatchCards.GREEN_INCREASE_BOWLING);
 		
-		additiveGreen *= speedAdd;
-		speedAdd = CardEffect.Instance.getMatchCardEffect(Cards.MatchCards.RED_DECREASE_BOWLING);
+		additiveGreen *= cardMultiplier;
+		cardMultiplier = CardEffect.Instance.getMatchCardEffect(Cards.MatchCards.RED_DECREASE_BOWLING);
 		
-		additiveRed *= speedAdd;
+		additiveRed *= cardMultiplier;
 		// A negative score adds 5% to green and takes 5% from red. Scores 4 and 6 do the reverse.
 		if(autoSimScore < 0) {	
 			additiveGreen *= 1.05f;
@@ -193,8 +193,8 @@ public class BowlMarker : MonoBehaviour {
 		float r,g,y;
 		y = r = g = dummy;
 		foreach(ScoreToRGY stg in scoreToRGY){
-			foreach(int i in stg.autoSimScores){
-				if(i == autoSimScore){
+			foreach(int score in stg.autoSimScores){
+				if(score == autoSimScore){
 					
 					r = Random.Range(stg.rMax,stg.rMin);
 					g = Random.Range(stg.gMax,stg.gMin);
@@ -216,8 +216,8 @@ public class BowlMarker : MonoBehaviour {
 		
 		// Integer division makes 208 / 100 equal 2, so each percentage point becomes two markers.
 		// For example, r 20 and g 30 give 40 red, 60 green and 108 yellow.
-		g *= (int)(totalMarkers /100);
-		r *= (int)(totalMarkers /100);
+		g *= totalMarkers /100;
+		r *= totalMarkers /100;
 		y = totalMarkers - r -g;
 		
 		clearMarkerTypes();
@@ -226,13 +226,13 @@ public class BowlMarker : MonoBehaviour {
 		Dictionary<object, float> matrix = new Dictionary<object, float>();
 		
 		foreach(MarkerCluster mc in clusters){
-			matrix.Add(mc,(float)mc.red);
+			matrix.Add(mc,mc.red);
 		}
 		
 		assignMode(0,(int)r,matrix);
 		matrix.Clear();
 		foreach(MarkerCluster mc in clusters){
-			matrix.Add(mc,(float)mc.green);
+			matrix.Add(mc,mc.green);
 		}
 		
 		
@@ -251,12 +251,12 @@ public class BowlMarker : MonoBehaviour {
 			do {
 				
 				MarkerCluster mc = (MarkerCluster)Utility.chooseFromDensity(matrix);
-				int checkMutation = 0 ;
+				int attempts = 0 ;
 				do{
 					target = (GameObject)mc.markers[Random.Range(0,mc.markers.Count)];
-					checkMutation++;
+					attempts++;
 					
-					if(checkMutation == 5){
+					if(attempts == 5){
 						target = null;
 						foreach(GameObject g in mc.markers){
 							if(g.renderer.material == materialY){
@@ -267,7 +267,7 @@ public class BowlMarker : MonoBehaviour {
 						
 					}
 					
-				}while((target != null) && (target.renderer.material != materialY && checkMutation < 5));
+				}while((target != null) && (target.renderer.material != materialY && attempts < 5));
 				
 			}while(target == null);
 			
