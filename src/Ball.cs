@@ -60,7 +60,7 @@ public class Ball : MonoBehaviour {
 		this.swing = swing;
 		Vector3 friction = startFriction;
 		float swingX = Mathf.Abs(swing);
-		float m = Utility.range(0,15,minDeviationSwing,maxDeviationSwing, swingX);
+		float deviation = Utility.range(0,15,minDeviationSwing,maxDeviationSwing, swingX);
 
         if (swing < 0) {
 			friction.x = 1;	

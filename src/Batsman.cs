@@ -67,9 +67,9 @@ public class Batsman : MonoBehaviour {
 	/// The target height is matched to the batsman's own height so he turns only around the
 	/// vertical axis.
 	/// </summary>
-	void LookAt(Vector3 t){
-		t.y = transform.position.y;
-		transform.LookAt(t);
+	void LookAt(Vector3 target){
+		target.y = transform.position.y;
+		transform.LookAt(target);
 	}
 
 	/// <summary>

@@ -11,7 +11,7 @@ public class Bowler : MonoBehaviour {
 	public GameObject ball;
 	public Vector3 force;
 	Vector3 bowlerPosStart;
-	TrailRenderer t;
+	TrailRenderer trail;
 	public RoutineEvent eventTaskBall = new RoutineEvent();
 	public float ballStartDelay = 1f;
 	public bool shallSetJersey = true;
@@ -26,7 +26,7 @@ public class Bowler : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		bowlerPosStart = this.transform.localPosition;
-		t = ball.GetComponentInChildren<TrailRenderer>();
+		trail = ball.GetComponentInChildren<TrailRenderer>();
 	}
 	public void setJersey(string jerseyPath){
 
@@ -139,11 +139,11 @@ public class Bowler : MonoBehaviour {
 	/// </summary>
 	public IEnumerator checkBowlerReachedToBall() {
 		while(true){
-			Vector3 t = bowlPos.position;
-			t.y = this.transform.position.y;
-			t.x +=dx;
-			t.z +=dz;
-			if(Vector2.Distance(transform.position,t) <= this.GetComponent<NavMeshAgent>().stoppingDistance){
+			Vector3 target = bowlPos.position;
+			target.y = this.transform.position.y;
+			target.x +=dx;
+			target.z +=dz;
+			if(Vector2.Distance(transform.position,target) <= this.GetComponent<NavMeshAgent>().stoppingDistance){
 				break;
 			}
 			yield return new WaitForEndOfFrame();

@@ -3,20 +3,20 @@ using UnityEngine;
 public class ShadowController : MonoBehaviour {
 
 	public  Transform shadowPlane;
-	private Vector3 t;
+	private Vector3 pos;
 	public  float   shadowY = -0.016f;
 
 	void Start () {
-		t = shadowPlane.transform.position;
+		pos = shadowPlane.transform.position;
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
 		// The shadow plane follows x and z but is pinned to shadowY.
-		t         = shadowPlane.transform.position;
-		t.y       = shadowY;
-		shadowPlane.transform.position = t;
+		pos       = shadowPlane.transform.position;
+		pos.y     = shadowY;
+		shadowPlane.transform.position = pos;
 
 	}
 }

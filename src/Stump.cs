@@ -20,9 +20,9 @@ public class Stump : MonoBehaviour {
 			// Once below minY, the stump is clamped and made kinematic so it rests on the ground
 			// instead of sinking.
 			if (transform.position.y < minY) {
-				Vector3 t = transform.position;
-				t.y = minY;
-				transform.position = t;
+				Vector3 pos = transform.position;
+				pos.y = minY;
+				transform.position = pos;
 				GetComponent<Rigidbody> ().isKinematic = true;
 			}
 		}
@@ -51,8 +51,8 @@ public class Stump : MonoBehaviour {
 	public static void resetALL(){
 		// Clears the shared hit flag before every stump resets.
 		CollisionStump.collidedStumps = false;
-		Stump[] arr = GameObject.FindObjectsOfType<Stump> ();
-		foreach (Stump st in arr) {
+		Stump[] stumps = GameObject.FindObjectsOfType<Stump> ();
+		foreach (Stump st in stumps) {
 			st.reset ();
 		}
 	}
