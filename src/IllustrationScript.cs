@@ -240,11 +240,11 @@ public class IllustrationScript : MonoBehaviour {
 			int ignore = Random.Range (0, bgColors.Length);
 			// Colours are used in turn: with 4 colours the calls pick 0, 1, 2, 3, 0, and so on.
 			// bgColors must not be empty or the modulo throws.
-			bgAnimator.gameObject.GetComponent<Image> ().color = bgColors [cI++ % bgColors.Length];
+			bgAnimator.gameObject.GetComponent<Image> ().color = bgColors [colorIndex++ % bgColors.Length];
 		}
 	}
 
-	int cI = 0;
+	int colorIndex = 0;
 	/// <summary>
 	/// The crowd cheer always plays, then one cue for the group: negative start, milestone
 	/// celebration, no-ball, or positive start.

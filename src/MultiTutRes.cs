@@ -8,9 +8,9 @@ public class MultiTutRes {
 	public bool completed;
 	string[] infoTexts;
 
-	public MultiTutRes(string[] s)
+	public MultiTutRes(string[] texts)
 	{
-		infoTexts = s;
+		infoTexts = texts;
 		completed = false;
 	}
 

@@ -8,9 +8,9 @@ public class SingleTutRes {
 	public bool completed;
 	string infoText;
 
-	public SingleTutRes(string s)
+	public SingleTutRes(string text)
 	{
-		infoText = s;
+		infoText = text;
 		completed = false;
 	}
 
