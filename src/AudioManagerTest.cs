@@ -134,8 +134,7 @@ public class AudioManagerTest : MonoBehaviour {
 
     public AudioSource[] getAudioSources()
     {
-        AudioSource[] sources = GetComponentsInChildren<AudioSource>();
-        return sources;
+        return GetComponentsInChildren<AudioSource>();
     }
 	
 	/// <summary>
