@@ -402,9 +402,10 @@ public class ContactListener : MonoBehaviour
 
 	/// <summary>
 	/// Sets the speed and timing for one delivery, places the ball and starts tracking.
-	/// disUserSwipe false is the player-swiped preset; otherwise autoSimScore picks the preset.
+	/// didUserSwipe false, a placement without a swipe, gets the fastest preset; otherwise
+	/// autoSimScore picks the preset.
 	/// </summary>
-	public IEnumerator StartListener(int autoSimScore, bool disUserSwipe)
+	public IEnumerator StartListener(int autoSimScore, bool didUserSwipe)
 	{
 		yield return new WaitForSeconds(delayStart);
 		RenderSettings.fog = false;
@@ -416,7 +417,7 @@ public class ContactListener : MonoBehaviour
 		float scl = 1f;
 		float animSpeed = 0.75f;
 
-		if (!disUserSwipe)
+		if (!didUserSwipe)
 		{
 			speed = 1000f;
 			scl = 0.7f;
@@ -536,15 +537,15 @@ public class ContactListener : MonoBehaviour
 
 		if (AnimatorBall3D)
 		{
-			float perScPosition = DataManager.instance.playerCareer.getPlacementSkill() * 0.5f + DataManager.instance.playerCareer.getContactSkill() * 0.5f;
-			float perFormPosition = DataManager.instance.playerCareer.battingForm;
-			float perFormBattingPosition = 0f;
+			float battingSkill = DataManager.instance.playerCareer.getPlacementSkill() * 0.5f + DataManager.instance.playerCareer.getContactSkill() * 0.5f;
+			float careerForm = DataManager.instance.playerCareer.battingForm;
+			float matchBattingForm = 0f;
 			try {
-				perFormBattingPosition = DataManager.instance.matchManger.playerMatch.userPlayInfo.battingForm;
+				matchBattingForm = DataManager.instance.matchManger.playerMatch.userPlayInfo.battingForm;
 			} catch {
-				perFormBattingPosition = 0f;
+				matchBattingForm = 0f;
 			}
-			float contactValue = perFormBattingPosition * 0.2f + DataManager.instance.playerCareer.getContactSkill () * 0.8f;
+			float contactValue = matchBattingForm * 0.2f + DataManager.instance.playerCareer.getContactSkill () * 0.8f;
 			float minBall3DSpeed = 0.1f;
 			float maxBall3DSpeed = 0.1f;
 			// new curve contact based
