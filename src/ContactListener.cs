@@ -231,7 +231,8 @@ public class ContactListener : MonoBehaviour
 		}
 
 		// Each segment between stored points is sampled every 15% of the hit radius, for example
-		// every 3 px for a 20 px radius. The hit radius must be above zero or distanceAlong never advances.
+		// every 3 px for a 20 px radius. The hit radius must be above zero or distanceAlong never
+		// advances.
 		for (int i = 0; i <= touchPoints.Count - 2; i++)
 		{
 			bool isIn = false;

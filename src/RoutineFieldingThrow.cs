@@ -224,7 +224,8 @@ public class RoutineFieldingThrow : MonoBehaviour
 		// Inner circle radius scaled by 40/30. A radius of 30 allows 40.
 		float allowedDistance = Vector3.Distance(CommonInfo.Instance.fieldCenter.position, CommonInfo.Instance.innerCircle.transform.position) * 40f / 30f;
 		// Rerolls until the fielder is neither bowler nor keeper and is within allowedDistance.
-		// This never ends if no fielder qualifies, and an empty fielders array throws at the index above.
+		// This never ends if no fielder qualifies, and an empty fielders array throws at the index
+		// above.
 		while (testFielder.transform == CommonInfo.Instance.bowler 
 			|| testFielder.transform == CommonInfo.Instance.wicketKeeper
 			|| Vector3.Distance(testFielder.transform.position, fc) > allowedDistance) {
